@@ -1,0 +1,40 @@
+using System.ComponentModel;
+using ProtoBuf;
+
+/// <summary>
+/// 充值钻石
+/// </summary>
+[ProtoContract]
+public class RechargeGemBase
+{
+    /// <summary>
+    /// ID
+    /// </summary>
+	[ProtoMember(1)]
+	[Description("ID")]
+    public int ID;
+    /// <summary>
+    /// 名称
+    /// </summary>
+	[ProtoMember(2)]
+	[Description("名称")]
+    public string Name;
+    /// <summary>
+    /// 图标
+    /// </summary>
+	[ProtoMember(3)]
+	[Description("图标")]
+    public string Icon;
+    /// <summary>
+    /// 价格
+    /// </summary>
+	[ProtoMember(4)]
+	[Description("价格")]
+    public int Price;
+    /// <summary>
+    /// 钻石
+    /// </summary>
+	[ProtoMember(5)]
+	[Description("钻石")]
+    public int Gem;
+}

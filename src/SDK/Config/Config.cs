@@ -1,0 +1,124 @@
+using System.IO;
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+namespace SDK.Config
+{
+	public abstract class ConfigBase<T> 
+	{
+		protected ConfigBase(){ }
+		
+		public Dictionary<string, T> _config = new Dictionary<string, T>();
+		public abstract void load(string path);
+
+		public abstract string getField(string key);
+	}
+
+	public class ConfigProperty : ConfigBase<string>
+	{
+		public ConfigProperty(){}
+
+		public override void load(string path)
+		{
+			string resultText;
+			if (path.Contains("://"))
+			{
+
+				WWW www = new WWW(path);
+				// Spins until the request finishes, blocking the calling thread.
+				while (!www.isDone) { }
+				if (!String.IsNullOrEmpty(www.error))
+				{
+					Debug.LogError("ConfigProperty error:\n" + www.error);
+					return;
+				}
+				resultText = www.text;
+				Debug.Log("ConfigProperty\n" +resultText);
+			}
+			else
+				resultText = File.ReadAllText(path);
+
+			if (String.IsNullOrEmpty(resultText)) return;
+		    try
+			{
+				// Keys and values alternate after splitting on '=', CR and LF, so values must not
+				// contain '='. A CRLF line break yields an empty token.
+				string[] reader=  resultText.Split("=\n\r".ToCharArray());
+				
+				for (int i = 0; i < reader.Length; i += 2)
+				{
+                    // A trailing key without a value is dropped.
+                    if (reader.Length <= i + 1)
+                        break;
+
+					string key = reader[i];
+					// An empty key ends loading, keeping the pairs read so far.
+					if (String.IsNullOrEmpty(key)) return;
+					string type = key.Substring(0, 1);
+					// A key starting with '#' skips its whole pair.
+					if ( type.Equals("#"))
+						continue;
+
+					string value = reader[i + 1];
+					// A duplicate key throws here; the catch below then stops loading the
+					// remaining pairs.
+					_config.Add(key, value);
+				}
+
+			}
+			catch (Exception e)
+			{
+				Debug.Log(e.ToString());
+			}
+		}
+
+		public override string getField(string key)
+		{
+			return _config == null || !_config.ContainsKey(key) ? string.Empty : _config[key];
+		}
+
+		public string getPath(ConfigEnum @enum, string file)
+		{
+			switch (@enum)
+			{
+				case ConfigEnum.DATA_PATH:
+					return Path.Combine(Application.dataPath, file);
+				case ConfigEnum.PERSISTENT_DATA_PATH:
+					return Path.Combine(Application.persistentDataPath, file);
+				case ConfigEnum.STREAM_ASSETS_PATH:
+					return Path.Combine(Application.streamingAssetsPath, file);
+				case ConfigEnum.TEMPORARY_CACHE_PATH:
+					return Path.Combine(Application.temporaryCachePath, file);
+				default:
+					// Any enum value not listed above is rejected.
+					throw new ArgumentNullException();
+			}
+			
+		}
+
+		~ConfigProperty()
+		{
+			_config.Clear();
+			_config = null;
+		}
+	}
+
+	/// <summary>
+	/// 暂时未实现
+	/// </summary>
+	public class TxtConfig : ConfigBase<string>
+	{
+	    public TxtConfig(){ }
+
+	    public override void load(string path)
+	    {
+	        throw new NotImplementedException();
+	    }
+
+	    public override string getField(string key)
+	    {
+	        throw new NotImplementedException();
+	    }
+	}
+}

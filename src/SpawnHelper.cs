@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public static class SpawnHelper
+{
+    public static int RandomItemMax;
+    public static int RandomBuffMax;
+    public static System.Collections.Generic.List<RandomBuffBase> RandomItems = new System.Collections.Generic.List<RandomBuffBase>();
+    public static System.Collections.Generic.List<RandomBuffBase> RandomBuffs = new System.Collections.Generic.List<RandomBuffBase>();
+    static bool mInit = false;
+    /// <summary>
+    /// Runs only once. It splits the random-buff table into items (Type 1) and buffs (Type 2) and
+    /// sums each group's weight, e.g. weights 3 and 5 give a max of 8.
+    /// </summary>
+    public static void Init()
+    {
+        if (mInit) return;
+        mInit = true;
+        for (int i = 0; i < RandomBuffBaseManager.Instance.GetAllItem().Length; i++)
+        {
+            var attrib = RandomBuffBaseManager.Instance.GetAllItem()[i];
+            if (attrib.Type == 1)
+            {
+                RandomItemMax += attrib.Random;
+                RandomItems.Add(attrib);
+            }
+            else if (attrib.Type == 2)
+            {
+                RandomBuffMax += attrib.Random;
+                RandomBuffs.Add(attrib);
+            }
+        }
+    }
+}
