@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine (UnityEngine.Application): the game's folders.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        /// <summary>The src folder: found upwards from the program's folder.</summary>
+        public static string dataPath = FindDataPath();
+        public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-persistent");
+        public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "game-cache");
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
+        private static string FindDataPath()
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string src = Path.Combine(dir.FullName, "src");
+                if (Directory.Exists(Path.Combine(src, "Resources")))
+                    return src;
+            }
+            return AppContext.BaseDirectory;
+        }
+    }
+}
