@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application): the game's folders.
+// Stand-in for the Unity engine (UnityEngine.Application): the game's folders, and Quit, which stops the frame loop.
 using System;
 using System.IO;
 
@@ -14,6 +14,12 @@ namespace UnityEngine
         public static string streamingAssetsPath
         {
             get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
+        /// <summary>Asks the frame loop to stop (OnApplicationQuit goes to the scripts at the end of the frame).</summary>
+        public static void Quit()
+        {
+            EngineLoop.QuitRequested = true;
         }
 
         private static string FindDataPath()

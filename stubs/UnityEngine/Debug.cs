@@ -18,9 +18,24 @@ namespace UnityEngine
             System.Console.WriteLine("Error: " + message);
         }
 
+        public static void LogException(System.Exception exception)
+        {
+            System.Console.WriteLine("Exception: " + exception);
+        }
+
         public static void LogFormat(string format, params object[] args)
         {
             Log(string.Format(format, args));
+        }
+
+        public static void LogWarningFormat(string format, params object[] args)
+        {
+            LogWarning(string.Format(format, args));
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            LogError(string.Format(format, args));
         }
     }
 }

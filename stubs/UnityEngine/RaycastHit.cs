@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine (UnityEngine.RaycastHit): where a ray met a collider.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public Vector3 normal;
+        public float distance;
+        public Collider collider;
+
+        public Transform transform
+        {
+            get { return collider == null ? null : collider.transform; }
+        }
+    }
+}
