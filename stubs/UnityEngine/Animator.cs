@@ -22,8 +22,8 @@ namespace UnityEngine
         public float speed = 1f;
 
         private RuntimeAnimatorController mController;
-        private AnimatorState[] mStates;
-        private float[] mTimes;
+        [System.NonSerialized] private AnimatorState[] mStates;
+        [System.NonSerialized] private float[] mTimes;
         private Dictionary<string, object> mParameters = new Dictionary<string, object>();
 
         public RuntimeAnimatorController runtimeAnimatorController

@@ -85,7 +85,7 @@ namespace UnityEngine
                     break;
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized)
+                    if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
                         continue;
                     if (!f.IsPublic && !stand && !f.IsDefined(typeof(SerializeField), false))
                         continue;

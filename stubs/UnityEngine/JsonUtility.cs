@@ -43,7 +43,7 @@ namespace UnityEngine
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 JsonElement v;
-                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && e.TryGetProperty(f.Name, out v))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && e.TryGetProperty(f.Name, out v))
                     f.SetValue(obj, Read(v, f.FieldType));
             }
             return obj;
