@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): loads what lies under src/Resources. A file
 // <path>.bytes or .txt is a TextAsset; <path>.prefab.json is a prefab built from its description
-// (PrefabLoader); anything else is a blank placeholder named after the path: a GameObject that makes
-// children and engine components on demand, or an empty object of the asked type (texture, sound ...).
+// (PrefabLoader); a missing TextAsset is null; anything else is a blank placeholder named after the path:
+// a GameObject that makes children and engine components on demand, or an empty object of the asked type
+// (texture, sound ...).
 // A path loads the same object each time, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -34,7 +35,7 @@ namespace UnityEngine
                 return ((GameObject)found).GetComponent(type);
             if (type.IsInstanceOfType(found))
                 return found;
-            if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+            if (type.IsAbstract || type == typeof(TextAsset) || type.GetConstructor(Type.EmptyTypes) == null)
                 return null;
             string key = type.FullName + ":" + path;
             Object placeholder;
