@@ -136,6 +136,5 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { mParameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
         public void SetTrigger(string name) { mParameters[name] = true; }
-        public void ResetTrigger(string name) { mParameters[name] = false; }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
             mFullName = layerName + "." + state.name;
             fullPathHash = Animator.StringToHash(mFullName);
             shortNameHash = Animator.StringToHash(state.name);
-            length = state.length;
             loop = state.loop;
             this.normalizedTime = normalizedTime;
         }
@@ -18,7 +17,6 @@ namespace UnityEngine
         public int fullPathHash { get; private set; }
         public int shortNameHash { get; private set; }
         public float normalizedTime { get; private set; }
-        public float length { get; private set; }
         public bool loop { get; private set; }
 
         /// <summary>Whether this is the state of that name (or "layer.state" path).</summary>

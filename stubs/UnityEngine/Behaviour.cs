@@ -27,11 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return mEnabled && mGameObject != null && mGameObject.activeInHierarchy; }
-        }
-
         /// <summary>Running in the scene: alive, enabled, on an active object.</summary>
         internal bool Running
         {

@@ -21,25 +21,9 @@ namespace UnityEngine
             set { if (mGameObject == null) base.name = value; else mGameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return mGameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(System.Type type)
-        {
-            return mGameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return mGameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -47,14 +31,9 @@ namespace UnityEngine
             return mGameObject.GetComponentInChildren<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return mGameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
-            return mGameObject.GetComponentsInChildren<T>();
+            return mGameObject.GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -67,24 +46,5 @@ namespace UnityEngine
             return mGameObject.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string methodName)
-        {
-            mGameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            mGameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, value, options);
-        }
     }
 }

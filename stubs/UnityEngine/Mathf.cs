@@ -10,18 +10,12 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Abs(float value) { return Math.Abs(value); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 
         public static float Clamp(float value, float min, float max)
         {
@@ -38,11 +32,6 @@ namespace UnityEngine
             return Clamp(value, 0f, 1f);
         }
 
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
-
         public static float InverseLerp(float a, float b, float value)
         {
             return a != b ? Clamp01((value - a) / (b - a)) : 0f;
@@ -54,9 +43,5 @@ namespace UnityEngine
             return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1E-44f * 8f);
-        }
     }
 }

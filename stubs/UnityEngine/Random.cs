@@ -17,9 +17,5 @@ namespace UnityEngine
             return min + (float)sRandom.NextDouble() * (max - min);
         }
 
-        public static float value
-        {
-            get { return (float)sRandom.NextDouble(); }
-        }
     }
 }

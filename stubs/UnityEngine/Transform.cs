@@ -147,26 +147,10 @@ namespace UnityEngine
 
         public void SetAsFirstSibling()
         {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
             if (mParent == null)
                 return;
-            List<Transform> list = mParent.mChildren;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public int GetSiblingIndex()
-        {
-            return mParent == null ? 0 : mParent.mChildren.IndexOf(this);
+            mParent.mChildren.Remove(this);
+            mParent.mChildren.Insert(0, this);
         }
 
         /// <summary>The descendant at a path of child names ("a/b/c"); a blank placeholder makes missing ones.</summary>
@@ -193,12 +177,5 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.mParent)
-                if (t == parent)
-                    return true;
-            return false;
-        }
     }
 }
