@@ -2,6 +2,7 @@
 // One frame: Time advances by Time.fixedDeltaTime; a scene load asked for finishes; Start (pending);
 // FixedUpdate, then physics (Rigidbody velocity, trigger messages); Update; InvokeRepeating calls;
 // coroutines; Animators; LateUpdate; end-of-frame coroutines; then the objects destroyed in the frame end.
+// After Application.Quit the scripts get OnApplicationQuit once, and frames do nothing more.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -26,7 +27,10 @@ namespace UnityEngine
         public static void Frame()
         {
             if (QuitRequested)
+            {
+                SendQuit();
                 return;
+            }
             Time.Step();
             Input.Step();
             while (sLoads.Count > 0)
@@ -79,18 +83,28 @@ namespace UnityEngine
                     DestroyNow(d.obj);
                 }
             }
-            if (QuitRequested && !sQuitDone)
-            {
-                sQuitDone = true;
-                foreach (MonoBehaviour b in Scripts())
-                    Messages.Call(b, "OnApplicationQuit");
-            }
+            if (QuitRequested)
+                SendQuit();
+        }
+
+        /// <summary>OnApplicationQuit to every script, once after Application.Quit.</summary>
+        private static void SendQuit()
+        {
+            if (sQuitDone)
+                return;
+            sQuitDone = true;
+            foreach (MonoBehaviour b in Scripts())
+                Messages.Call(b, "OnApplicationQuit");
         }
 
         public static void Run(int frames)
         {
-            for (int i = 0; i < frames && !QuitRequested; i++)
+            for (int i = 0; i < frames; i++)
+            {
                 Frame();
+                if (QuitRequested)
+                    break;
+            }
         }
 
         /// <summary>Frames until done() (sleeping 1 ms a frame, so socket replies can arrive); false on timeout.</summary>
@@ -100,9 +114,9 @@ namespace UnityEngine
             {
                 if (done())
                     return true;
-                if (QuitRequested)
-                    return false;
                 Frame();
+                if (QuitRequested)
+                    return done();
                 System.Threading.Thread.Sleep(1);
             }
             return done();
