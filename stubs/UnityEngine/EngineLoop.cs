@@ -194,14 +194,14 @@ namespace UnityEngine
                 foreach (Component c in go.mComponents.ToArray())
                     EndComponent(c);
                 if (go.transform.mParent != null)
-                    go.transform.mParent.mChildren.Remove(go.transform);
+                    Object.RemoveRef(go.transform.mParent.mChildren, go.transform);
                 go.mDestroyed = true;
                 GameObject.Forget(go);
             }
             else if (comp != null)
             {
                 EndComponent(comp);
-                comp.gameObject.mComponents.Remove(comp);
+                Object.RemoveRef(comp.gameObject.mComponents, comp);
             }
             else
             {

@@ -20,10 +20,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }
@@ -219,7 +215,7 @@ namespace UnityEngine
 
         internal static void Forget(GameObject go)
         {
-            sScene.Remove(go);
+            RemoveRef(sScene, go);
         }
 
         internal static void ClearScene()

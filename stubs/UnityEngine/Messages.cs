@@ -10,14 +10,13 @@ namespace UnityEngine
     internal static class Messages
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        private static Dictionary<string, MethodInfo[]> sCache = new Dictionary<string, MethodInfo[]>();
+        private static Dictionary<(Type, string), MethodInfo[]> sCache = new Dictionary<(Type, string), MethodInfo[]>();
 
         /// <summary>The methods of that name on the script's class and its bases, nearest first.</summary>
         private static MethodInfo[] Find(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
             MethodInfo[] found;
-            if (!sCache.TryGetValue(key, out found))
+            if (!sCache.TryGetValue((type, name), out found))
             {
                 List<MethodInfo> list = new List<MethodInfo>();
                 for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -25,7 +24,7 @@ namespace UnityEngine
                         if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
                             list.Add(m);
                 found = list.ToArray();
-                sCache[key] = found;
+                sCache[(type, name)] = found;
             }
             return found;
         }

@@ -38,6 +38,14 @@ namespace UnityEngine
             return ReferenceEquals(o, null) || o.mDestroyed;
         }
 
+        /// <summary>Removes this very item (List.Remove would take any destroyed one: they all equal null).</summary>
+        internal static void RemoveRef<T>(List<T> list, T item) where T : Object
+        {
+            int i = list.FindIndex(x => ReferenceEquals(x, item));
+            if (i >= 0)
+                list.RemoveAt(i);
+        }
+
         public static bool operator ==(Object x, Object y)
         {
             bool xn = IsNull(x), yn = IsNull(y);

@@ -56,7 +56,7 @@ namespace UnityEngine
             Vector3 scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             if (mParent != null)
-                mParent.mChildren.Remove(this);
+                RemoveRef(mParent.mChildren, this);
             mParent = parent;
             if (parent != null)
                 parent.mChildren.Add(this);
@@ -149,7 +149,7 @@ namespace UnityEngine
         {
             if (mParent == null)
                 return;
-            mParent.mChildren.Remove(this);
+            RemoveRef(mParent.mChildren, this);
             mParent.mChildren.Insert(0, this);
         }
 
