@@ -78,10 +78,18 @@ namespace UnityEngine
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name);
-                if (t == null)
-                    foreach (Type c in a.GetTypes())
-                        if (c.Name == name && typeof(Component).IsAssignableFrom(c))
-                            t = c;
+                Type[] types;
+                try
+                {
+                    types = a.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                foreach (Type c in types)
+                    if (t == null && c != null && c.Name == name && typeof(Component).IsAssignableFrom(c))
+                        t = c;
                 if (t != null && typeof(Component).IsAssignableFrom(t))
                     found = t;
             }
