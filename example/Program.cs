@@ -1,0 +1,86 @@
+// The start: hosts the game server stand-in on 127.0.0.1:4001 (unless one already listens there), boots the game
+// and runs frames, reading one command a line from standard input (README lists them).
+using System;
+using System.Globalization;
+using System.Net.Sockets;
+using UnityEngine;
+
+public static class Example
+{
+    public static void Main(string[] args)
+    {
+        GameServer server = null;
+        try
+        {
+            server = new GameServer();
+            server.Start(4001);
+        }
+        catch (SocketException)
+        {
+            server = null;
+            Console.WriteLine("a game server already listens on 4001");
+        }
+        GameBoot.Start(args.Length > 1 && args[0] == "--streaming-assets" ? args[1] : null);
+        EngineLoop.Run(50);
+
+        string line;
+        while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                continue;
+            try
+            {
+                Run(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("? " + line + ": " + e.Message);
+            }
+        }
+        if (server != null)
+            server.Stop();
+    }
+
+    private static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "frames":
+                EngineLoop.Run(int.Parse(words[1]));
+                break;
+            case "wait":
+                // frames until a window is open, as a player waits for the screen
+                EngineLoop.RunUntil(() => GameBoot.Window(words[1]) != null, 1000);
+                break;
+            case "type":
+                GameBoot.Type(words[1], words[2], words.Length > 3 ? words[3] : string.Empty);
+                break;
+            case "click":
+                GameBoot.Click(words[1], words[2], words.Length > 3 ? words[3] : null);
+                break;
+            case "press":
+            case "drag":
+            case "release":
+                string[] point = words.Length > 2 ? words[2].Split(',') : new string[] { "0", "0" };
+                GameBoot.Touch(words[1], words[0], float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture));
+                break;
+            case "key":
+                Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words.Length < 3 || words[2] == "down");
+                break;
+            case "join":
+                // another client joins the current TNet channel (see README)
+                TNet.TNManager.JoinOtherClient(words.Length > 1 ? words[1] : "Other");
+                break;
+            case "show":
+                Console.Write(GameBoot.Show());
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("? " + words[0]);
+                break;
+        }
+    }
+}
