@@ -165,7 +165,7 @@ public class BaseLevel : MonoBehaviour
     [RCC]
     static GameObject RCCInstantiatePlayer(GameObject prefab)
     {
-        GameObject player = UnityTools.Instantiate(prefab);
+        GameObject player = TNet.UnityTools.Instantiate(prefab);
         return player;
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 
 using DG.Tweening;
-using TNet;
+using TNManager = TNet.TNManager;
 using UnityEngine;
 
 /// <summary>

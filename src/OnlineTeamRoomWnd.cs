@@ -224,7 +224,7 @@ public class OnlineTeamRoomWnd : BaseWindow
     /// Creates one roster cell for a player; nothing is added when the profile is missing or the
     /// team is None.
     /// </summary>
-    private void AddPlayer(Player player)
+    private void AddPlayer(TNet.Player player)
     {
         var playerData = player.Get<byte[]>("PlayerData");
         if (playerData == null)

@@ -114,7 +114,7 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
         mGrid.Reposition();
     }
 
-    private void AddPlayer(Player player)
+    private void AddPlayer(TNet.Player player)
     {
         var playerData = player.Get<byte[]>("PlayerData");
         if (playerData == null)
