@@ -168,7 +168,8 @@ namespace TNet
                 SendSaved(o, ch, s);
         }
 
-        /// <summary>An RFC to the other players of the channel; a "Saved" one replaces the last of that name.</summary>
+        /// <summary>An RFC to the other players of the channel (an "All" one has run in the sender already); a "Saved"
+        /// one replaces the last of that name.</summary>
         public void Send(GameClient c, uint uid, string func, Target target, object[] args)
         {
             Channel ch = c.channel;

@@ -33,16 +33,19 @@ namespace TNet
             get { return TNManager.GetPlayer(mOwnerID); }
         }
 
-        /// <summary>Out of a channel there are no other clients, so nothing is sent.</summary>
+        /// <summary>For All the RFC runs here at once; the others of the channel get it through the server (out of a
+        /// channel there are none).</summary>
         public void Send(string rfcName, Target target, params object[] objs)
         {
+            if (target == Target.All)
+                Call(rfcName, objs);
             if (TNManager.isInChannel)
                 TNManager.client.Send(mUID, rfcName, target, objs);
         }
 
         internal void Call(string func, object[] args)
         {
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
                 foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (m.Name == func && m.IsDefined(typeof(RFC), true))
                         m.Invoke(mb, args);
