@@ -118,7 +118,7 @@ namespace TNet
         /// <summary>Called by the server: a packet for this client, about the channel (-1: none).</summary>
         internal void Post(int channelID, Action handle)
         {
-            mIn.Enqueue((channelID, TNManager.frame, Time.realtimeSinceStartup, handle));
+            mIn.Enqueue((channelID, Time.frameCount, Time.realtimeSinceStartup, handle));
         }
 
         /// <summary>Handles, in order, the packets sent before this frame, stopping at one about a channel in
@@ -128,7 +128,7 @@ namespace TNet
             while (mIn.Count > 0)
             {
                 var p = mIn.Peek();
-                if (p.frame >= TNManager.frame || (held != null && held.Contains(p.channelID)))
+                if (p.frame >= Time.frameCount || (held != null && held.Contains(p.channelID)))
                     break;
                 mIn.Dequeue();
                 ping = (int)((Time.realtimeSinceStartup - p.time) * 1000f);

@@ -15,8 +15,6 @@ namespace TNet
         private static System.Collections.Generic.Dictionary<string, MethodInfo> sRCCs = new System.Collections.Generic.Dictionary<string, MethodInfo>();
         /// <summary>Uids of objects made while not in a channel count down from the top, apart from the server's.</summary>
         private static uint sLocalUID = uint.MaxValue;
-        /// <summary>Counts the frames (at LateUpdate), so that a packet is handled on a later frame than it was sent.</summary>
-        internal static int frame;
 
         /// <summary>The channels whose level is loading: their packets wait.</summary>
         public List<int> mLoadingLevel = new List<int>();
@@ -204,9 +202,8 @@ namespace TNet
                     foreach (Type t in a.GetTypes())
                         foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             if (m.Name == name && m.IsDefined(typeof(RCC), false))
-                                found = m;
-            sRCCs[name] = found;
-            return found;
+                                return sRCCs[name] = m;
+            return null;
         }
 
         private static void CallRFC(uint uid, string func, object[] args)
@@ -252,11 +249,6 @@ namespace TNet
         {
             foreach (GameClient c in GameServer.instance.clients.ToArray())
                 c.ProcessPackets(c == sClient ? mLoadingLevel : null);
-        }
-
-        private void LateUpdate()
-        {
-            ++frame;
         }
 
         /// <summary>The end of the client (a fresh start for the next): the server, the connection and the event
