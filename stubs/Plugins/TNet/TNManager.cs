@@ -183,6 +183,11 @@ namespace TNet
             pars[0] = prefab;
             args.CopyTo(pars, 1);
             GameObject go = rcc.Invoke(null, pars) as GameObject;
+            if (template != null)
+            {
+                template.uid = 0;
+                template.ownerID = 0;
+            }
             if (go == null)
                 return;
             TNObject tno = go.GetComponent<TNObject>();
