@@ -276,7 +276,7 @@ public class InGameMainWnd : BaseWindow
     {
         // Picks uniformly from the name table; Random.Range with int arguments excludes the upper
         // bound, so the index stays in range.
-        RandomNameItem item = Singleton<RandomNameManager>.Instance.GetAllItem()[UnityEngine.Random.Range(0, Singleton<RandomNameManager>.Instance.GetAllItem().Length)];
+        RandomName item = Singleton<RandomNameManager>.Instance.GetAllItem()[UnityEngine.Random.Range(0, Singleton<RandomNameManager>.Instance.GetAllItem().Length)];
         string name = item.Name;
 
         GlobalScript.ShowLoadingStart();

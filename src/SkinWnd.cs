@@ -101,11 +101,11 @@ public class SkinWnd : BaseWindow {
                     UILabel labelGem = UnityTools.GetComponent<UILabel>(buttonBuy, "LabelGem");
                     // The label is chosen by money type. Any other type leaves both labels as they
                     // were in the template.
-                    if (shopGoods.Price.MoneyType == (int)EMoneyType.Gold) {
+                    if (shopGoods.Price.MoneyType == (int)EMoneyType.EM_Gold) {
                         UnityTools.SetActive(labelGold, true);
                         UnityTools.SetActive(labelGem, false);
                         labelGold.text = shopGoods.Price.MoneyNum.ToString();
-                    } else if (shopGoods.Price.MoneyType == (int)EMoneyType.Gem) {
+                    } else if (shopGoods.Price.MoneyType == (int)EMoneyType.EM_Gem) {
                         UnityTools.SetActive(labelGold, false);
                         UnityTools.SetActive(labelGem, true);
                         labelGem.text = shopGoods.Price.MoneyNum.ToString();

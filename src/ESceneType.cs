@@ -1,0 +1,36 @@
+/// <summary>
+/// 场景类型, the LevelSetup.Type column. The fight windows test Type 4 and 6 by number, so the
+/// values stay fixed.
+/// </summary>
+public enum ESceneType
+{
+    None = 0,
+    /// <summary>
+    /// 启动
+    /// </summary>
+    STARTUP = 1,
+    /// <summary>
+    /// 登录
+    /// </summary>
+    LOGIN = 2,
+    /// <summary>
+    /// 主城
+    /// </summary>
+    MAIN = 3,
+    /// <summary>
+    /// 在线乱斗
+    /// </summary>
+    OnlineTurbulence = 4,
+    /// <summary>
+    /// 在线限时
+    /// </summary>
+    OnlineTimeLimit = 5,
+    /// <summary>
+    /// 离线练习
+    /// </summary>
+    OfflinePractice = 6,
+    /// <summary>
+    /// 在线组队
+    /// </summary>
+    OnlineTeam = 7,
+}
