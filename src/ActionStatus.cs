@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Tracks animator progress for one unit and fires action events and attack hits whose trigger
@@ -258,9 +259,9 @@ public class ActionStatus
     private void PlayEffect(Data.EventPlayEffect data)
     {
         int random = UnityEngine.Random.Range(0, 100);
-        // Range gives 0..99. The effect plays only when the roll exceeds Chance, so Chance 30
-        // plays on rolls 31..99.
-        if (random - data.Chance <= 0)
+        // Range gives 0..99. The effect plays only when the roll is below Chance, so Chance 30
+        // plays on rolls 0..29.
+        if (random >= data.Chance)
         {
             return;
         }

@@ -69,7 +69,7 @@ public class Item : ICommand
             return null;
         }
 
-        if (ItemBase.MainType != (int)EItemMainType.EQUIP)
+        if (ItemBase.MainType != (int)ItemMainType.IMT_Equip)
         {
             return null;
         }

@@ -95,7 +95,7 @@ public class MathUtility
 				self.AddHP(factorVampire);
 
 				// 播放恢复特效
-				GameObject fx = PoolPrefabHelper.SpawnPrefab("FX_XiXue", self.Transform.position, self.Transform.rotation, self.Transform);
+				Transform fx = PoolPrefabHelper.SpawnPrefab("FX_XiXue", self.Transform.position, self.Transform.rotation, self.Transform);
 				PoolPrefabHelper.DespawnPrefab(fx, 3);
 
 				// 弹出恢复伤害
@@ -154,7 +154,7 @@ public class MathUtility
 			}
 
 			// 判断玩家是否拥有
-			if (Singleton<UnitManager>.Instance.LocalPlayer.ContainsSkill(sb.ID) && Singleton<UnitManager>.Instance.LocalPlayer.SkillPackage.Items[sb.ID].Level >= sb.Level)
+			if (player.ContainsSkill(sb.ID) && player.SkillPackage.Items[sb.ID].Level >= sb.Level)
 			{
 				continue;
 			}

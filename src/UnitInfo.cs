@@ -207,7 +207,7 @@ public class UnitInfo : MonoBehaviour
     public void RPCKiller(int unitID, int level, string name)
     {
         if (Unit != null && Unit.IsMine)
-            Unit.AddKillerUnit(UnitID, Level, name);
+            Unit.AddKillerUnit(unitID, level, name);
     }
 
     [RFC]

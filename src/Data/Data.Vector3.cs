@@ -13,6 +13,10 @@ namespace Data
         private int mY;
         private int mZ;
 
+        public Vector3()
+        {
+        }
+
         public Vector3(int x, int y, int z)
         {
             mX = x;
