@@ -154,8 +154,8 @@ public class LocalPlayer : Player
 
     /// <summary>
     /// Runs in the stick's direction, turned by the camera's yaw, at MOVE_SPEED thousandths of a
-    /// unit per second (full deflection); turns at ROTATION_SPEED degrees per second while not
-    /// attacking.
+    /// unit per second (full deflection); turns at ROTATION_SPEED thousandths of a degree per second
+    /// while not attacking.
     /// </summary>
     private void UpdateMove(float deltaTime)
     {
@@ -174,7 +174,7 @@ public class LocalPlayer : Player
             {
                 float yaw = mTransform.eulerAngles.y;
                 float delta = ((Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg - yaw) % 360f + 540f) % 360f - 180f;
-                float step = GetAttrib(EPA.ROTATION_SPEED) * deltaTime;
+                float step = GetAttrib(EPA.ROTATION_SPEED) * 0.001f * deltaTime;
                 mTransform.rotation = Quaternion.Euler(0f, yaw + System.Math.Max(-step, System.Math.Min(step, delta)), 0f);
             }
             localVelocity = mTransform.InverseTransformDirection(direction) * deflection;

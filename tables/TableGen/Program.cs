@@ -1,12 +1,15 @@
 // Writes the game's data files from their JSON sources:
 // tables/Table/<Row>.json (an array of rows) becomes src/Resources/Table/<Row>.bytes, a protobuf List<Row>;
 // any other tables/<path>.json is one object whose "$type" names its class, and becomes src/Resources/<path>.bytes.
+// A member of an abstract [ProtoInclude] type names its subtype by "$type" (first); enums may be written by name.
 // Run: dotnet run --project tables/TableGen
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
 
 public static class Program
 {
@@ -14,6 +17,8 @@ public static class Program
     {
         string root = Path.GetFullPath(Path.Combine(UnityEngine.Application.dataPath, "..", "tables"));
         JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        options.Converters.Add(new JsonStringEnumConverter());
+        options.TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { AddSubtypes } };
         foreach (string file in Directory.GetFiles(root, "*.json", SearchOption.AllDirectories))
         {
             string relative = Path.GetRelativePath(root, file);
@@ -36,6 +41,18 @@ public static class Program
             using (FileStream stream = File.Create(output))
                 ProtoBuf.Meta.RuntimeTypeModel.Default.Serialize(stream, value);
             Console.WriteLine(relative + " -> " + Path.GetRelativePath(UnityEngine.Application.dataPath, output));
+        }
+    }
+
+    private static void AddSubtypes(JsonTypeInfo info)
+    {
+        if (!info.Type.IsAbstract)
+            return;
+        foreach (ProtoBuf.ProtoIncludeAttribute include in info.Type.GetCustomAttributes(typeof(ProtoBuf.ProtoIncludeAttribute), false))
+        {
+            if (info.PolymorphismOptions == null)
+                info.PolymorphismOptions = new JsonPolymorphismOptions();
+            info.PolymorphismOptions.DerivedTypes.Add(new JsonDerivedType(include.KnownType, include.KnownType.Name));
         }
     }
 
