@@ -67,7 +67,7 @@ public class SkinWnd : BaseWindow {
             labelSkillDesc.text = itemBase.Desc.Replace(@"\n","\n");
             textureIcon.mainTexture = Resources.Load<Texture>(itemBase.Icon);
             // The fragment marker shows only for SpecialItem entries.
-            UnityTools.SetActive(spriteFragment, itemBase.MainType == (int)EMainType.SpecialItem);
+            UnityTools.SetActive(spriteFragment, itemBase.MainType == (int)ItemMainType.IMT_Special);
             if (itemBase.ActiveSkill >0) {
                 UnityTools.SetActive(spriteIcon, true);
                 BuffBase buffBase = Singleton<BuffBaseManager>.Instance.GetItem(itemBase.ActiveSkill);
@@ -81,7 +81,7 @@ public class SkinWnd : BaseWindow {
             // SpecialItem entries always take the buy or build branch, even when owned, so they
             // never get equip buttons. Expend is checked before Price, so an entry with both shows
             // only the build button.
-            if (item == null || itemBase.MainType == (int)EMainType.SpecialItem) {
+            if (item == null || itemBase.MainType == (int)ItemMainType.IMT_Special) {
                 if (shopGoods.Expend != null) {
                     UnityTools.SetActive(buttonUnEquip, false);
                     UnityTools.SetActive(buttonEquip, false);
