@@ -22,8 +22,8 @@ namespace UnityEngine
         public float speed = 1f;
 
         private RuntimeAnimatorController mController;
-        private AnimatorState[] mStates;
-        private float[] mTimes;
+        [System.NonSerialized] private AnimatorState[] mStates;
+        [System.NonSerialized] private float[] mTimes;
         private Dictionary<string, object> mParameters = new Dictionary<string, object>();
 
         public RuntimeAnimatorController runtimeAnimatorController
@@ -136,6 +136,5 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { mParameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
         public void SetTrigger(string name) { mParameters[name] = true; }
-        public void ResetTrigger(string name) { mParameters[name] = false; }
     }
 }
