@@ -9,7 +9,7 @@ public class TableTests
         Assert.Equal(2002, goods.ItemId);
         Assert.Equal(60, goods.Price.MoneyNum);
         Assert.Equal(1100, Singleton<PlayerAttribManager>.Instance.GetItem(1000, 2).HPMax);
-        Assert.Equal(3, Singleton<ShopGoodsManager>.Instance.GetAllItem().Length);
+        Assert.Equal(5, Singleton<ShopGoodsManager>.Instance.GetAllItem().Length);
         Assert.Null(Singleton<ShopGoodsManager>.Instance.GetItem(1, 2));
         Assert.Null(Singleton<PlayerAttribManager>.Instance.GetItem(1000, 0));
     }
