@@ -339,14 +339,11 @@ public class LocalPlayer : Player
         mKillerHightHeroCount.Add(level);
 
         byte[] killerTip = GlobalScript.Serialize<KillerData>(new KillerData(mPlayerData.Name, name));
+        mUnitInfo.RPCKillerTip(killerTip);
         if (Online)
         {
             mTNObject.Send("RPCAddKillerUnit", TNet.Target.OthersSaved, KillerCount);
-            mTNObject.Send("RPCKillerTip", TNet.Target.All, killerTip);
-        }
-        else
-        {
-            mUnitInfo.RPCKillerTip(killerTip);
+            mTNObject.Send("RPCKillerTip", TNet.Target.Others, killerTip);
         }
     }
 
@@ -394,7 +391,7 @@ public class LocalPlayer : Player
     }
 
     /// <summary>
-    /// Online the kill is credited by the attacker's owner (RPCKiller checks IsMine).
+    /// Online the kill is credited by the attacker's owner, another client (RPCKiller checks IsMine).
     /// </summary>
     public override void OnDead()
     {
@@ -405,7 +402,7 @@ public class LocalPlayer : Player
 
         if (Online && mAttackerUnit != null && mAttackerUnit.TNObject != null)
         {
-            mAttackerUnit.TNObject.Send("RPCKiller", TNet.Target.All, UnitID, Level, mPlayerData.Name);
+            mAttackerUnit.TNObject.Send("RPCKiller", TNet.Target.Others, UnitID, Level, mPlayerData.Name);
         }
 
         base.OnDead();
