@@ -682,8 +682,8 @@ public class GameServer
     #region wire
 
     /// <summary>
-    /// The game's protocol classes, read without their constructors: several commands have only constructors
-    /// with parameters, and the client sets everything they would set.
+    /// The game's protocol classes; commands that have only constructors with parameters are read without a
+    /// constructor (so RequestRankDataListCmd.per_page, left off the wire at its default 10, reads as 0).
     /// </summary>
     private static RuntimeTypeModel CreateModel()
     {
