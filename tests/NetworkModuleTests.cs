@@ -148,6 +148,23 @@ public class NetworkModuleTests : IDisposable
     }
 
     [Fact]
+    public void BuildingASkinUsesUpItsFragments()
+    {
+        SignUp("fay");
+        Package backPack = Singleton<PlayerDataManager>.Instance.BackPack;
+
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 0, 1)).Key);
+        Assert.Equal("材料不足", Request<Response>(new RequestBuyShopItemCmd(3, 1, 1)).Key);
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 0, 1)).Key);
+        Assert.Equal(10, backPack.FindItemCountWaitBase(3001));
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 1, 1)).Key);
+
+        Assert.Null(backPack.FindItemWaitBase(3001));
+        Assert.Equal(1, backPack.FindItemCountWaitBase(2001));
+        Assert.Equal(800, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gold);
+    }
+
+    [Fact]
     public void ABattleGivesItsRewardCountsForTheRankingAndFinishesTasksToClaim()
     {
         uint accid = SignUp("frank").Accid;
