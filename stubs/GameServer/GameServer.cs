@@ -84,19 +84,21 @@ public class GameServer
 
     private void Accept()
     {
-        try
+        while (true)
         {
-            while (true)
+            TcpClient client;
+            try
             {
-                Session session = new Session(this, mListener.AcceptTcpClient(), Model);
-                lock (mLock)
-                    mSessions.Add(session);
-                session.Start();
+                client = mListener.AcceptTcpClient();
             }
-        }
-        catch (SocketException)
-        {
-            // stopped
+            catch (Exception)
+            {
+                return; // stopped
+            }
+            Session session = new Session(this, client, Model);
+            lock (mLock)
+                mSessions.Add(session);
+            session.Start();
         }
     }
 
@@ -335,24 +337,25 @@ public class GameServer
         ItemBase itemBase = goods == null ? null : Singleton<ItemBaseManager>.Instance.GetItem(goods.ItemId);
         if (itemBase == null || cmd.count <= 0 || (goods.Expend == null && goods.Price == null))
             return NoGoods;
+        int number = checked(Math.Max(goods.Itemnum, 1) * cmd.count);
         Package backPack = account.Data.Packages.BackPack;
         if (itemBase.MainType == (int)ItemMainType.IMT_Equip && (cmd.count > 1 || backPack.FindItemWaitBase(itemBase.ID) != null))
             return Owned;
 
         if (goods.Expend != null)
         {
-            int need = goods.Expend.ItemNum * cmd.count;
+            int need = checked(goods.Expend.ItemNum * cmd.count);
             if (backPack.FindItemCountWaitBase(goods.Expend.ItemId) < need)
                 return NoItems;
             RemoveItems(account, goods.Expend.ItemId, need);
         }
         else
         {
-            string error = Pay(account, goods.Price.MoneyType, goods.Price.MoneyNum * cmd.count);
+            string error = Pay(account, goods.Price.MoneyType, checked(goods.Price.MoneyNum * cmd.count));
             if (error != null)
                 return error;
         }
-        AddItem(account, goods.ItemId, Math.Max(goods.Itemnum, 1) * cmd.count);
+        AddItem(account, goods.ItemId, number);
         return null;
     }
 
