@@ -15,7 +15,8 @@ public static class GameBoot
     public static void Start(string streamingAssets = null)
     {
         EngineLoop.Reset();
-        Application.streamingAssetsPath = streamingAssets ?? System.IO.Path.Combine(Application.dataPath, "StreamingAssets");
+        if (streamingAssets != null)
+            Application.streamingAssetsPath = streamingAssets;
 
         GameObject main = new GameObject("MainScript");
         main.AddComponent<AudioSource>();
@@ -51,6 +52,16 @@ public static class GameBoot
         return windows;
     }
 
+    /// <summary>Frames until the window is open and the loading overlay has gone, as a player waits for the screen.</summary>
+    public static bool Wait(string name, int maxFrames = 3000)
+    {
+        if (!EngineLoop.RunUntil(() => Window(name) != null && Window("EmptyForLoadingWnd") == null, maxFrames))
+            return false;
+        // the frame that shows it (its Start runs before)
+        EngineLoop.Frame();
+        return true;
+    }
+
     public static BaseWindow Window(string name)
     {
         foreach (BaseWindow window in Windows())
@@ -73,17 +84,23 @@ public static class GameBoot
                 if (!string.IsNullOrEmpty(label.text))
                     text.Append(" " + label.name + "=" + label.text);
             }
+            foreach (UIInput input in window.GetComponentsInChildren<UIInput>())
+            {
+                if (!string.IsNullOrEmpty(input.value))
+                    text.Append(" " + input.name + "=" + input.value);
+            }
             text.AppendLine();
         }
         return text.ToString();
     }
 
-    /// <summary>Types text into an input under an open window, as a player would, and submits it.</summary>
-    public static void Type(string window, string path, string value)
+    /// <summary>Types text into an input under an open window, as a player would; submit ends it with the return key.</summary>
+    public static void Type(string window, string path, string value, bool submit)
     {
         UIInput input = Window(window).transform.Find(path).GetComponent<UIInput>();
         input.value = value;
-        input.Submit();
+        if (submit)
+            input.Submit();
     }
 
     /// <summary>A click: the button's message reaches the window, with the button as sender where it takes one.</summary>
@@ -96,10 +113,10 @@ public static class GameBoot
         info.Invoke(target, args);
     }
 
-    /// <summary>A touch on a control (a joystick or a button) at a screen point: press, drag to, release.</summary>
-    public static void Touch(string path, string phase, float x, float y)
+    /// <summary>A touch on a control (a joystick or a button) of an open window at a screen point: press, drag to, release.</summary>
+    public static void Touch(string window, string path, string phase, float x, float y)
     {
-        GameObject control = GameObject.Find(path);
+        GameObject control = Window(window).transform.Find(path).gameObject;
         Vector2 last = UICamera.lastEventPosition;
         UICamera.lastEventPosition = new Vector2(x, y);
         if (phase == "press")

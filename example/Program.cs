@@ -47,14 +47,19 @@ public static class Example
         switch (words[0])
         {
             case "frames":
-                EngineLoop.Run(int.Parse(words[1]));
+                // a millisecond a frame lets the servers' answers in, as frames in real time would
+                for (int i = int.Parse(words[1]); i > 0 && !EngineLoop.QuitRequested; i--)
+                {
+                    EngineLoop.Frame();
+                    System.Threading.Thread.Sleep(1);
+                }
                 break;
             case "wait":
-                // frames until a window is open, as a player waits for the screen
-                EngineLoop.RunUntil(() => GameBoot.Window(words[1]) != null, 1000);
+                GameBoot.Wait(words[1]);
                 break;
             case "type":
-                GameBoot.Type(words[1], words[2], words.Length > 3 ? words[3] : string.Empty);
+            case "submit":
+                GameBoot.Type(words[1], words[2], words.Length > 3 ? words[3] : string.Empty, words[0] == "submit");
                 break;
             case "click":
                 GameBoot.Click(words[1], words[2], words.Length > 3 ? words[3] : null);
@@ -62,15 +67,18 @@ public static class Example
             case "press":
             case "drag":
             case "release":
-                string[] point = words.Length > 2 ? words[2].Split(',') : new string[] { "0", "0" };
-                GameBoot.Touch(words[1], words[0], float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture));
+                string[] point = words.Length > 3 ? words[3].Split(',') : new string[] { "0", "0" };
+                GameBoot.Touch(words[1], words[2], words[0], float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture));
                 break;
             case "key":
                 Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words.Length < 3 || words[2] == "down");
                 break;
             case "join":
-                // another client joins the current TNet channel (see README)
-                TNet.TNManager.JoinOtherClient(words.Length > 1 ? words[1] : "Other");
+                // another client joins the current TNet channel as a player named words[1]
+                TNet.GameClient other = new TNet.GameClient();
+                other.Connect();
+                other.JoinChannel(TNet.TNManager.lastChannelID, null, false);
+                other.SetPlayerData("PlayerData", GlobalScript.Serialize(new PlayerData { Name = words.Length > 1 ? words[1] : "Other" }));
                 break;
             case "show":
                 Console.Write(GameBoot.Show());

@@ -11,10 +11,8 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-persistent");
         public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "game-cache");
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(dataPath, "StreamingAssets"); }
-        }
+        /// <summary>src/StreamingAssets, or the folder of another build's streaming assets.</summary>
+        public static string streamingAssetsPath = Path.Combine(dataPath, "StreamingAssets");
 
         /// <summary>Asks the frame loop to stop (OnApplicationQuit goes to the scripts at the end of the frame).</summary>
         public static void Quit()

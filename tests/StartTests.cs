@@ -1,0 +1,63 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start: boot to the login window, register and log in to the lobby, refused logins.
+/// </summary>
+public class StartTests : IDisposable
+{
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+    }
+
+    private static string Label(BaseWindow window, string path)
+    {
+        return window.transform.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void BootOpensTheLoginWindow()
+    {
+        GameStart.Boot();
+        GameStart.Wait<LoginWnd>();
+        Assert.True(NetworkModule.Instance.Connected);
+    }
+
+    [Fact]
+    public void RegisterReachesTheLobbyAndTheSameLoginWorksAfterARestart()
+    {
+        InGameMainWnd lobby = GameStart.SignUp("starter");
+        // a new player is given a random name, which the lobby shows
+        EngineLoop.RunUntil(() => !string.IsNullOrEmpty(Singleton<PlayerDataManager>.Instance.Data.Name), 1000);
+        string name = Singleton<PlayerDataManager>.Instance.Data.Name;
+        Assert.Equal(name, lobby.transform.Find("AnchorBottom/InputName").GetComponent<UIInput>().value);
+        Assert.Equal("1000", Label(lobby, "AnchorTopLeft/ButtonGold/LabelGold"));
+        Assert.Equal("100", Label(lobby, "AnchorTopLeft/ButtonGem/LabelGem"));
+
+        GameStart.Boot();
+        GameStart.Wait<LoginWnd>();
+        GameBoot.Type("LoginWnd", "AnchorCenter/InputPassword", "secret", false);
+        GameBoot.Click("LoginWnd", "OnClickButtonLogin");
+        GameStart.Wait<InGameMainWnd>();
+        Assert.Equal(name, Singleton<PlayerDataManager>.Instance.Data.Name);
+    }
+
+    [Fact]
+    public void RefusedLoginsShowTheirMessage()
+    {
+        GameStart.SignUp("refused");
+        GameStart.Boot();
+        GameStart.Wait<LoginWnd>();
+        GameBoot.Type("LoginWnd", "AnchorCenter/InputPassword", "", false);
+        GameBoot.Click("LoginWnd", "OnClickButtonLogin");
+        Assert.Equal("用户名或密码不能为空", Label(GameStart.Wait<MessageWnd>(), "AnchorCenter/LabelContent"));
+
+        GameBoot.Click("MessageWnd", "OnClickButtonConfirm");
+        GameBoot.Type("LoginWnd", "AnchorCenter/InputPassword", "wrong", false);
+        GameBoot.Click("LoginWnd", "OnClickButtonLogin");
+        GameStart.Wait<ErrorWnd>();
+        Assert.Null(GameBoot.Window("InGameMainWnd"));
+    }
+}
