@@ -348,7 +348,8 @@ public class LocalPlayer : Player
     }
 
     /// <summary>
-    /// Each level while the match runs gives one random skill pick.
+    /// Each level while the fight HUD is up (every level closes it when the match ends) gives one
+    /// random skill pick.
     /// </summary>
     public override void UpLevel()
     {
@@ -360,7 +361,7 @@ public class LocalPlayer : Player
         }
         UpdatePlayerExp();
 
-        if (BaseLevel.Instance != null && BaseLevel.Instance.UpdateLevelTime)
+        if (Window<FightMainWnd>.Exist)
         {
             FightRandomSkillWnd randomSkillWnd = Window<FightRandomSkillWnd>.Exist ? Window<FightRandomSkillWnd>.Instance : Window<FightRandomSkillWnd>.Open();
             if (randomSkillWnd != null)
