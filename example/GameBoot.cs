@@ -52,10 +52,10 @@ public static class GameBoot
         return windows;
     }
 
-    /// <summary>Frames until the window is open and the loading overlay has gone, as a player waits for the screen.</summary>
+    /// <summary>Frames until the window is open and the loading overlay and screen have gone, as a player waits for the screen.</summary>
     public static bool Wait(string name, int maxFrames = 3000)
     {
-        if (!EngineLoop.RunUntil(() => Window(name) != null && Window("EmptyForLoadingWnd") == null, maxFrames))
+        if (!EngineLoop.RunUntil(() => Window(name) != null && Window("EmptyForLoadingWnd") == null && (name == "LoadingWnd" || Window("LoadingWnd") == null), maxFrames))
             return false;
         // the frame that shows it (its Start runs before)
         EngineLoop.Frame();
@@ -72,7 +72,10 @@ public static class GameBoot
         return null;
     }
 
-    /// <summary>Each open window and the texts of its active labels.</summary>
+    /// <summary>
+    /// Each open window and the texts of its active labels, its icons and cool-downs; in a fight also each unit's name box (its name, HP bar and
+    /// hit numbers, where the unit stands) and the pickups on the ground.
+    /// </summary>
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
@@ -89,9 +92,38 @@ public static class GameBoot
                 if (!string.IsNullOrEmpty(input.value))
                     text.Append(" " + input.name + "=" + input.value);
             }
+            // the icons the code sets, and the cool-down sweeps under way
+            foreach (UISprite sprite in window.GetComponentsInChildren<UISprite>())
+            {
+                if (!string.IsNullOrEmpty(sprite.spriteName))
+                    text.Append(" " + sprite.name + "=" + sprite.spriteName);
+                if (sprite.fillAmount > 0f && sprite.fillAmount < 1f)
+                    text.Append(" " + sprite.name + "=" + sprite.fillAmount.ToString("0%", System.Globalization.CultureInfo.InvariantCulture));
+            }
             text.AppendLine();
         }
+        if (WindowRoot.Instance != null)
+        {
+            foreach (UnitNameBox box in WindowRoot.Instance.HUD.GetComponentsInChildren<UnitNameBox>())
+            {
+                text.Append("{" + Place(box.GetComponent<UIFollowTarget>().target.parent) + "}");
+                foreach (UILabel label in box.GetComponentsInChildren<UILabel>())
+                {
+                    if (!string.IsNullOrEmpty(label.text))
+                        text.Append(" " + label.name + "=" + label.text);
+                }
+                text.AppendLine(" HP=" + box.GetComponentInChildren<UISlider>().value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
+        foreach (RandomItemBase item in UnityEngine.Object.FindObjectsOfType<RandomItemBase>())
+            text.AppendLine("{" + Place(item.transform) + "} " + item.ItemType);
         return text.ToString();
+    }
+
+    /// <summary>Where an object stands on the ground (x, z).</summary>
+    private static string Place(Transform transform)
+    {
+        return "(" + transform.position.x.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + ", " + transform.position.z.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + ")";
     }
 
     /// <summary>Types text into an input under an open window, as a player would; submit ends it with the return key.</summary>

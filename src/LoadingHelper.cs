@@ -182,6 +182,10 @@ public class LoadingHelper : MonoBehaviour
     private void BuildOfflinePractice()
     {
         new GameObject("OfflineTurbulenceLevel").AddComponent<OfflineTurbulenceLevel>();
+        // What the fight scene holds besides: the after-image manager, and a pickup on each side of the arena
+        new GameObject("AfterImageEffectsManager").AddComponent<AfterImageEffectsManager>();
+        SpawnHelper.Spawn(SpawnHelper.RandomItems, SpawnHelper.RandomItemMax, new Vector3(6f, 0f, 0f));
+        SpawnHelper.Spawn(SpawnHelper.RandomBuffs, SpawnHelper.RandomBuffMax, new Vector3(-6f, 0f, 0f));
     }
 
     private void BuildOnlineTeam()

@@ -30,4 +30,20 @@ public static class SpawnHelper
             }
         }
     }
+
+    /// <summary>
+    /// Puts a pickup at the position, drawn from the list by weight (RandomItems with RandomItemMax,
+    /// or RandomBuffs with RandomBuffMax).
+    /// </summary>
+    public static GameObject Spawn(System.Collections.Generic.List<RandomBuffBase> list, int max, Vector3 position)
+    {
+        int random = Random.Range(0, max);
+        foreach (RandomBuffBase attrib in list)
+        {
+            random -= attrib.Random;
+            if (random < 0)
+                return (GameObject)Object.Instantiate(Resources.Load<GameObject>(attrib.Preafab), position, Quaternion.identity);
+        }
+        return null;
+    }
 }
