@@ -33,6 +33,7 @@ public static class GameBoot
         windowRoot.UI.parent = root.transform;
         windowRoot.HUD = new GameObject("HUD").transform;
         windowRoot.HUD.parent = root.transform;
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AnnounceWnd"), windowRoot.UI);
         UICamera.currentCamera = new GameObject("UICamera").AddComponent<Camera>();
         UnityEngine.Object.DontDestroyOnLoad(UICamera.currentCamera.gameObject);
     }
@@ -72,32 +73,41 @@ public static class GameBoot
         return null;
     }
 
-    /// <summary>Each open window and the texts of its active labels.</summary>
+    /// <summary>Each open window with the texts of its active labels, its named sprites, its inputs and the toggles that
+    /// are on; then the announcement banner while it shows.</summary>
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
         foreach (BaseWindow window in Windows())
         {
             text.Append("[" + window.GetType().Name + "]");
-            foreach (UILabel label in window.GetComponentsInChildren<UILabel>())
+            foreach (UIWidget widget in window.GetComponentsInChildren<UIWidget>())
             {
-                if (!string.IsNullOrEmpty(label.text))
-                    text.Append(" " + label.name + "=" + label.text);
+                string value = widget is UILabel ? ((UILabel)widget).text : widget is UISprite ? ((UISprite)widget).spriteName : null;
+                if (!string.IsNullOrEmpty(value))
+                    text.Append(" " + widget.name + "=" + value);
             }
             foreach (UIInput input in window.GetComponentsInChildren<UIInput>())
             {
                 if (!string.IsNullOrEmpty(input.value))
                     text.Append(" " + input.name + "=" + input.value);
             }
+            foreach (UIToggle toggle in window.GetComponentsInChildren<UIToggle>())
+            {
+                if (toggle.value)
+                    text.Append(" " + toggle.name + "=on");
+            }
             text.AppendLine();
         }
+        foreach (AnnounceWnd announce in WindowRoot.Instance.UI.GetComponentsInChildren<AnnounceWnd>())
+            text.AppendLine("[AnnounceWnd] " + announce.GetComponentInChildren<UILabel>().text);
         return text.ToString();
     }
 
     /// <summary>Types text into an input under an open window, as a player would; submit ends it with the return key.</summary>
     public static void Type(string window, string path, string value, bool submit)
     {
-        UIInput input = Window(window).transform.Find(path).GetComponent<UIInput>();
+        UIInput input = Find(Window(window), path).GetComponent<UIInput>();
         input.value = value;
         if (submit)
             input.Submit();
@@ -109,14 +119,14 @@ public static class GameBoot
         BaseWindow target = Window(window);
         MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         object[] args = info.GetParameters().Length == 0 ? null
-            : new object[] { button == null ? target.gameObject : target.transform.Find(button).gameObject };
+            : new object[] { button == null ? target.gameObject : Find(target, button).gameObject };
         info.Invoke(target, args);
     }
 
     /// <summary>A touch on a control (a joystick or a button) of an open window at a screen point: press, drag to, release.</summary>
     public static void Touch(string window, string path, string phase, float x, float y)
     {
-        GameObject control = Window(window).transform.Find(path).gameObject;
+        GameObject control = Find(Window(window), path).gameObject;
         Vector2 last = UICamera.lastEventPosition;
         UICamera.lastEventPosition = new Vector2(x, y);
         if (phase == "press")
@@ -125,5 +135,27 @@ public static class GameBoot
             control.SendMessage("OnDrag", UICamera.lastEventPosition - last, SendMessageOptions.DontRequireReceiver);
         else
             control.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// The object at a path under a window; "Name#2" is the second child of that name (a list's rows are copies of one
+    /// row, alike in name).
+    /// </summary>
+    private static Transform Find(BaseWindow window, string path)
+    {
+        Transform found = window.transform;
+        foreach (string part in path.Split('/'))
+        {
+            string[] nth = part.Split('#');
+            int skip = nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0;
+            Transform parent = found;
+            found = parent.Find(nth[0]);
+            for (int i = 0; skip > 0 && i < parent.childCount; i++)
+            {
+                if (parent.GetChild(i) != found && parent.GetChild(i).name == nth[0] && --skip == 0)
+                    found = parent.GetChild(i);
+            }
+        }
+        return found;
     }
 }

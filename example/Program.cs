@@ -7,6 +7,8 @@ using UnityEngine;
 
 public static class Example
 {
+    private static GameServer sServer;
+
     public static void Main(string[] args)
     {
         GameServer server = null;
@@ -14,6 +16,7 @@ public static class Example
         {
             server = new GameServer();
             server.Start(4001);
+            sServer = server;
         }
         catch (SocketException)
         {
@@ -79,6 +82,13 @@ public static class Example
                 other.Connect();
                 other.JoinChannel(TNet.TNManager.lastChannelID, null, false);
                 other.SetPlayerData("PlayerData", GlobalScript.Serialize(new PlayerData { Name = words.Length > 1 ? words[1] : "Other" }));
+                break;
+            case "notice":
+                // the game server stand-in pushes a notice that scrolls words[1] times
+                if (sServer == null)
+                    Console.WriteLine("? notice: the game server runs in another program");
+                else
+                    sServer.Notice(string.Join(" ", words, 2, words.Length - 2), int.Parse(words[1]));
                 break;
             case "show":
                 Console.Write(GameBoot.Show());

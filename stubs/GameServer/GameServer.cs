@@ -109,6 +109,21 @@ public class GameServer
     }
 
     /// <summary>
+    /// Pushes a notice to every player logged in: it scrolls number times, before any other.
+    /// </summary>
+    public void Notice(string notice, int number)
+    {
+        lock (mLock)
+        {
+            foreach (Session session in mSessions)
+            {
+                if (session.Account != null)
+                    Push(session, new ReceiveNoticeFromServerCmd { notice = notice, number = number });
+            }
+        }
+    }
+
+    /// <summary>
     /// Answers one request: the pushes its changes cause, then the reply with the request's id.
     /// </summary>
     public void Handle(Session session, Response request)

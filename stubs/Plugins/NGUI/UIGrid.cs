@@ -9,12 +9,18 @@ public class UIGrid : UIWidgetContainer
     /// <summary>Cells per row; 0 puts every child in one row.</summary>
     public int maxPerLine;
 
-    /// <summary>The children in order (inactive ones too, as NGUI's default).</summary>
+    /// <summary>Whether inactive children (a hidden row template, say) are left out of the list and the layout.</summary>
+    public bool hideInactive = true;
+
+    /// <summary>The children in order (inactive ones only when hideInactive is off).</summary>
     public List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++)
-            list.Add(transform.GetChild(i));
+        {
+            if (!hideInactive || transform.GetChild(i).gameObject.activeSelf)
+                list.Add(transform.GetChild(i));
+        }
         return list;
     }
 
