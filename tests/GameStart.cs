@@ -10,6 +10,12 @@ public static class GameStart
 {
     private static GameServer sServer;
 
+    /// <summary>The game server stand-in of the run (for what the server starts, such as its notices).</summary>
+    public static GameServer Server
+    {
+        get { return sServer; }
+    }
+
     public static void Boot(string streamingAssets = null)
     {
         if (sServer == null)
