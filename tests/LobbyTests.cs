@@ -272,9 +272,8 @@ public class LobbyTests : IDisposable
         Assert.Equal(place.ToString(), Label("RankWnd", "AnchorCenter/LabelLocalRank"));
 
         GameBoot.Click("RankWnd", "OnClickButtonOnlineTimeLimit");
-        Assert.True(EngineLoop.RunUntil(() => Line("RankWnd").Contains("LabelName=MVP次数"), 1000));
-        EngineLoop.Run(5);
-        Assert.Equal("未上榜", Label("RankWnd", "AnchorCenter/LabelLocalRank"));
+        Assert.True(EngineLoop.RunUntil(() => Label("RankWnd", "AnchorCenter/LabelLocalRank") == "未上榜", 1000));
+        Assert.Contains("LabelName=MVP次数", Line("RankWnd"));
     }
 
     [Fact]
