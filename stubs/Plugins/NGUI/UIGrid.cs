@@ -8,18 +8,18 @@ public class UIGrid : UIWidgetContainer
     public float cellHeight = 200f;
     /// <summary>Cells per row; 0 puts every child in one row.</summary>
     public int maxPerLine;
-    /// <summary>Leaves inactive children out of the list and the layout (NGUI's default: false).</summary>
-    public bool hideInactive;
 
-    /// <summary>The children in order (inactive ones too, unless hideInactive).</summary>
+    /// <summary>Whether inactive children (a hidden row template, say) are left out of the list and the layout.</summary>
+    public bool hideInactive = true;
+
+    /// <summary>The children in order (inactive ones only when hideInactive is off).</summary>
     public List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform child = transform.GetChild(i);
-            if (!hideInactive || child.gameObject.activeInHierarchy)
-                list.Add(child);
+            if (!hideInactive || transform.GetChild(i).gameObject.activeSelf)
+                list.Add(transform.GetChild(i));
         }
         return list;
     }
