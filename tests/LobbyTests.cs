@@ -312,7 +312,8 @@ public class LobbyTests : IDisposable
         GameStart.SignUp("listener");
         // two passes of the first notice (8 s each), then the next by level; the expired one never shows
         Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
-        EngineLoop.Run(780);
+        // (SignUp ends once the lobby's loading screen has gone, 2 s after the lobby opens)
+        EngineLoop.Run(680);
         Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
         Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 40));
 
