@@ -7,6 +7,8 @@ using UnityEngine;
 
 public static class Example
 {
+    private static OtherPlayer sOther;
+
     public static void Main(string[] args)
     {
         GameServer server = null;
@@ -75,10 +77,15 @@ public static class Example
                 break;
             case "join":
                 // another client joins the current TNet channel as a player named words[1]
-                TNet.GameClient other = new TNet.GameClient();
-                other.Connect();
-                other.JoinChannel(TNet.TNManager.lastChannelID, null, false);
-                other.SetPlayerData("PlayerData", GlobalScript.Serialize(new PlayerData { Name = words.Length > 1 ? words[1] : "Other" }));
+                sOther = new OtherPlayer(words.Length > 1 ? words[1] : "Other") { Log = Console.WriteLine };
+                break;
+            case "other":
+                // what the other client does (OtherPlayer.Run)
+                sOther.Run(string.Join(" ", words, 1, words.Length - 1).Split(' '));
+                break;
+            case "pause":
+                // the player sends OnApplicationPause to the scripts when the app goes to the background
+                MainScript.Instance.gameObject.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
                 break;
             case "show":
                 Console.Write(GameBoot.Show());

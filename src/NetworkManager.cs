@@ -411,6 +411,7 @@ public class NetworkManager : TNEventReceiver
 
 				// 创建频道
 				TNManager.CreateChannel(levelSetup.ID.ToString(), false, levelSetup.PlayerCount, string.Empty, ChannelMode, (int)eChannelType, true);
+				TNManager.SetChannelData("ChannelTime", TimeHelper.ServerDateTime.ToString());
 			});
 			#endregion
 		});

@@ -8,13 +8,19 @@ public class UIGrid : UIWidgetContainer
     public float cellHeight = 200f;
     /// <summary>Cells per row; 0 puts every child in one row.</summary>
     public int maxPerLine;
+    /// <summary>Leaves inactive children out of the list and the layout (NGUI's default: false).</summary>
+    public bool hideInactive;
 
-    /// <summary>The children in order (inactive ones too, as NGUI's default).</summary>
+    /// <summary>The children in order (inactive ones too, unless hideInactive).</summary>
     public List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++)
-            list.Add(transform.GetChild(i));
+        {
+            Transform child = transform.GetChild(i);
+            if (!hideInactive || child.gameObject.activeInHierarchy)
+                list.Add(child);
+        }
         return list;
     }
 
