@@ -52,10 +52,10 @@ public static class GameBoot
         return windows;
     }
 
-    /// <summary>Frames until the window is open and the loading overlay has gone, as a player waits for the screen.</summary>
+    /// <summary>Frames until the window is open and the loading overlay and screen have gone, as a player waits for the screen.</summary>
     public static bool Wait(string name, int maxFrames = 3000)
     {
-        if (!EngineLoop.RunUntil(() => Window(name) != null && Window("EmptyForLoadingWnd") == null, maxFrames))
+        if (!EngineLoop.RunUntil(() => Window(name) != null && Window("EmptyForLoadingWnd") == null && (name == "LoadingWnd" || Window("LoadingWnd") == null), maxFrames))
             return false;
         // the frame that shows it (its Start runs before)
         EngineLoop.Frame();
