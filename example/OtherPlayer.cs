@@ -1,7 +1,8 @@
 // Another player in the game's TNet channel, as a second game would be: a TNet client of the stand-in server that
-// joins the game's channel, sets its ready state and team, leaves, spawns its hero and sends the RFCs that its hero's
-// LocalPlayer would (its name on spawn, a hit on the game's hero, a kill credited to it), and keeps the RFCs that
-// reach its hero. Shared by the example (the "join" and "other" lines) and the tests.
+// joins the game's channel, sets its ready state and team, starts the room as its host, leaves when it is kicked or
+// told to, spawns its hero and sends the RFCs that its hero's LocalPlayer would (its name on spawn, a hit on the game's
+// hero, a kill credited to it), and keeps what reaches it: levels to load, players leaving and the RFCs to the heroes'
+// copies on its side. Shared by the example (the "join" and "other" lines) and the tests.
 using System;
 using System.Linq;
 using TNet;
@@ -10,14 +11,15 @@ public class OtherPlayer
 {
     public readonly GameClient Client = new GameClient();
     public readonly PlayerData Data;
-    /// <summary>What it got, one line each: the levels to load ("LoadLevel 4001"), the RFCs to its hero ("RPCHurt
-    /// NORMAL 35 1"), a kick.</summary>
+    /// <summary>What it got, one line each: the levels to load ("LoadLevel 4001"), the RFCs to the heroes' copies
+    /// here ("Bob's hero RPCHurt NORMAL 35 1"), the players who left, a kick.</summary>
     public readonly System.Collections.Generic.List<string> Received = new System.Collections.Generic.List<string>();
     /// <summary>Each received line as it comes (the example prints it).</summary>
     public Action<string> Log;
 
     private uint mHero;
     private uint mTarget;
+    private System.Collections.Generic.Dictionary<uint, string> mNames = new System.Collections.Generic.Dictionary<uint, string>();
 
     /// <summary>Joins the game's current channel as a player with this name and hero 1000.</summary>
     public OtherPlayer(string name)
@@ -31,14 +33,18 @@ public class OtherPlayer
             {
                 // its LocalPlayer's Start
                 mHero = uid;
+                mNames[uid] = Data.Name;
                 Client.Send(uid, "RPCPlayerData", Target.OthersSaved, new object[] { GlobalScript.ToHexString(GlobalScript.Serialize(Data)) });
             }
         };
         Client.onForwardedRFC = (uid, func, args) =>
         {
-            if (mHero == 0 || uid != mHero)
-                return;
-            Got(func + " " + string.Join(" ", args.Select(arg => Text(func, arg))));
+            // a hero is known by the name its RPCPlayerData gave
+            if (func == "RPCPlayerData")
+                mNames[uid] = Text(func, args[0]);
+            string name;
+            if (mNames.TryGetValue(uid, out name))
+                Got(name + "'s hero " + func + " " + string.Join(" ", args.Select(arg => Text(func, arg))));
         };
         // its room window, open once it is in, shows it to the others, and closes when it is kicked
         Client.onJoinChannel = (channelID, success, message) => Client.SetPlayerData("PlayerData", GlobalScript.Serialize(Data));
@@ -51,6 +57,7 @@ public class OtherPlayer
             }
         };
         Client.onLoadLevel = (channelID, level) => Got("LoadLevel " + level);
+        Client.onPlayerLeave = (channelID, p) => Got("player " + p.id + " left");
         Client.Connect();
         Client.JoinChannel(TNManager.lastChannelID, null, false);
     }
