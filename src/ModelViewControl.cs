@@ -24,11 +24,14 @@ public class ModelViewControl : MonoBehaviour
             return;
         }
 
-        mModel = UnityTools.AddChild(unitBase.Prefab, this);
-        if (mModel == null)
+        // Only the unit's model (the object of its Animator) is shown: a copy of the whole unit would join the level,
+        // the unit list and the HUD.
+        Animator model = Resources.Load<GameObject>(unitBase.Prefab).GetComponentInChildren<Animator>();
+        if (model == null)
         {
             return;
         }
+        mModel = UnityTools.AddChild(model, this);
         UnityTools.SetLayer(mModel, gameObject.layer);
 
         // Data read from another player's channel data has not run Init, so the item rows are
