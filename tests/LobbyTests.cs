@@ -74,12 +74,12 @@ public class LobbyTests : IDisposable
         Assert.True(EngineLoop.RunUntil(() => err != "-", 3000));
     }
 
-    private static TaskWnd OpenTasks()
+    /// <summary>The task window, once the server's list is in.</summary>
+    private static void OpenTasks()
     {
         GameBoot.Click("InGameMainWnd", "OnClickButtonTask");
-        TaskWnd tasks = GameStart.Wait<TaskWnd>();
+        GameStart.Wait<TaskWnd>();
         Assert.True(EngineLoop.RunUntil(() => Line("TaskWnd").Contains("LabelTaskCount"), 1000));
-        return tasks;
     }
 
     private static void TaskButton(string method, int id, string button)
@@ -95,7 +95,7 @@ public class LobbyTests : IDisposable
         Assert.Equal("请输入正确的名称", Confirm<MessageWnd>());
 
         GameBoot.Type("InGameMainWnd", "AnchorBottom/InputName", "Wanderer", true);
-        GameStart.Wait<InGameMainWnd>();
+        Assert.Contains("InputName=Wanderer", Shown<InGameMainWnd>());
         Assert.Equal("Wanderer", Singleton<PlayerDataManager>.Instance.Data.Name);
         GameBoot.Click("InGameMainWnd", "OnClickButtonRandomName");
         GameStart.Wait<InGameMainWnd>();
@@ -131,7 +131,7 @@ public class LobbyTests : IDisposable
 
         LogInAgain();
         Assert.Contains("Background=头像-Knight", Line("InGameMainWnd"));
-        // from a match button the window offers Start, which starts that match with the kept hero
+        // after the loading screen, a match button opens the window with Start, which starts the match with the kept hero
         Assert.True(EngineLoop.RunUntil(() => GameBoot.Window("LoadingWnd") == null, 1000));
         GameBoot.Click("InGameMainWnd", "OnClickButtonOfflinePractice");
         GameStart.Wait<DecorationWnd>();
