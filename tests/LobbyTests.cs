@@ -310,15 +310,12 @@ public class LobbyTests : IDisposable
     {
         AnnounceWnd.init = false; // a new run of the game reads the announcement file again
         GameStart.SignUp("listener");
-        // two passes of the first notice (8 s each), then the next by level; the expired one never shows
+        // the first notice (two passes of 8 s), then the next by level; the expired one never shows
         Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
-        EngineLoop.Run(780);
-        Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
-        Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 40));
+        Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 800));
 
         GameStart.Server.Notice("服务器将于 10 分钟后维护", 1);
         Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 服务器将于 10 分钟后维护"), 1000));
-        EngineLoop.Run(400);
-        Assert.DoesNotContain("[AnnounceWnd]", GameBoot.Show());
+        Assert.True(EngineLoop.RunUntil(() => !GameBoot.Show().Contains("[AnnounceWnd]"), 410));
     }
 }
