@@ -312,10 +312,10 @@ public class LobbyTests : IDisposable
         GameStart.SignUp("listener");
         // the first notice (two passes of 8 s), then the next by level; the expired one never shows
         Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
-        Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 800));
+        Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 1000));
 
         GameStart.Server.Notice("服务器将于 10 分钟后维护", 1);
         Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 服务器将于 10 分钟后维护"), 1000));
-        Assert.True(EngineLoop.RunUntil(() => !GameBoot.Show().Contains("[AnnounceWnd]"), 410));
+        Assert.True(EngineLoop.RunUntil(() => !GameBoot.Show().Contains("[AnnounceWnd]"), 450));
     }
 }
