@@ -20,8 +20,9 @@ public static class GameStart
     {
         if (sServer == null)
         {
-            sServer = new GameServer();
-            sServer.Start(4001);
+            GameServer server = new GameServer();
+            server.Start(4001);
+            sServer = server;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
             Directory.CreateDirectory(Application.persistentDataPath);
         }
