@@ -200,8 +200,8 @@ public class OfflinePracticeTests : IDisposable
         Assert.NotNull(dead);
         Assert.False(dead.UnitNameBox.gameObject.activeSelf);
         Assert.True(hero.Fraction > 0);
-        EngineLoop.Run(50);
-        Assert.Equal(hero.Fraction.ToString(), Label(mMain, "AnchorTopRight/RankTurbulence/PlayerRank/LabelFraction"));
+        // the ranking refreshes once a second
+        Assert.True(EngineLoop.RunUntil(() => Label(mMain, "AnchorTopRight/RankTurbulence/PlayerRank/LabelFraction") == hero.Fraction.ToString(), 100));
 
         // back after 2 s, whole, under the respawn buff 4000 (untouchable for 3 s)
         Assert.True(EngineLoop.RunUntil(() => !dead.Dead, 100));
