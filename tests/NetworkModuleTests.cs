@@ -207,4 +207,24 @@ public class NetworkModuleTests : IDisposable
         Assert.Equal("今日重置次数已经达到上限", Request<TaskData>(new RequestResetDailyTaskCmd(3)).Key);
         Assert.Equal(3, Request<TaskListData>(new RequestTaskListDataCmd()).Value.TaskRstCount);
     }
+
+    [Fact]
+    public void ALoginsItemsGetTheirRowsAndLaterPushesChangeTheNewBackpack()
+    {
+        SignUp("henry");
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd((int)EShopType.Gem, 0, 1)).Key);
+        Assert.Null(Request<Response>(new RequestUpdateSkinItemEquipedCmd(Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(2001).Key, true)).Key);
+        Package before = Singleton<PlayerDataManager>.Instance.BackPack;
+
+        // The next login's data carries the worn skin; OnPlayerData looks its row up, as DecorationWnd needs.
+        Singleton<PlayerDataManager>.Instance.OnPlayerData(Login("henry", "secret").Value);
+        Package backPack = Singleton<PlayerDataManager>.Instance.BackPack;
+        Assert.NotSame(before, backPack);
+        Assert.Equal("疾风", backPack.FindEquipItemWaitSub(2).ItemBase.Name);
+
+        // Pushes (PackageHandler, registered at login) go to the data of the latest login.
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd((int)EShopType.Fragment, 0, 1)).Key);
+        Assert.Equal(5, backPack.FindItemCountWaitBase(3001));
+        Assert.Equal(0, before.FindItemCountWaitBase(3001));
+    }
 }
