@@ -14,6 +14,7 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
     private UIGrid mGrid;
     private Transform mItemControl;
     private Transform mButtonStart;
+    private int mInitPlayerCount;
 
 
     private void Awake()
@@ -90,10 +91,12 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
     }
 
     /// <summary>
-    /// Rebuilds the whole grid on every roster or player-data change.
+    /// Rebuilds the whole grid on every roster or player-data change; a rebuild started before this
+    /// one has filled the grid fills it instead.
     /// </summary>
     private IEnumerator InitPlayer()
     {
+        int count = ++mInitPlayerCount;
         UnityTools.SetActive(mButtonStart, TNManager.isHosting);
 
         foreach (var item in mGrid.GetChildList())
@@ -103,6 +106,10 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
 
         // Waits a frame so the destroyed cells are gone before the new ones are added.
         yield return new WaitForEndOfFrame();
+        if (count != mInitPlayerCount)
+        {
+            yield break;
+        }
         // The local player is not in TNManager.players, so it is added first.
         AddPlayer(TNManager.player);
         foreach (var player in TNManager.players)

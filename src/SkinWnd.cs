@@ -12,6 +12,7 @@ public class SkinWnd : BaseWindow {
     private Transform mItemControl;
     public override bool ResourcesWnd { get { return true; } }
     private EShopType mShopType = EShopType.Gem; 
+    private Coroutine mYieldRoutine;
     //UnityMethods
     private void Awake() {
         mScrollView = transform.Find("AnchorCenter/Scroll View");
@@ -29,8 +30,14 @@ public class SkinWnd : BaseWindow {
         SpringPanel.Begin(mScrollView.gameObject, new Vector3(30f, -8f, 0), 8f);
     }
 
+    /// <summary>
+    /// A rebuild still pending stops, so only the last one fills the list.
+    /// </summary>
     public void Init() {
-        StartCoroutine(Yield());
+        if (mYieldRoutine != null) {
+            StopCoroutine(mYieldRoutine);
+        }
+        mYieldRoutine = StartCoroutine(Yield());
     }
 
     /// <summary>

@@ -173,7 +173,11 @@ public class LobbyTests : IDisposable
         Assert.Contains("LabelSkinName=疾风 LabelUnEquip=卸下", Shown<SkinWnd>());
         Assert.Equal(2001, Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub(2).BaseID);
         GameBoot.Click("SkinWnd", "OnClickButtonUnEquip", "AnchorCenter/Scroll View/Grid/ItemControl(Clone)#2/Skin/ButtonUnEquip");
+        // the reply and the backpack push come in one frame, and each rebuilds the list: one set of rows stays
+        System.Threading.Thread.Sleep(200);
         Assert.Contains("LabelSkinName=疾风 LabelEquip=装备", Shown<SkinWnd>());
+        EngineLoop.Run(5);
+        Assert.Equal(2, GameBoot.Window("SkinWnd").transform.Find("AnchorCenter/Scroll View/Grid").GetComponent<UIGrid>().GetChildList().Count);
         GameBoot.Click("SkinWnd", "OnClickButtonClose");
         Assert.Contains("LabelGold=800 LabelGem=100", Shown<InGameMainWnd>());
     }

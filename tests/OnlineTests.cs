@@ -159,6 +159,11 @@ public class OnlineTests : IDisposable
         Assert.Equal(id, TNManager.lastChannelID);
         Assert.Null(GameBoot.Window("CreateRoomWnd"));
         Assert.Equal(new[] { Singleton<PlayerDataManager>.Instance.Data.Name, "Kim" }, Names(room, "AnchorCenter/Grid"));
+        // the host leaves: its leave and the host change rebuild the roster in one frame, once
+        other.Run(new[] { "leave" });
+        EngineLoop.Run(5);
+        Assert.Equal(new[] { Singleton<PlayerDataManager>.Instance.Data.Name }, Names(room, "AnchorCenter/Grid"));
+        other = Join("Kim");
 
         Click("OnlineTurbulenceRoomWnd", "OnClickButtonClose");
         other.Run(new[] { "start" });
