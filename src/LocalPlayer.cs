@@ -134,6 +134,17 @@ public class LocalPlayer : Player
         if (Window<FightMainWnd>.Exist)
         {
             Window<FightMainWnd>.Instance.SetSkillItemBase(mSkinItemBase);
+
+            // 进场无敌, 然后第一次选择技能; 离线练习先打开新手引导, 引导结束时再选
+            OnGodEffect(1);
+            if (OfflineTurbulenceLevel.Instance != null)
+            {
+                Window<NewGuidWnd>.Open();
+            }
+            else
+            {
+                Window<FightRandomSkillWnd>.Open().AddSkillPoint(true);
+            }
         }
         UpdatePlayerExp();
     }

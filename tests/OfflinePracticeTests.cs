@@ -65,6 +65,46 @@ public class OfflinePracticeTests : IDisposable
     }
 
     [Fact]
+    public void TheTutorialTurnsItsPagesAndItsEndOpensTheFirstPickWhichKeepsTheHeroProtectedFiveSecondsMore()
+    {
+        LocalPlayer hero = Practice("opnewcomer");
+        NewGuidWnd guide = GameStart.Wait<NewGuidWnd>();
+        Assert.True(hero.ActionStatus.IsGod);
+        Assert.Equal("移动和攻击", Label(guide, "BG/LabelTitle"));
+        Transform pages = guide.transform.Find("BG/Panel/Context");
+
+        GameBoot.Touch("NewGuidWnd", "BG/ButtonForword", "release", 0f, 0f);
+        EngineLoop.Run(30);
+        Assert.Equal("皮肤技能", Label(guide, "BG/LabelTitle"));
+        Assert.Equal(-1050f, pages.localPosition.x, 1);
+        GameBoot.Touch("NewGuidWnd", "BG/ButtonBack", "release", 0f, 0f);
+        EngineLoop.Run(30);
+        Assert.Equal("移动和攻击", Label(guide, "BG/LabelTitle"));
+        Assert.Equal(0f, pages.localPosition.x, 1);
+        GameBoot.Touch("NewGuidWnd", "BG/Panel/Context/1/ButtonNext", "release", 0f, 0f);
+        GameBoot.Touch("NewGuidWnd", "BG/ButtonForword", "release", 0f, 0f);
+        GameBoot.Touch("NewGuidWnd", "BG/ButtonForword", "release", 0f, 0f);
+        Assert.Equal("地图物件", Label(guide, "BG/LabelTitle"));
+
+        // past the last page: the first pick, with its countdown
+        GameBoot.Touch("NewGuidWnd", "BG/ButtonForword", "release", 0f, 0f);
+        FightRandomSkillWnd pick = GameStart.Wait<FightRandomSkillWnd>();
+        Assert.Null(GameBoot.Window("NewGuidWnd"));
+        Assert.Equal("剩余15秒", Label(pick, "AnchorBottom/SelectTip/CountDown"));
+        // behind the AI players, out of their reach
+        WalkTo(hero, 0f, -3f);
+        GameBoot.Click("FightRandomSkillWnd", "OnClickButtonSkill", "AnchorBottom/Grid/Skill0");
+        Assert.False(Window<FightRandomSkillWnd>.Exist);
+        EngineLoop.Run(240);
+        Assert.True(hero.ActionStatus.IsGod);
+        EngineLoop.Run(20);
+        Assert.False(hero.ActionStatus.IsGod);
+        // the countdown has stopped: the hero stays in the fight
+        EngineLoop.Run(800);
+        Assert.NotNull(GameBoot.Window("FightMainWnd"));
+    }
+
+    [Fact]
     public void DraggingTheMoveStickRunsTheHeroThatWayAtItsSpeed()
     {
         LocalPlayer hero = Practice("oprunner");

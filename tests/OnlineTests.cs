@@ -133,6 +133,21 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void AnOnlineMatchOpensTheFirstPickAtOnceAndWithoutAPickItsCountdownLeadsBackToTheLobby()
+    {
+        GameStart.SignUp("online-idle");
+        QuickMatch("OnClickButtonOnlineTurbulence");
+        LocalPlayer hero = Fight();
+        FightRandomSkillWnd pick = GameStart.Wait<FightRandomSkillWnd>();
+        Assert.Null(GameBoot.Window("NewGuidWnd"));
+        Assert.True(hero.ActionStatus.IsGod);
+
+        Assert.True(EngineLoop.RunUntil(() => Label(pick, "AnchorBottom/SelectTip/CountDown") == "即将自动退出房间", 800));
+        GameStart.Wait<InGameMainWnd>();
+        Assert.False(TNManager.isInChannel);
+    }
+
+    [Fact]
     public void CustomRoomsAreMadeAndJoinedByIdUnlessMissingOrInGame()
     {
         GameStart.SignUp("online-custom");

@@ -1,14 +1,15 @@
 // Stand-in for the Unity engine (UnityEngine.Animator): parameters, and one current state per layer whose
 // normalizedTime advances with time over the state's length (each frame, times speed). Play(state, layer,
-// time) switches a layer's state at once; there are no transitions. What a controller would hold comes
-// from these fields, which a prefab description (<path>.prefab.json) sets:
+// time) switches a layer's state at once, as SetTrigger does to a state's trigger; there are no other
+// transitions. What a controller would hold comes from these fields, which a prefab description
+// (<path>.prefab.json) sets:
 //   {"type": "Animator", "fields": {
 //     "controller": "<controller name>",            runtimeAnimatorController starts as one of this name
 //     "layers": [                                    layer 0 first; layerCount is their number
 //       {"name": "Base Layer",                       the layer's name (fullPathHash hashes "<layer>.<state>")
 //        "start": "Idle",                            the starting state (the first state if left out)
 //        "states": [{"name": "Idle", "length": 1.0, "loop": true},   length in seconds (1 if left out)
-//                   {"name": "Dead", "length": 0.8, "loop": false}]}]}}
+//                   {"name": "Dead", "length": 0.8, "loop": false, "trigger": "Die"}]}]}}   trigger: SetTrigger plays it
 // normalizedTime goes on past 1 (a looping state's whole part counts its loops; a non-looping one stays
 // in its state), as in Unity.
 using System.Collections.Generic;
@@ -135,6 +136,14 @@ namespace UnityEngine
         public float GetFloat(string name) { return Get<float>(name); }
         public void SetInteger(string name, int value) { mParameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
-        public void SetTrigger(string name) { mParameters[name] = true; }
+        /// <summary>Plays the states that this trigger leads to, from their start.</summary>
+        public void SetTrigger(string name)
+        {
+            mParameters[name] = true;
+            for (int i = 0; i < layerCount; i++)
+                foreach (AnimatorState s in layers[i].states ?? new AnimatorState[0])
+                    if (s.trigger == name)
+                        Play(s.name, i, 0f);
+        }
     }
 }

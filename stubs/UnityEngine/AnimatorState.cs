@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (a state of an Animator controller's layer, as a prefab description gives
-// it; see Animator.cs): its name, its length in seconds and whether it loops.
+// it; see Animator.cs): its name, its length in seconds, whether it loops and the trigger that plays it.
 namespace UnityEngine
 {
     [System.Serializable]
@@ -8,5 +8,7 @@ namespace UnityEngine
         public string name;
         public float length = 1f;
         public bool loop;
+        /// <summary>The trigger that plays this state from its start (a transition from any state).</summary>
+        public string trigger;
     }
 }
