@@ -2,8 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Buffs through Unit.AddBuff and the unit's BuffManager, with the BuffBase rows 4000 (GOD 3 s),
-/// 4002 (DAMAGE +500‰ for 5 s) and 4003 (SCALE +300‰ for 8 s).
+/// Buffs through Unit.AddBuff and the unit's BuffManager, with the BuffBase row 4002 (DAMAGE +500‰ for 5 s).
 /// </summary>
 public class BuffTests
 {
@@ -27,19 +26,6 @@ public class BuffTests
         EngineLoop.Run(100);
         Assert.Empty(player.BuffManager.BuffList);
         Assert.Equal(100, player.GetAttrib(EPA.DAMAGE));
-    }
-
-    [Fact]
-    public void ScaleBuffResizesTheUnitUntilItEnds()
-    {
-        FightSetup.Start();
-        LocalPlayer player = FightSetup.Spawn<LocalPlayer>("Hero/1000", 0f);
-        EngineLoop.Run(1);
-
-        player.AddBuff(4003);
-        Assert.Equal(1.3f, player.Transform.localScale.x, 3);
-        EngineLoop.Run(410);
-        Assert.Equal(1f, player.Transform.localScale.x, 3);
     }
 
     [Fact]

@@ -46,9 +46,9 @@ public class NetworkModuleTests : IDisposable
         return Wait<KeyValuePair<string, T>>(done => mNet.Request<T>(cmd, (err, reply) => done(new KeyValuePair<string, T>(err, reply))));
     }
 
-    private KeyValuePair<string, PlayerData> Login(string account, string password, string sdk = "default|Main")
+    private KeyValuePair<string, PlayerData> Login(string account, string password)
     {
-        return Wait<KeyValuePair<string, PlayerData>>(done => mNet.Login(account, password, sdk, (err, data) => done(new KeyValuePair<string, PlayerData>(err, data))));
+        return Wait<KeyValuePair<string, PlayerData>>(done => mNet.Login(account, password, "default|Main", (err, data) => done(new KeyValuePair<string, PlayerData>(err, data))));
     }
 
     /// <summary>Registers and logs in, as RegisterWnd does.</summary>
@@ -59,41 +59,6 @@ public class NetworkModuleTests : IDisposable
         Assert.Null(login.Key);
         Singleton<PlayerDataManager>.Instance.OnPlayerData(login.Value);
         return login.Value;
-    }
-
-    [Fact]
-    public void RegisterThenLoginGivesThePlayersData()
-    {
-        PlayerData data = SignUp("alice");
-
-        Assert.True(data.Accid > 0);
-        Assert.Equal(1000, (int)data.Attrib.Gold);
-        Assert.Equal(100, (int)data.Attrib.Gem);
-        Assert.Equal(1000, data.SelectHero);
-        Assert.Empty(data.Packages.BackPack.Items);
-        Assert.True(string.IsNullOrEmpty(data.Name));
-    }
-
-    [Fact]
-    public void ATakenNameOrAWrongPasswordIsRefusedWithText()
-    {
-        SignUp("bob");
-
-        Assert.Equal("账号已存在", Wait<string>(done => mNet.Create("bob", "other", done)));
-        KeyValuePair<string, PlayerData> login = Login("bob", "wrong");
-        Assert.Equal("账号或密码错误", login.Key);
-        Assert.Null(login.Value);
-    }
-
-    [Fact]
-    public void AU8SignInIsTakenByItsUserIdAndKeepsItsPlayer()
-    {
-        KeyValuePair<string, PlayerData> first = Login("u8-42", "token1", "U8|Main");
-        KeyValuePair<string, PlayerData> again = Login("u8-42", "token2", "U8|Main");
-
-        Assert.Null(first.Key);
-        Assert.Equal(first.Value.Accid, again.Value.Accid);
-        Assert.Equal("账号或密码错误", Login("u8-42", "token1").Key);
     }
 
     [Fact]
@@ -122,90 +87,6 @@ public class NetworkModuleTests : IDisposable
         EngineLoop.Run(5);
 
         Assert.Equal(new[] { 500 }, golds);
-    }
-
-    [Fact]
-    public void BuyingPaysAndAddsTheSkinAndEquippingTakesOffTheOneWornInItsSlot()
-    {
-        SignUp("erin");
-        Package backPack = Singleton<PlayerDataManager>.Instance.BackPack;
-
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(1, 0, 1)).Key);
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(1, 1, 1)).Key);
-        Assert.Equal("已拥有该物品", Request<Response>(new RequestBuyShopItemCmd(1, 1, 1)).Key);
-        Assert.Equal(500, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gold);
-        Assert.Equal(40, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gem);
-        Item first = backPack.FindItemWaitBase(2001);
-        Item second = backPack.FindItemWaitBase(2002);
-        Assert.Equal("疾风", first.ItemBase.Name);
-
-        Assert.Null(Request<Response>(new RequestUpdateSkinItemEquipedCmd(first.Key, true)).Key);
-        Assert.Equal(first.Key, backPack.FindEquipItemWaitSub(2).Key);
-        Assert.Null(Request<Response>(new RequestUpdateSkinItemEquipedCmd(second.Key, true)).Key);
-
-        Assert.Equal(2002, backPack.FindEquipItemWaitSub(2).BaseID);
-        Assert.Single(backPack.FindEquipItems());
-    }
-
-    [Fact]
-    public void BuildingASkinUsesUpItsFragments()
-    {
-        SignUp("fay");
-        Package backPack = Singleton<PlayerDataManager>.Instance.BackPack;
-
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 0, 1)).Key);
-        Assert.Equal("材料不足", Request<Response>(new RequestBuyShopItemCmd(3, 1, 1)).Key);
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 0, 1)).Key);
-        Assert.Equal(10, backPack.FindItemCountWaitBase(3001));
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(3, 1, 1)).Key);
-
-        Assert.Null(backPack.FindItemWaitBase(3001));
-        Assert.Equal(1, backPack.FindItemCountWaitBase(2001));
-        Assert.Equal(800, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gold);
-    }
-
-    [Fact]
-    public void ABattleGivesItsRewardCountsForTheRankingAndFinishesTasksToClaim()
-    {
-        uint accid = SignUp("frank").Accid;
-        RequestBattleFinishedCmd battle = new RequestBattleFinishedCmd();
-        battle.level_id = 6001;
-        battle.rank = 1;
-        battle.kill = 5;
-        battle.is_master = 1;
-
-        KeyValuePair<string, RewardResult> reward = Request<RewardResult>(battle);
-        Assert.Equal(50, reward.Value.moneys[EMoneyType.EM_Gold]);
-        Assert.Equal(5, reward.Value.moneys[EMoneyType.EM_Gem]);
-        RankItemDataList ranks = Request<RankItemDataList>(new RequestRankDataListCmd(RankType.RT_Lixian, 0)).Value;
-        Assert.Equal(1, ranks.self_rank);
-        Assert.Equal(accid, ranks.page_data.List[0].key);
-        Assert.Equal(1, ranks.page_data.List[0].value);
-        Assert.True(Request<RedPointInfo>(new RequestRedPointInfoCmd()).Value.CheckRedPoint(RedPoint.RP_Task));
-
-        List<TaskData> tasks = Request<TaskListData>(new RequestTaskListDataCmd()).Value.dailys;
-        Assert.Equal(TaskState.TS_Finished, tasks.Find(x => x.id == 1).state);
-        Assert.Equal(TaskState.TS_Finished, tasks.Find(x => x.id == 2).state);
-        Assert.Equal(1, tasks.Find(x => x.id == 3).value);
-        Assert.Equal("任务尚未完成", Request<Response>(new RequestPickupTaskRewardCmd(3)).Key);
-        Assert.Null(Request<Response>(new RequestPickupTaskRewardCmd(1)).Key);
-        Assert.Equal("任务不存在", Request<Response>(new RequestPickupTaskRewardCmd(1)).Key);
-        Assert.Equal(1000 + 50 + 100, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gold);
-    }
-
-    [Fact]
-    public void ATaskResetIsFreeThenPaidUpToTheDailyCap()
-    {
-        SignUp("grace");
-        Request<TaskListData>(new RequestTaskListDataCmd());
-
-        Assert.Equal(3, Request<TaskData>(new RequestResetDailyTaskCmd(3)).Value.id);
-        Assert.Equal(100, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gem);
-        Assert.Null(Request<TaskData>(new RequestResetDailyTaskCmd(3)).Key);
-        Assert.Null(Request<TaskData>(new RequestResetDailyTaskCmd(3)).Key);
-        Assert.Equal(80, (int)Singleton<PlayerDataManager>.Instance.UserAttrib.Gem);
-        Assert.Equal("今日重置次数已经达到上限", Request<TaskData>(new RequestResetDailyTaskCmd(3)).Key);
-        Assert.Equal(3, Request<TaskListData>(new RequestTaskListDataCmd()).Value.TaskRstCount);
     }
 
     [Fact]

@@ -45,6 +45,23 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void TheSignInSdkBuildLogsInThroughItsLoginWindowToTheLobby()
+    {
+        GameStart.Boot(System.IO.Path.Combine(Application.dataPath, "..", "example", "sdk"));
+        try
+        {
+            GameStart.Wait<LoginSDKWnd>();
+            GameBoot.Click("LoginSDKWnd", "OnClickButtonLogin");
+            GameStart.Wait<InGameMainWnd>();
+            Assert.True(Singleton<PlayerDataManager>.Instance.Data.Accid > 0);
+        }
+        finally
+        {
+            Application.streamingAssetsPath = System.IO.Path.Combine(Application.dataPath, "StreamingAssets");
+        }
+    }
+
+    [Fact]
     public void RefusedLoginsShowTheirMessage()
     {
         GameStart.SignUp("refused");
