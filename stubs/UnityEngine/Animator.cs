@@ -68,11 +68,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
         /// <summary>Switches the layer (-1: the first layer that has the state) to the state at a normalized time.</summary>
         public void Play(string stateName, int layer, float normalizedTime)
         {
@@ -84,11 +79,8 @@ namespace UnityEngine
                 AnimatorState s = Find(i, stateName);
                 if (s == null)
                     continue;
-                if (states[i] != s && float.IsNegativeInfinity(normalizedTime))
-                    normalizedTime = 0f;
                 states[i] = s;
-                if (!float.IsNegativeInfinity(normalizedTime))
-                    mTimes[i] = normalizedTime * s.length;
+                mTimes[i] = normalizedTime * s.length;
                 return;
             }
             Debug.LogWarning("Animator.GotoState: State could not be found (" + stateName + ", layer " + layer + ")");
@@ -133,8 +125,6 @@ namespace UnityEngine
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetFloat(string name, float value) { mParameters[name] = value; }
         public float GetFloat(string name) { return Get<float>(name); }
-        public void SetInteger(string name, int value) { mParameters[name] = value; }
-        public int GetInteger(string name) { return Get<int>(name); }
         public void SetTrigger(string name) { mParameters[name] = true; }
     }
 }

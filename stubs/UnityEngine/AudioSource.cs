@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AudioSource): holds its clip and volume and whether it plays; no sound.
+// Stand-in for the Unity engine (UnityEngine.AudioSource): holds its clip and volume; no sound.
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
@@ -6,11 +6,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = clip != null;
         }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour mOwner;
-        internal string mMethod;
-        internal IEnumerator mRoutine;
         private Stack<IEnumerator> mStack = new Stack<IEnumerator>();
         private object mWait;
         private double mUntil;
@@ -18,11 +16,9 @@ namespace UnityEngine
         private bool mAtEnd;
         internal bool mDone;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             mOwner = owner;
-            mRoutine = routine;
-            mMethod = method;
             mStack.Push(routine);
         }
 

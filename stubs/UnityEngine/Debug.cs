@@ -23,11 +23,6 @@ namespace UnityEngine
             System.Console.WriteLine("Exception: " + exception);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarningFormat(string format, params object[] args)
         {
             LogWarning(string.Format(format, args));

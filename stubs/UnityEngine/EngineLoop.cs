@@ -10,14 +10,8 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        private class Doomed
-        {
-            public Object obj;
-            public double time;
-        }
-
         private static List<Coroutine> sCoroutines = new List<Coroutine>();
-        private static List<Doomed> sDestroy = new List<Doomed>();
+        private static List<Object> sDestroy = new List<Object>();
         internal static List<AsyncOperation> sLoads = new List<AsyncOperation>();
         internal static bool sAtEndOfFrame;
         private static bool sQuitDone;
@@ -75,13 +69,10 @@ namespace UnityEngine
             RunCoroutines(true);
             sAtEndOfFrame = false;
 
-            foreach (Doomed d in sDestroy.ToArray())
+            foreach (Object obj in sDestroy.ToArray())
             {
-                if (d.time <= Time.sTime + 1e-6)
-                {
-                    sDestroy.Remove(d);
-                    DestroyNow(d.obj);
-                }
+                sDestroy.Remove(obj);
+                DestroyNow(obj);
             }
             if (QuitRequested)
                 SendQuit();
@@ -158,10 +149,10 @@ namespace UnityEngine
             sCoroutines.Add(c);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string method, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in sCoroutines)
-                if (c.mOwner == (object)owner && (method == null || c.mMethod == method) && (routine == null || c.mRoutine == routine))
+                if (c.mOwner == (object)owner)
                     c.Stop();
         }
 
@@ -173,9 +164,9 @@ namespace UnityEngine
             sCoroutines.RemoveAll(c => c.mDone);
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            sDestroy.Add(new Doomed { obj = obj, time = Time.sTime + delay });
+            sDestroy.Add(obj);
         }
 
         /// <summary>Ends an object now: OnDisable and OnDestroy on its scripts, down its tree; it then equals null.</summary>

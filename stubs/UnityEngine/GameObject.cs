@@ -40,11 +40,6 @@ namespace UnityEngine
             get { return mTransform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return mActiveSelf; }

@@ -25,14 +25,5 @@ namespace UnityEngine
             int layer;
             return layerName != null && sLayers.TryGetValue(layerName, out layer) ? layer : -1;
         }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-                if (NameToLayer(name) >= 0)
-                    mask |= 1 << NameToLayer(name);
-            return mask;
-        }
     }
 }

@@ -17,11 +17,6 @@ namespace UnityEngine
 
         private List<Invocation> mInvokes = new List<Invocation>();
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return StartCoroutine(routine, null);
-        }
-
         public Coroutine StartCoroutine(string methodName)
         {
             return StartCoroutine(methodName, null);
@@ -32,12 +27,12 @@ namespace UnityEngine
         {
             object routine = Messages.Invoke(this, methodName, value);
             if (routine is IEnumerator)
-                return StartCoroutine((IEnumerator)routine, methodName);
+                return StartCoroutine((IEnumerator)routine);
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
 
-        private Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
                 return null;
@@ -46,7 +41,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, routine, methodName);
+            Coroutine c = new Coroutine(this, routine);
             EngineLoop.AddCoroutine(c);
             c.Advance();
             return c;
@@ -58,19 +53,9 @@ namespace UnityEngine
                 routine.Stop();
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            EngineLoop.StopCoroutines(this, methodName, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, null, routine);
-        }
-
         public void StopAllCoroutines()
         {
-            EngineLoop.StopCoroutines(this, null, null);
+            EngineLoop.StopCoroutines(this);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -66,13 +66,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (!IsNull(obj))
-                EngineLoop.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (!IsNull(obj))
-                EngineLoop.QueueDestroy(obj, t);
+                EngineLoop.QueueDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -63,7 +63,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
             }
-            set { this = Euler(value); }
         }
 
         /// <summary>The rotation that looks along forward with up as near to Vector3.up as it can be.</summary>

@@ -11,11 +11,5 @@ namespace UnityEngine
             return max <= min ? min : sRandom.Next(min, max);
         }
 
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max)
-        {
-            return min + (float)sRandom.NextDouble() * (max - min);
-        }
-
     }
 }

@@ -4,10 +4,5 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public byte[] bytes;
-
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
-        }
     }
 }

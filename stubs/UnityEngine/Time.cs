@@ -9,11 +9,6 @@ namespace UnityEngine
 
         public static float fixedDeltaTime = 0.02f;
 
-        public static float time
-        {
-            get { return (float)sTime; }
-        }
-
         public static float deltaTime
         {
             get { return sDeltaTime; }

@@ -31,7 +31,6 @@ namespace DG.Tweening
             TweenerCore<Vector3, Path, PathOptions> t = new TweenerCore<Vector3, Path, PathOptions>();
             t.target = target;
             t.duration = duration;
-            t.plugOptions.mode = pathMode;
             t.onStartup = () => t.endValue = new Path(pathType, target.position, path, resolution);
             t.onApply = position =>
             {
