@@ -166,7 +166,7 @@ public class LocalPlayer : Player
 
         if (move)
         {
-            float deflection = System.Math.Min(stick.magnitude, 1f);
+            float deflection = Mathf.Min(stick.magnitude, 1f);
             Vector3 direction = StickDirection(stick);
             velocity = direction * (GetAttrib(EPA.MOVE_SPEED) * 0.001f * deflection);
 
@@ -175,7 +175,7 @@ public class LocalPlayer : Player
                 float yaw = mTransform.eulerAngles.y;
                 float delta = ((Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg - yaw) % 360f + 540f) % 360f - 180f;
                 float step = GetAttrib(EPA.ROTATION_SPEED) * 0.001f * deltaTime;
-                mTransform.rotation = Quaternion.Euler(0f, yaw + System.Math.Max(-step, System.Math.Min(step, delta)), 0f);
+                mTransform.rotation = Quaternion.Euler(0f, yaw + Mathf.Clamp(delta, -step, step), 0f);
             }
             localVelocity = mTransform.InverseTransformDirection(direction) * deflection;
         }

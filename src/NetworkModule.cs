@@ -1,5 +1,4 @@
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -330,18 +329,33 @@ public class NetworkModule : MonoBehaviour
             ms.Write(new byte[4], 0, 4);
             RuntimeTypeModel.Default.Serialize(ms, response);
             byte[] frame = ms.ToArray();
-            BinaryPrimitives.WriteInt32LittleEndian(frame, frame.Length - 4);
+            Array.Copy(BitConverter.GetBytes(frame.Length - 4), frame, 4);
             stream.Write(frame, 0, frame.Length);
         }
     }
 
     private static Response Read(Stream stream)
     {
-        byte[] head = new byte[4];
-        stream.ReadExactly(head, 0, 4);
-        byte[] body = new byte[BinaryPrimitives.ReadInt32LittleEndian(head)];
-        stream.ReadExactly(body, 0, body.Length);
+        byte[] head = ReadBytes(stream, 4);
+        byte[] body = ReadBytes(stream, BitConverter.ToInt32(head, 0));
         using (MemoryStream ms = new MemoryStream(body))
             return (Response)RuntimeTypeModel.Default.Deserialize(ms, null, typeof(Response));
+    }
+
+    /// <summary>
+    /// 读满 count 个字节; 连接断开时抛出 EndOfStreamException
+    /// </summary>
+    private static byte[] ReadBytes(Stream stream, int count)
+    {
+        byte[] buffer = new byte[count];
+        int offset = 0;
+        while (offset < count)
+        {
+            int read = stream.Read(buffer, offset, count - offset);
+            if (read <= 0)
+                throw new EndOfStreamException("Unable to read beyond the end of the stream.");
+            offset += read;
+        }
+        return buffer;
     }
 }

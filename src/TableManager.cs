@@ -28,7 +28,7 @@ public abstract class TableManager<TRow, TManager> : Singleton<TManager>
                 rows = Serializer.Deserialize<List<TRow>>(stream);
         }
         else
-            Debug.LogError("table not found: " + typeof(TRow).Name);
+            Debug.LogErrorFormat("TableManager: 找不到表格[{0}]", typeof(TRow).Name);
         mItems = rows == null ? new TRow[0] : rows.ToArray();
         mDict = new SortedDictionary<long, TRow>();
         foreach (TRow row in mItems)
