@@ -69,11 +69,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
         /// <summary>Switches the layer (-1: the first layer that has the state) to the state at a normalized time.</summary>
         public void Play(string stateName, int layer, float normalizedTime)
         {
@@ -85,11 +80,8 @@ namespace UnityEngine
                 AnimatorState s = Find(i, stateName);
                 if (s == null)
                     continue;
-                if (states[i] != s && float.IsNegativeInfinity(normalizedTime))
-                    normalizedTime = 0f;
                 states[i] = s;
-                if (!float.IsNegativeInfinity(normalizedTime))
-                    mTimes[i] = normalizedTime * s.length;
+                mTimes[i] = normalizedTime * s.length;
                 return;
             }
             Debug.LogWarning("Animator.GotoState: State could not be found (" + stateName + ", layer " + layer + ")");
@@ -133,9 +125,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { mParameters[name] = value; }
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetFloat(string name, float value) { mParameters[name] = value; }
-        public float GetFloat(string name) { return Get<float>(name); }
-        public void SetInteger(string name, int value) { mParameters[name] = value; }
-        public int GetInteger(string name) { return Get<int>(name); }
         /// <summary>Plays the states that this trigger leads to, from their start.</summary>
         public void SetTrigger(string name)
         {
