@@ -59,15 +59,14 @@ public static class ActionHelper
             return null;
         }
 
-        // Only Circle creates a frame; any other frame type leaves frame null, and the lines below
-        // then throw.
+        // Only Circle creates a frame; any other frame type shows none.
         switch (data.FramType)
         {
             case Data.EHitDefnitionFrame.Circle:
                 frame = Object.Instantiate(Resources.Load("HitDefinitionShow")) as GameObject;
                 break;
             default:
-                break;
+                return null;
         }
 
         frame.transform.SetParent(target);

@@ -69,7 +69,7 @@ public class ActionStatus
     /// </summary>
     public bool ChangeActionGroup(int idx)
     {
-        Data.ActionGroup actionGroup = this.mUnitActionInfo.GetActionGroup(idx);
+        Data.ActionGroup actionGroup = this.mUnitActionInfo != null ? this.mUnitActionInfo.GetActionGroup(idx) : null;
         if (actionGroup == null)
         {
             Debug.LogErrorFormat("ActionStatus: 找不到动作组数据 单位ID[{0}] 动作组ID[{1}]", mOwner.UnitID, idx);
@@ -82,8 +82,8 @@ public class ActionStatus
 
     public void Update(float deltaTime)
     {
-        // Without action info nothing is ever collected.
-        if (mUnitActionInfo == null)
+        // Without action info or an action group nothing is ever collected.
+        if (mUnitActionInfo == null || mActionGroup == null)
         {
             return;
         }
@@ -147,10 +147,10 @@ public class ActionStatus
             }
             else
             {
-                // State changed: the new state fires from 0; a non-looping old state also gets the
-                // rest of its window.
+                // State changed: the new state fires from 0; a non-looping old state that had not
+                // reached its end also gets the rest of its window.
                 CollectEvents(state.shortNameHash, 0.0f, decimalCurrent);
-                if (!mLastStates[layer].loop)
+                if (!mLastStates[layer].loop && integralLast == 0)
                 {
                     CollectEvents(mLastStates[layer].shortNameHash, decimalLast, 1.00001f);
                 }

@@ -82,6 +82,8 @@ public class AfterImageEffectsManager : MonoBehaviour
 				mAfterImageList.RemoveAt(i);
 				// Steps the index back after the removal so that the next entry is not skipped.
 				i--;
+				Destroy(curAfterImage.Mesh);
+				Destroy(curAfterImage.Material);
 				Destroy(curAfterImage);
 			}
 			else

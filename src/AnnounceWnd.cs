@@ -67,12 +67,14 @@ public class AnnounceWnd : MonoBehaviour
                         AddAnnounceWnd.AddContext(data.level, data.loop, data.text,data.reAddTime,data.removeTime);                            
                     }
                 }
+                www.Dispose();
                 yield break;
             }
             else
             {
                 if (!string.IsNullOrEmpty(www.error))
                 { 
+                    www.Dispose();
                     yield break;
                 }
                 else
@@ -163,7 +165,7 @@ public class AnnounceWnd : MonoBehaviour
         DateTime result = DateTime.Now;
         try
         {
-            result = DateTime.ParseExact(time, "yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.CurrentCulture);
+            result = DateTime.ParseExact(time, "yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception)
         {

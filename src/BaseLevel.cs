@@ -32,7 +32,7 @@ public class BaseLevel : MonoBehaviour
                 {
                     // The stored value and ServerDateTime are both in ticks (10,000,000 per
                     // second). A gap of 25,000,000 ticks gives 2.5 s.
-                    return (TimeHelper.ServerDateTime - longTime) / TimeSpan.TicksPerSecond;
+                    return (float)(TimeHelper.ServerDateTime - longTime) / TimeSpan.TicksPerSecond;
                 }
 
                 // A missing or unparsable channel time reads as 0.

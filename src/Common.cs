@@ -42,11 +42,13 @@ public class Response : RequestCmd, ICommand
     }
 
     /// <summary>
-    /// Type.GetType needs a resolvable type name; unlike Parse&lt;T&gt;, bin is not checked for
-    /// null here.
+    /// Type.GetType needs a resolvable type name; like Parse&lt;T&gt;, null when no payload bytes
+    /// arrived.
     /// </summary>
     public object Parse(string name)
     {
+        if (bin == null)
+            return null;
         Type t = Type.GetType(name);
         MemoryStream ms = new MemoryStream(bin);
         return RuntimeTypeModel.Default.Deserialize(ms, null, t);

@@ -17,15 +17,17 @@ public class FightRandomSkillWnd : BaseWindow
     /// <summary>
     /// Each call adds one pending pick. Only the first pending point fills the grid, and later
     /// points refill it after a pick. A first-time call also shows the overlay and starts the
-    /// timeout.
+    /// timeout; a later point added before the first pick keeps both.
     /// </summary>
     public void AddSkillPoint (bool first)
     {
-        mFirst = first;
+        mFirst = mFirst || first;
         if (mFirst) {
             UnityTools.SetActive (mBackground, true);
             UnityTools.SetActive (mRandomText, true);
-            mWaitClickRoutine = StartCoroutine(FunctionDelayWaitClick());
+            if (first) {
+                mWaitClickRoutine = StartCoroutine(FunctionDelayWaitClick());
+            }
         } else {
             UnityTools.SetActive (mRandomText, false);
             UnityTools.SetActive (mBackground, false);
@@ -110,7 +112,11 @@ public class FightRandomSkillWnd : BaseWindow
             return;
         }
         if (mFirst) {
-            // The first pick grants OnGodEffect(2) and cancels the auto-leave timeout.
+            // The first pick grants OnGodEffect(2), cancels the auto-leave timeout and hides its
+            // overlay.
+            mFirst = false;
+            UnityTools.SetActive (mRandomText, false);
+            UnityTools.SetActive (mBackground, false);
             Singleton<UnitManager>.Instance.LocalPlayer.OnGodEffect (2);
             if (mWaitClickRoutine != null) {
                 StopCoroutine(mWaitClickRoutine);

@@ -12,8 +12,8 @@ public class LoadingHelper : MonoBehaviour
     AsyncOperation mAsync;
     
     /// <summary>
-    /// Reuses the helper if a load is already running; StartCoroutine starts another load in
-    /// parallel and does not restart the first.
+    /// Reuses the helper if a load is already running; Load stops that load, so only the last one
+    /// asked for runs.
     /// </summary>
     public static void LoadScene(int id)
     {
@@ -34,7 +34,11 @@ public class LoadingHelper : MonoBehaviour
         }
         else
         {
-            // Started by name so it can be stopped with StopCoroutine("LoadLevelAsync").
+            // Started by name so it can be stopped with StopCoroutine("LoadLevelAsync"); a load
+            // stopped while still loading gives back its hold on the channel.
+            StopCoroutine("LoadLevelAsync");
+            if (IsLoading)
+                TNet.TNManager.mInstance.mLoadingLevel.Remove(TNet.TNManager.lastChannelID);
             StartCoroutine("LoadLevelAsync", attrib);
         }
     }

@@ -45,7 +45,7 @@ public class LoginWnd : BaseWindow
             else
             {
                 PlayerPrefs.SetString("Username", mInputUsername.value);
-                PlayerPrefs.SetString("Password", mInputPassword.value);
+                PlayerPrefs.DeleteKey("Password");
                 Singleton<PlayerDataManager>.Instance.OnPlayerData(data);
                 GameAnalyticsHelper.CreateUser(data.Accid);
                 LoadingHelper.LoadScene(3000);

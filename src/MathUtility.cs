@@ -44,7 +44,7 @@ public class MathUtility
 		}
 
 		// 减伤
-		int factorDamageReduc = self.GetAttrib(EPA.DAMAGE_REDUCTION);
+		int factorDamageReduc = target.GetAttrib(EPA.DAMAGE_REDUCTION);
 
 		// 累加
 		tempDamage -= Mathf.FloorToInt(tempDamage * (factorDamageReduc / (1000f + factorDamageReduc)));

@@ -79,8 +79,8 @@ public class MessageWnd : BaseWindow
 	}
 
 	/// <summary>
-	/// OK and CANCLE only hide one button and never reactivate the other. Reposition re-lays out
-	/// the grid so the remaining buttons line up.
+	/// OK and CANCLE each show their own button and hide the other. Reposition re-lays out the
+	/// grid so the remaining buttons line up.
 	/// </summary>
 	private void SetWindowStyle(EMessageStyle style)
 	{
@@ -91,10 +91,12 @@ public class MessageWnd : BaseWindow
 				UnityTools.SetActive(mButtonCancel, true);
 				break;
 			case EMessageStyle.OK:
+				UnityTools.SetActive(mButtonConfirm, true);
 				UnityTools.SetActive(mButtonCancel, false);
 				break;
 			case EMessageStyle.CANCLE:
 				UnityTools.SetActive(mButtonConfirm, false);
+				UnityTools.SetActive(mButtonCancel, true);
 				break;
 		}
 		mGrid.Reposition();

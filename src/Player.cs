@@ -669,8 +669,8 @@ public class Player : Unit
                     //添加无敌特效
                     if (mGodEffect == null)
                     {
-                        // The effect is spawned only once. The field is not cleared after despawn,
-                        // so later activations reuse that reference.
+                        // The effect is spawned once per invulnerability; its despawn clears the
+                        // field, so a later activation spawns it again.
                         mGodEffect = PoolPrefabHelper.SpawnPrefab("GodBuff", mTransform.position, mTransform.rotation, mTransform);
                     }
 
@@ -680,7 +680,7 @@ public class Player : Unit
                         DOVirtual.DelayedCall(5, () =>
                             {
                                 mActionStatus.IsGod = false;
-                                if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); }
+                                if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); mGodEffect = null; }
                             }).SetId(string.Format("{0}GodEffect", mTNObject.uid));
                     }
                     else
@@ -689,7 +689,7 @@ public class Player : Unit
                         DOVirtual.DelayedCall(30, () =>
                             {
                                 mActionStatus.IsGod = false;
-                                if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); }
+                                if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); mGodEffect = null; }
                             }).SetId(string.Format("{0}GodEffect", mTNObject.uid));
                     }
        
@@ -701,7 +701,7 @@ public class Player : Unit
                     DOVirtual.DelayedCall(5, () =>
                         {
                             mActionStatus.IsGod = false;
-                            if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); }
+                            if (mGodEffect != null) { PoolPrefabHelper.DespawnPrefab(mGodEffect); mGodEffect = null; }
                         }).SetId(string.Format("{0}GodEffect", mTNObject.uid));
                 }
                 break;

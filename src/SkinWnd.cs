@@ -164,14 +164,20 @@ public class SkinWnd : BaseWindow {
             return;
         }
         GlobalScript.ShowLoadingStart();
-        // On success this callback changes no local state and does not call Init, so the buttons
-        // stay as they were until a later rebuild.
+        // On success the skin worn in the same slot is taken off, this one is marked equipped
+        // locally and the list is rebuilt, so the buttons follow at once.
         Request(new RequestUpdateSkinItemEquipedCmd(item.Key, true), delegate (string err, Response response) {
             GlobalScript.ShowLoadingEnd();
             if (!string.IsNullOrEmpty(err)) {
                 Window<ErrorWnd>.Open().SetMessage(err);
                 return;
             }
+            Item worn = Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub(item.ItemBase.SubType);
+            if (worn != null && worn.Key != item.Key) {
+                worn.Attrib.Equiped = 0;
+            }
+            item.Attrib.Equiped = (int)EItemEquipState.Equipment;
+            Init ();
         });
     }
 

@@ -276,12 +276,13 @@ public class TaskWnd : BaseWindow
                         }
                     }
 
-                    // The claimed task is dropped locally and the finished count raised, so the
-                    // list and bonus bar update without a fresh server request.
+                    // The claimed task is marked received locally, as the server keeps it, and the
+                    // finished count raised, so the list and bonus bar update without a fresh
+                    // server request.
                     TaskData data = mTaskListData.dailys.Find(x => x.id == id);
                     if (null != data)
                     {
-                        mTaskListData.dailys.Remove(data);
+                        data.state = TaskState.TS_Received;
                     }
                     mTaskListData.FinTaskNum++;
 

@@ -186,6 +186,9 @@ public abstract class Unit
         }
         else if (id == (int)ESkillType.Poison)
         {
+            // A new level replaces the blades of the level before.
+            if (mRenZheBiao != null)
+                UnityTools.Destroy(mRenZheBiao);
             mRenZheBiao = UnityTools.AddChild(mSkillPackage.Items[id].SkillBase.Prefab);
             if (mRenZheBiao != null)
             {
@@ -275,7 +278,7 @@ public abstract class Unit
             }
         }
 
-        if (id == (int)ESkillType.FastMove)
+        if (id == (int)ESkillType.FastMove && !mSkillPackage.Items.ContainsKey(id))
         {
             SkinnedMeshRenderer componentInChildren = mTransform.GetComponentInChildren<SkinnedMeshRenderer>();
             if (componentInChildren != null)

@@ -71,6 +71,9 @@ public class UnitManager : Singleton<UnitManager>
 
     public void Remove(Unit unit)
     {
+        if (mLocalPlayer == unit)
+            mLocalPlayer = null;
+
         if (mUnitInfos.Contains(unit))
             mUnitInfos.Remove(unit);
 

@@ -60,7 +60,7 @@ public class Window<T> where T : BaseWindow
 
 	/// <summary>
 	/// The instance is cleared before OnClose runs, so the callback can open a new window. The
-	/// callback fires once and is then dropped.
+	/// callback is dropped before it fires, so a handler it sets stays for the new window.
 	/// </summary>
 	public static void Close()
 	{
@@ -71,9 +71,10 @@ public class Window<T> where T : BaseWindow
 
 		mInstance = null;
 
-		if (OnClose != null)
-			OnClose();
+		Action onClose = OnClose;
 		OnClose = null;
+		if (onClose != null)
+			onClose();
 	}
 
 	public static void Show()

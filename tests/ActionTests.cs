@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What a skill pick binds to the hero: the pet, whose action data (Action/6001) loops its attack.
+/// What a skill pick binds to the hero: the pet, whose action data (Action/6001) loops its attack; the hits an
+/// animator state's action data fires.
 /// </summary>
 public class ActionTests
 {
@@ -23,5 +24,21 @@ public class ActionTests
         // The pet's attack loops once a second and never hits its owner.
         EngineLoop.Run(60);
         Assert.Equal(1000, player.GetAttrib(EPA.HP_CURRENT));
+    }
+
+    [Fact]
+    public void AnAttackHeldPastItsEndDoesNotHitAgainWhenItsLayerChangesState()
+    {
+        FightSetup.Start();
+        LocalPlayer player = FightSetup.Spawn<LocalPlayer>("Hero/1000", 0f);
+        EngineLoop.Run(1);
+
+        // the 0.5 s attack shoots at 30% and is held at its end, until a revive plays the layer's Idle
+        player.Animator.Play("Attack", (int)EActionLayer.Attack, 0f);
+        EngineLoop.Run(30);
+        Assert.Single(Object.FindObjectsOfType<HitDefinition>());
+        player.Animator.Play("Idle", (int)EActionLayer.Attack, 0f);
+        EngineLoop.Run(1);
+        Assert.Single(Object.FindObjectsOfType<HitDefinition>());
     }
 }

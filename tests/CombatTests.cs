@@ -20,10 +20,12 @@ public class CombatTests
     }
 
     [Fact]
-    public void NormalHitTakesOffTheTargetsReliefThenScalesByTheModulus()
+    public void NormalHitTakesOffTheTargetsReductionAndReliefThenScalesByTheModulus()
     {
         Player target = Target("Hero/1001_AI");
         target.BuffManager.Apply(EPA.DAMAGE_RELIEF, 0, 250);
+        // the attacker's own reduction is no part of what it deals
+        mAttacker.BuffManager.Apply(EPA.DAMAGE_REDUCTION, 0, 1000);
 
         int damage;
         Assert.Equal(ECombatResult.NORMAL, MathUtility.CalculateCombat(mAttacker, target, 1500, out damage));
@@ -32,6 +34,11 @@ public class CombatTests
 
         MathUtility.CalculateCombat(mAttacker, target, 1, out damage);
         Assert.Equal(1, damage);
+
+        // 100 - 100*250/1250 = 80, then 80 - 80*250/1250 = 64, times 1.5
+        target.BuffManager.Apply(EPA.DAMAGE_REDUCTION, 0, 250);
+        MathUtility.CalculateCombat(mAttacker, target, 1500, out damage);
+        Assert.Equal(96, damage);
     }
 
     [Fact]

@@ -221,7 +221,8 @@ public class LobbyTests : IDisposable
         TaskButton("OnClickButtonReceiveTask", 1, "ButtonReceiveTask");
         Assert.Contains("LabelNum=x100 SpriteIcon=金币", Shown<RewardWnd>());
         GameBoot.Click("RewardWnd", "OnClickButtonClose");
-        Assert.Contains("LabelTaskCount=已获得任务 2/3 LabelDiamondAward=1/3", Line("TaskWnd"));
+        // the claimed task leaves the list, but stays one of the tasks received
+        Assert.Contains("LabelTaskCount=已获得任务 3/3 LabelDiamondAward=1/3", Line("TaskWnd"));
         Assert.Contains("LabelGold=1150", Line("InGameMainWnd"));
 
         // one free reset, then one for gem
@@ -313,10 +314,20 @@ public class LobbyTests : IDisposable
     public void AnnouncementsScrollFromTheFileAndAServerNoticeCutsIn()
     {
         AnnounceWnd.init = false; // a new run of the game reads the announcement file again
-        GameStart.SignUp("listener");
-        // the first notice (two passes of 8 s), then the next by level; the expired one never shows
-        Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
-        Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 1000));
+        // on a device that counts years in the Thai calendar, the file's 2099/12/31 is still 2099
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+        try
+        {
+            GameStart.SignUp("listener");
+            // the first notice (two passes of 8 s), then the next by level; the expired one never shows
+            Assert.Contains("[AnnounceWnd] 每日任务每天 0 点刷新", GameBoot.Show());
+            Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 新皮肤 巨人 已在金币商店上架"), 1000));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
 
         GameStart.Server.Notice("服务器将于 10 分钟后维护", 1);
         Assert.True(EngineLoop.RunUntil(() => GameBoot.Show().Contains("[AnnounceWnd] 服务器将于 10 分钟后维护"), 1000));

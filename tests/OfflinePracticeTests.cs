@@ -91,8 +91,10 @@ public class OfflinePracticeTests : IDisposable
         FightRandomSkillWnd pick = GameStart.Wait<FightRandomSkillWnd>();
         Assert.Null(GameBoot.Window("NewGuidWnd"));
         Assert.Equal("剩余15秒", Label(pick, "AnchorBottom/SelectTip/CountDown"));
-        // behind the AI players, out of their reach
+        // behind the AI players, out of their reach; a level-up before the pick adds a second one
         WalkTo(hero, 0f, -3f);
+        hero.AddExp(100);
+        GameBoot.Click("FightRandomSkillWnd", "OnClickButtonSkill", "AnchorBottom/Grid/Skill0");
         GameBoot.Click("FightRandomSkillWnd", "OnClickButtonSkill", "AnchorBottom/Grid/Skill0");
         Assert.False(Window<FightRandomSkillWnd>.Exist);
         EngineLoop.Run(240);
@@ -274,6 +276,16 @@ public class OfflinePracticeTests : IDisposable
         GameBoot.Click("FightTurbulenceWnd", "OnClickButtonBack");
         GameStart.Wait<InGameMainWnd>();
         Assert.Null(BaseLevel.Instance as OfflineTurbulenceLevel);
+
+        // a load asked for while another runs takes its place, and the loading ends
+        LoadingHelper.LoadScene(6001);
+        LoadingHelper.LoadScene(3000);
+        GameStart.Wait<InGameMainWnd>();
+        EngineLoop.Run(150);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<MainLevel>());
+        Assert.False(LoadingHelper.IsLoading);
+        Assert.Empty(TNet.TNManager.mInstance.mLoadingLevel);
+        Assert.Null(MainScript.Instance.GetComponent<LoadingHelper>());
     }
 
     [Fact]

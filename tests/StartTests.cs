@@ -42,6 +42,9 @@ public class StartTests : IDisposable
         GameBoot.Click("LoginWnd", "OnClickButtonLogin");
         GameStart.Wait<InGameMainWnd>();
         Assert.Equal(name, Singleton<PlayerDataManager>.Instance.Data.Name);
+        // the login keeps the user name for the next start, never the password
+        Assert.Equal("starter", PlayerPrefs.GetString("Username"));
+        Assert.Equal(string.Empty, PlayerPrefs.GetString("Password"));
     }
 
     [Fact]
@@ -54,6 +57,12 @@ public class StartTests : IDisposable
             GameBoot.Click("LoginSDKWnd", "OnClickButtonLogin");
             GameStart.Wait<InGameMainWnd>();
             Assert.True(Singleton<PlayerDataManager>.Instance.Data.Accid > 0);
+
+            // the same settings saved with CRLF line ends and a comment line
+            string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "config.properties"), "# sign-in build\r\nChannel=Main\r\nAddSDK=true\r\nVersion=1.0.1\r\n");
+            GameStart.Boot(folder);
+            GameStart.Wait<LoginSDKWnd>();
         }
         finally
         {

@@ -48,11 +48,11 @@ namespace Data
             }
             set
             {
-                // CeilToInt rounds toward positive infinity: 0.123 becomes 13 and -0.123 becomes
-                // -12. A round trip can therefore shift a value by up to 0.01.
-                mX = Mathf.CeilToInt(value.x * 100);
-                mY = Mathf.CeilToInt(value.y * 100);
-                mZ = Mathf.CeilToInt(value.z * 100);
+                // RoundToInt takes the nearest hundredth: 0.123 becomes 12 and -0.127 becomes
+                // -13, so a value read back from the getter is stored unchanged.
+                mX = Mathf.RoundToInt(value.x * 100);
+                mY = Mathf.RoundToInt(value.y * 100);
+                mZ = Mathf.RoundToInt(value.z * 100);
             }
         }
 

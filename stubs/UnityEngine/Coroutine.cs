@@ -9,6 +9,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour mOwner;
+        internal string mMethodName;
         private Stack<IEnumerator> mStack = new Stack<IEnumerator>();
         private object mWait;
         private double mUntil;

@@ -149,10 +149,11 @@ namespace UnityEngine
             sCoroutines.Add(c);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        /// <summary>The owner's coroutines, or with a method name only those started by it.</summary>
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine c in sCoroutines)
-                if (c.mOwner == (object)owner)
+                if (c.mOwner == (object)owner && (methodName == null || c.mMethodName == methodName))
                     c.Stop();
         }
 

@@ -27,7 +27,12 @@ namespace UnityEngine
         {
             object routine = Messages.Invoke(this, methodName, value);
             if (routine is IEnumerator)
-                return StartCoroutine((IEnumerator)routine);
+            {
+                Coroutine c = StartCoroutine((IEnumerator)routine);
+                if (c != null)
+                    c.mMethodName = methodName;
+                return c;
+            }
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
@@ -53,9 +58,15 @@ namespace UnityEngine
                 routine.Stop();
         }
 
+        /// <summary>Stops the coroutines of this script started by that method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            EngineLoop.StopCoroutines(this, methodName);
+        }
+
         public void StopAllCoroutines()
         {
-            EngineLoop.StopCoroutines(this);
+            EngineLoop.StopCoroutines(this, null);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

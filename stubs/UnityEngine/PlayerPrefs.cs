@@ -37,6 +37,11 @@ namespace UnityEngine
         private static void Set(string key, string typed)
         {
             Values[key] = typed;
+            Save();
+        }
+
+        private static void Save()
+        {
             StringBuilder text = new StringBuilder();
             foreach (KeyValuePair<string, string> pair in sValues)
                 text.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
@@ -95,6 +100,12 @@ namespace UnityEngine
         public static string GetString(string key)
         {
             return Get(key, 's') ?? string.Empty;
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+                Save();
         }
 
         /// <summary>Forgets what was read; the file is read again when next asked.</summary>

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         public bool isDone = true;
         public string error;
@@ -27,6 +27,12 @@ namespace UnityEngine
         public string text
         {
             get { return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes); }
+        }
+
+        /// <summary>Lets go of what was downloaded.</summary>
+        public void Dispose()
+        {
+            bytes = null;
         }
     }
 }

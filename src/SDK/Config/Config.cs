@@ -31,9 +31,11 @@ namespace SDK.Config
 				if (!String.IsNullOrEmpty(www.error))
 				{
 					Debug.LogError("ConfigProperty error:\n" + www.error);
+					www.Dispose();
 					return;
 				}
 				resultText = www.text;
+				www.Dispose();
 				Debug.Log("ConfigProperty\n" +resultText);
 			}
 			else
@@ -42,25 +44,26 @@ namespace SDK.Config
 			if (String.IsNullOrEmpty(resultText)) return;
 		    try
 			{
-				// Keys and values alternate after splitting on '=', CR and LF, so values must not
-				// contain '='. A CRLF line break yields an empty token.
-				string[] reader=  resultText.Split("=\n\r".ToCharArray());
+				// One pair a line, split at its first '='. CR and LF both end a line, and blank
+				// lines are skipped, so CRLF files read the same.
+				string[] reader=  resultText.Split("\n\r".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 				
-				for (int i = 0; i < reader.Length; i += 2)
+				for (int i = 0; i < reader.Length; i++)
 				{
-                    // A trailing key without a value is dropped.
-                    if (reader.Length <= i + 1)
-                        break;
+					// A line without '=' has no value and is dropped.
+					int split = reader[i].IndexOf('=');
+					if (split < 0)
+						continue;
 
-					string key = reader[i];
+					string key = reader[i].Substring(0, split);
 					// An empty key ends loading, keeping the pairs read so far.
 					if (String.IsNullOrEmpty(key)) return;
 					string type = key.Substring(0, 1);
-					// A key starting with '#' skips its whole pair.
+					// A key starting with '#' skips its whole line.
 					if ( type.Equals("#"))
 						continue;
 
-					string value = reader[i + 1];
+					string value = reader[i].Substring(split + 1);
 					// A duplicate key throws here; the catch below then stops loading the
 					// remaining pairs.
 					_config.Add(key, value);
