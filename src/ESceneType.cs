@@ -1,6 +1,5 @@
 /// <summary>
-/// 场景类型, the LevelSetup.Type column. The fight windows test Type 4 and 6 by number, so the
-/// values stay fixed.
+/// 场景类型, the LevelSetup.Type column.
 /// </summary>
 public enum ESceneType
 {

@@ -108,11 +108,11 @@ public class FightTurbulenceMasterWnd : BaseWindow
 
     private void OnClickButtonReset(GameObject sender)
     {
-        if (SceneHelper.CurrentScene.Type == 4)
+        if (SceneHelper.CurrentScene.Type == (int)ESceneType.OnlineTurbulence)
         {
             NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTurbulence);
         }
-        else if (SceneHelper.CurrentScene.Type == 6)
+        else if (SceneHelper.CurrentScene.Type == (int)ESceneType.OfflinePractice)
         {
             NetworkManager.Instance.JointRandomChannel(EChannelType.OfflinePractice);
         }

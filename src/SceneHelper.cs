@@ -27,7 +27,7 @@ public class SceneHelper
             }
             else
             {
-                rankData.Team = 0;
+                rankData.Team = (int)EChannelTeam.None;
             }
             RankDatas.Add(rankData);
         }
