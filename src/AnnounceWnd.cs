@@ -32,7 +32,7 @@ public class AnnounceWnd : MonoBehaviour
     private DOTweenAnimation anim;
     private Transform mText;
     public static bool init = false;
-    public static AnnounceWnd AddAnnounceWnd;
+    public static AnnounceWnd Instance;
 
     public List<ContextData> list = new List<ContextData>();
     private ContextData current=null;
@@ -62,9 +62,8 @@ public class AnnounceWnd : MonoBehaviour
                         // Each element is turned back into JSON text because JsonUtility only
                         // reads from a string. Any id in the data is ignored, since AddContext
                         // assigns its own.
-                        var sss = Json.Serialize(val);
-                        ContextData data = JsonUtility.FromJson<ContextData>(sss);
-                        AddAnnounceWnd.AddContext(data.level, data.loop, data.text,data.reAddTime,data.removeTime);                            
+                        ContextData data = JsonUtility.FromJson<ContextData>(Json.Serialize(val));
+                        Instance.AddContext(data.level, data.loop, data.text,data.reAddTime,data.removeTime);                            
                     }
                 }
                 www.Dispose();
@@ -88,7 +87,7 @@ public class AnnounceWnd : MonoBehaviour
 
 
     void Awake(){
-        AddAnnounceWnd = this;
+        Instance = this;
     }
     void Start(){
         text = UnityTools.GetComponent<UILabel>(transform, "panel/GameObject");
@@ -108,7 +107,7 @@ public class AnnounceWnd : MonoBehaviour
     public void AddContext(int level,int loopTime,string text,int reAddSecond=-1,string removeTime="")
     {
         //判断消息是否可用
-        if (!isVail(removeTime)) return;
+        if (!isValid(removeTime)) return;
       
         gameObject.SetActive(true);
         // id++ gives each entry a unique tie-breaker for CompareTo.
@@ -141,15 +140,15 @@ public class AnnounceWnd : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        var tem = list.Max();//获取优先级最高的
-        if (tem == null)
+        var next = list.Max();//获取优先级最高的
+        if (next == null)
         {//如果优先级最高的为空
             gameObject.SetActive(false);
             return;
         }
-        list.Remove(tem);//移除队列中的对象
-        text.text = tem.text;//设置文字
-        current = tem;//设置为当前广告
+        list.Remove(next);//移除队列中的对象
+        text.text = next.text;//设置文字
+        current = next;//设置为当前广告
         
 
     }
@@ -159,7 +158,7 @@ public class AnnounceWnd : MonoBehaviour
     /// "2030/01/05 08:30". Unparsable text counts as expired, and a notice is valid only while that
     /// time is still in the future.
     /// </summary>
-    public bool isVail(string time)
+    public bool isValid(string time)
     {
         if (string.IsNullOrEmpty(time)) return true;
         DateTime result = DateTime.Now;
@@ -192,7 +191,7 @@ public class AnnounceWnd : MonoBehaviour
         if (current.time >= current.loop)
         {//如果播放的次数大于当前循环次数
             current.time = 0;
-            if (current.reAddTime > 0 && isVail(current.removeTime))
+            if (current.reAddTime > 0 && isValid(current.removeTime))
             {//并且需要重新添加到播放队列中则先把此广告存储到临时广告中再加到队列中               
                 ContextData reAdd = current;
                 // Re-added after reAddTime seconds through AddContext, which checks the expiry

@@ -27,12 +27,12 @@ public class BaseLevel : MonoBehaviour
             if (TNet.TNManager.isInChannel)
             {
                 string dateStr = TNet.TNManager.GetChannelData<string>("ChannelTime");
-                long longTime = 0;
-                if (long.TryParse(dateStr, out longTime))
+                long startTicks = 0;
+                if (long.TryParse(dateStr, out startTicks))
                 {
                     // The stored value and ServerDateTime are both in ticks (10,000,000 per
                     // second). A gap of 25,000,000 ticks gives 2.5 s.
-                    return (float)(TimeHelper.ServerDateTime - longTime) / TimeSpan.TicksPerSecond;
+                    return (float)(TimeHelper.ServerDateTime - startTicks) / TimeSpan.TicksPerSecond;
                 }
 
                 // A missing or unparsable channel time reads as 0.
@@ -165,7 +165,6 @@ public class BaseLevel : MonoBehaviour
     [RCC]
     static GameObject RCCInstantiatePlayer(GameObject prefab)
     {
-        GameObject player = TNet.UnityTools.Instantiate(prefab);
-        return player;
+        return TNet.UnityTools.Instantiate(prefab);
     }
 }

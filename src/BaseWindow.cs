@@ -5,11 +5,6 @@ public class BaseWindow : MonoBehaviour
 {
     private Transform mResourcesWnd;
 
-    public BaseWindow()
-    {
-    
-    }
-
     public virtual string Name
     {
         get { return string.Empty; }
@@ -73,7 +68,7 @@ public class BaseWindow : MonoBehaviour
 
     public void Notify(RequestCmd cmd)
     {
-        MainScript.Instance.Request(cmd, (Action<string, Response>)null);
+        MainScript.Instance.Request(cmd, null);
     }
 
     public void Request(RequestCmd cmd, Action<string, Response> handler)

@@ -20,7 +20,7 @@ public class FightKillerWnd : BaseWindow
     {
         mKillerDataList.Add(data);
 
-        StartCoroutine(FunctionWaitFor(data));
+        StartCoroutine(ShowKill(data));
     }
 
     void Awake()
@@ -30,7 +30,7 @@ public class FightKillerWnd : BaseWindow
         UnityTools.SetActive(mItemControl, false);
     }
 
-    IEnumerator FunctionWaitFor(KillerData data)
+    IEnumerator ShowKill(KillerData data)
     {
         // Oldest row is removed first to keep at most three; the hidden template may also count as
         // a child.
@@ -48,13 +48,13 @@ public class FightKillerWnd : BaseWindow
         labelAttackerName.text = data.AttackerName;
         labelDeadName.text = data.DeadName;
 
-        StartCoroutine(FunctionWaitForDestroy(itemControl));
+        StartCoroutine(DestroyAfterDelay(itemControl));
 
         yield return new WaitForEndOfFrame();
         mGrid.Reposition();
     }
 
-    IEnumerator FunctionWaitForDestroy(Transform target)
+    IEnumerator DestroyAfterDelay(Transform target)
     {
         // A row may already be gone by now, having been removed as the oldest, hence the null
         // check.

@@ -40,7 +40,7 @@ public class FightMainWnd : BaseWindow
     /// Matches the rank entry of the local player by network object uid. Callers must check that
     /// LocalPlayer is non-null first, or this throws.
     /// </summary>
-    private static Predicate<RankData> Exist0
+    private static Predicate<RankData> IsLocalPlayerRank
         = x => x.ID == Singleton<UnitManager>.Instance.LocalPlayer.TNObject.uid;
 
     List<Transform> arrowList = new List<Transform> ();
@@ -51,7 +51,7 @@ public class FightMainWnd : BaseWindow
         mLabelExp.text = string.Format ("{0}/{1}", curExp, maxExp);
         // With maxExp of zero this gives Infinity or NaN, not an exception. For example, 30 of 120
         // gives 0.25.
-        mSliderExp.value = (float)curExp / (float)maxExp;
+        mSliderExp.value = (float)curExp / maxExp;
     }
 
     /// <summary>
@@ -88,7 +88,7 @@ public class FightMainWnd : BaseWindow
             }
 
             if (Singleton<UnitManager>.Instance.LocalPlayer != null) {
-                RankData data = SceneHelper.RankDatas.Find (Exist0);
+                RankData data = SceneHelper.RankDatas.Find (IsLocalPlayerRank);
                 if (data != null) {
                     // The displayed rank is the one-based list position, so RankDatas order
                     // decides the rank shown. A list of 3 with the player at index 2 shows "3".
@@ -121,7 +121,7 @@ public class FightMainWnd : BaseWindow
             }
 
             if (Singleton<UnitManager>.Instance.LocalPlayer != null) {
-                RankData data = SceneHelper.RankDatas.Find (Exist0);
+                RankData data = SceneHelper.RankDatas.Find (IsLocalPlayerRank);
                 if (data != null) {
                     playerRankLabel.text = string.Format ("{0}", SceneHelper.RankDatas.FindIndex (x => x.ID == data.ID) + 1);
                     playerNameLabel.text = data.Name;
@@ -134,7 +134,7 @@ public class FightMainWnd : BaseWindow
             UnityTools.SetActive (mRankTimeLimit, false);
 
             if (Singleton<UnitManager>.Instance.LocalPlayer != null) {
-                RankData playerRank = SceneHelper.RankDatas.Find (Exist0);
+                RankData playerRank = SceneHelper.RankDatas.Find (IsLocalPlayerRank);
                 if (playerRank != null) {
                     Transform otherRank = mRankTeam.Find ("OtherRank");
                     UILabel friendFractionLabel = UnityTools.GetComponent<UILabel> (otherRank, "LabelFriendFraction");
@@ -164,13 +164,13 @@ public class FightMainWnd : BaseWindow
                             // When the local player is on team 2, the labels swap: the blue-side
                             // labels show the red team's MVP. The "Blue" label therefore always
                             // holds the player's own team.
-                            if (playerRank.Team == 1) {
+                            if (playerRank.Team == (int)EChannelTeam.Blue) {
                                 if (blueMvpData == null) {
                                     blueMvpData = data;
                                 } else if (data.KillerCount > blueMvpData.KillerCount) {
                                     blueMvpData = data;
                                 }
-                            } else if (playerRank.Team == 2) {
+                            } else if (playerRank.Team == (int)EChannelTeam.Red) {
                                 if (redMvpData == null) {
                                     redMvpData = data;
                                 } else if (data.KillerCount > redMvpData.KillerCount) {
@@ -180,13 +180,13 @@ public class FightMainWnd : BaseWindow
                             break;
                         case EChannelTeam.Red:
                             redFraction += data.KillerCount;
-                            if (playerRank.Team == 1) {
+                            if (playerRank.Team == (int)EChannelTeam.Blue) {
                                 if (redMvpData == null) {
                                     redMvpData = data;
                                 } else if (data.KillerCount > redMvpData.KillerCount) {
                                     redMvpData = data;
                                 }
-                            } else if (playerRank.Team == 2) {
+                            } else if (playerRank.Team == (int)EChannelTeam.Red) {
                                 if (blueMvpData == null) {
                                     blueMvpData = data;
                                 } else if (data.KillerCount > blueMvpData.KillerCount) {
@@ -319,23 +319,23 @@ public class FightMainWnd : BaseWindow
                 }
                 // An existing entry is reused by name, and a new one is cloned from the hidden
                 // BuffControl template.
-                Transform BuffList = mBuffGrid.transform.Find (buff.BuffBase.ID.ToString ());
-                if (BuffList == null) {
-                    BuffList = UnityTools.AddChild (mBuffControl, mBuffGrid);
+                Transform buffItem = mBuffGrid.transform.Find (buff.BuffBase.ID.ToString ());
+                if (buffItem == null) {
+                    buffItem = UnityTools.AddChild (mBuffControl, mBuffGrid);
                 }
 
-                BuffList.name = buff.BuffBase.ID.ToString ();
+                buffItem.name = buff.BuffBase.ID.ToString ();
 
-                UnityTools.SetActive (BuffList, true);
+                UnityTools.SetActive (buffItem, true);
 
-                UISprite spriteIcon = UnityTools.GetComponent<UISprite> (BuffList, "SpriteIcon");
-                UISprite spriteCD = UnityTools.GetComponent<UISprite> (BuffList, "SpriteCD");
+                UISprite spriteIcon = UnityTools.GetComponent<UISprite> (buffItem, "SpriteIcon");
+                UISprite spriteCD = UnityTools.GetComponent<UISprite> (buffItem, "SpriteCD");
 
                 spriteIcon.spriteName = buff.BuffBase.Icon;
 
                 // BuffBase.Time is in milliseconds and LeftTime in seconds. With Time 5000 and
                 // LeftTime 2, the fill is 1 - 2/5 = 0.6.
-                spriteCD.fillAmount = 1f - buff.LeftTime / ((float)buff.BuffBase.Time * 0.001f);
+                spriteCD.fillAmount = 1f - buff.LeftTime / (buff.BuffBase.Time * 0.001f);
             }
 
             mBuffGrid.Reposition ();
@@ -415,21 +415,21 @@ public class FightMainWnd : BaseWindow
         messageWnd.SetMessage ("确定要退出游戏吗?");
     }
 
-    public void UpdateArrow (int num, Unit minUnit)
+    public void UpdateArrow (int index, Unit enemy)
     {
         int m;
         Transform newArrow;
-        // Arrows are cloned until index num exists. They are never destroyed, only hidden when
+        // Arrows are cloned until the index exists. They are never destroyed, only hidden when
         // unused.
-        for (m = arrowList.Count; m < num + 1; m++) {
+        for (m = arrowList.Count; m < index + 1; m++) {
             newArrow = Instantiate (arrowList [0]);
-            newArrow.transform.SetParent (arrowList [0].parent, false);
+            newArrow.SetParent (arrowList [0].parent, false);
             arrowList.Add (newArrow);
         }
 
-        Transform Arrow = arrowList [num];
-        UnityTools.SetActive (Arrow, true);
-        Vector3 direction = minUnit.Transform.localPosition - Singleton<UnitManager>.Instance.LocalPlayer.Transform.localPosition;
+        Transform arrow = arrowList [index];
+        UnityTools.SetActive (arrow, true);
+        Vector3 direction = enemy.Transform.localPosition - Singleton<UnitManager>.Instance.LocalPlayer.Transform.localPosition;
         // This is the screen angle of the enemy direction on the XZ plane, shifted by -90 so that
         // the arrow sprite's zero points along +Z.
         float angle = (float)Math.Atan2 (direction.z, direction.x) / Mathf.PI * 180 - 90;
@@ -444,13 +444,13 @@ public class FightMainWnd : BaseWindow
 
         // Dividing by the parent scale turns the root-space distance into the parent's local
         // units.
-        Arrow.localPosition = new Vector2 (direction.x, direction.z).normalized * (float)c / Arrow.parent.localScale.x;
-        Arrow.localEulerAngles = new Vector3 (0, 0, angle);
+        arrow.localPosition = new Vector2 (direction.x, direction.z).normalized * (float)c / arrow.parent.localScale.x;
+        arrow.localEulerAngles = new Vector3 (0, 0, angle);
     }
 
     void Update ()
     {
-        int num = 0;
+        int nearbyCount = 0;
 
         // The default means every enemy beyond range is a candidate for an arrow.
         float minDis = 10000000;
@@ -462,7 +462,7 @@ public class FightMainWnd : BaseWindow
             return;
         }
 
-        int j = 0;
+        int arrowCount = 0;
         List<float> disList = new List<float> ();
         foreach (var info in Singleton<UnitManager>.Instance.EnemyInfos) {
             if (info == null || info.Transform == null) {
@@ -472,7 +472,7 @@ public class FightMainWnd : BaseWindow
 
             // Enemies within 15.8 units count as nearby. Only farther ones go into disList.
             if (distance <= length) {
-                ++num;
+                ++nearbyCount;
             } else {
                 disList.Add (distance);
             }
@@ -486,7 +486,7 @@ public class FightMainWnd : BaseWindow
         }
 
         // Arrows show only when no enemy is nearby, or when there are at most 5 units in total.
-        if (num == 0 || Singleton<UnitManager>.Instance.UnitInfos.Count <= 5) {
+        if (nearbyCount == 0 || Singleton<UnitManager>.Instance.UnitInfos.Count <= 5) {
             foreach (var info in Singleton<UnitManager>.Instance.EnemyInfos) {
                 if (info == null || info.Transform == null) {
                     continue;
@@ -497,9 +497,9 @@ public class FightMainWnd : BaseWindow
                     continue;
                 } else {
                     if (distance < minDis) {
-                        UpdateArrow (j, info);
-                        j++;
-                        if (j == 5) {
+                        UpdateArrow (arrowCount, info);
+                        arrowCount++;
+                        if (arrowCount == 5) {
                             break;
                         }
                     }
@@ -508,7 +508,7 @@ public class FightMainWnd : BaseWindow
             }
         }
         // Arrows left over from earlier frames are hidden.
-        for (int i = j; i < arrowList.Count; i++) {
+        for (int i = arrowCount; i < arrowList.Count; i++) {
             arrowList [i].gameObject.SetActive (false);
         }
     }

@@ -26,7 +26,7 @@ public class FightRandomSkillWnd : BaseWindow
             UnityTools.SetActive (mBackground, true);
             UnityTools.SetActive (mRandomText, true);
             if (first) {
-                mWaitClickRoutine = StartCoroutine(FunctionDelayWaitClick());
+                mWaitClickRoutine = StartCoroutine(AutoLeaveCountdown());
             }
         } else {
             UnityTools.SetActive (mRandomText, false);
@@ -48,18 +48,18 @@ public class FightRandomSkillWnd : BaseWindow
         if (Singleton<UnitManager>.Instance.LocalPlayer == null) {
             return;
         }
-        SkillBase[] itemBases = MathUtility.GetRandomSkillBase(Singleton<UnitManager>.Instance.LocalPlayer);
+        SkillBase[] skillBases = MathUtility.GetRandomSkillBase(Singleton<UnitManager>.Instance.LocalPlayer);
         // Exactly three grid slots are assumed. A null entry hides its slot.
         for (int i = 0; i < 3; i++) {
             Transform child = mGrid.GetChild (i);
-            if (itemBases[i] != null) {
+            if (skillBases[i] != null) {
                 UnityTools.SetActive (child, true);
-                UnityTools.SetUserData (child, itemBases[i]);
+                UnityTools.SetUserData (child, skillBases[i]);
                 UILabel LabelName = UnityTools.GetComponent<UILabel> (child, "LabelName");
                 UISprite SpriteIcon = UnityTools.GetComponent<UISprite> (child, "SpriteIcon");
 
-                LabelName.text = itemBases[i].Name;
-                SpriteIcon.spriteName = itemBases[i].Icon;
+                LabelName.text = skillBases[i].Name;
+                SpriteIcon.spriteName = skillBases[i].Icon;
             } else {
                 UnityTools.SetActive (child, false);
             }
@@ -78,7 +78,7 @@ public class FightRandomSkillWnd : BaseWindow
         UnityTools.SetActive (mBackground, false);
     }
 
-    IEnumerator FunctionDelayWaitClick ()
+    IEnumerator AutoLeaveCountdown ()
     {
         int time = 15;
         // The countdown runs from 15 to 0, with one label update per second. Below 3 it shows the

@@ -94,13 +94,13 @@ public class FightTeamWnd : BaseWindow
                 continue;
             }
 
-            Unit defaultUnit = Singleton<UnitManager>.Instance.UnitInfos.Find(x => x.TNObject.uid == rankData.ID);
-            if (defaultUnit == null)
+            Unit unit = Singleton<UnitManager>.Instance.UnitInfos.Find(x => x.TNObject.uid == rankData.ID);
+            if (unit == null)
             {
                 continue;
             }
 
-            Player player = defaultUnit as Player;
+            Player player = unit as Player;
             if (player == null)
             {
                 continue;

@@ -41,8 +41,7 @@ public class GameSettingHelper
         
         // Setting 0 sets the mixer pitch to 1 and setting 1 sets it to 0; any other value leaves
         // the mixer as it is.
-        int Music = PlayerPrefs.GetInt("GameSettingMusic", 0);  
-        switch (Music)
+        switch (PlayerPrefs.GetInt("GameSettingMusic", 0))
 	    {
             case 0:
                 MainScript.Instance.AudioMixers.SetFloat("MusicPitch", 1f);
@@ -52,8 +51,7 @@ public class GameSettingHelper
                 break;
 	    }
 
-        int SoundEffect = PlayerPrefs.GetInt("GameSettingSoundEffect", 0);
-        switch (SoundEffect)
+        switch (PlayerPrefs.GetInt("GameSettingSoundEffect", 0))
         {
             case 0:
                 MainScript.Instance.AudioMixers.SetFloat("SoundEffectPitch", 1f);

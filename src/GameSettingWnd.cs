@@ -42,11 +42,11 @@ public class GameSettingWnd : BaseWindow
     /// </summary>
     private void Init()
     {
-        StartCoroutine(FunctionWait());
+        StartCoroutine(RefreshToggles());
     }
 
 
-    private IEnumerator FunctionWait()
+    private IEnumerator RefreshToggles()
     {
         // Waits until the end of the frame before setting toggles, after this frame's clicks are
         // done.

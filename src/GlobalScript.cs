@@ -24,8 +24,7 @@ public static class GlobalScript
     {
         MemoryStream ms = new MemoryStream();
         Serializer.Serialize<T>(ms, instance);
-        byte[] stream = ms.ToArray();
-        return stream;
+        return ms.ToArray();
     }
 
     /// <summary>
@@ -35,8 +34,7 @@ public static class GlobalScript
     public static T Deserialize<T>(byte[] buffer)
     {
         MemoryStream ms = new MemoryStream(buffer);
-        T item = Serializer.Deserialize<T>(ms);
-        return item;
+        return Serializer.Deserialize<T>(ms);
     }
 
     /// <summary>
@@ -47,25 +45,23 @@ public static class GlobalScript
     {
         MemoryStream ms = new MemoryStream();
         Serializer.Serialize<T>(ms, instance);
-        byte[] stream = ms.ToArray();
-        ms = new MemoryStream(stream);
-        T item = Serializer.Deserialize<T>(ms);
-        return item;
+        ms = new MemoryStream(ms.ToArray());
+        return Serializer.Deserialize<T>(ms);
     }
 
     /// <summary>
     /// hex -> string.
     /// </summary>
-    public static string ToHexString(this byte[] hex)
+    public static string ToHexString(this byte[] bytes)
     {
-        if (hex == null)
+        if (bytes == null)
             return null;
 
-        if (hex.Length == 0)
+        if (bytes.Length == 0)
             return string.Empty;
 
         StringBuilder sb = new StringBuilder();
-        foreach (byte b in hex)
+        foreach (byte b in bytes)
             sb.Append(b.ToString("x2"));
         return sb.ToString();
     }

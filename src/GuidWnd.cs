@@ -9,11 +9,11 @@ using System.Collections.Generic;
 /// </summary>
 public class OnGuidButton : MonoBehaviour
 {
-    public enum BTNTYPE
+    public enum ButtonType
     {
         MoveTo, Forword, Back
     }
-    public BTNTYPE onClick;
+    public ButtonType onClick;
     public int id;
     public Transform contex;
 
@@ -41,7 +41,7 @@ public class OnGuidButton : MonoBehaviour
 
     void Update()
     {
-        if (onClick == BTNTYPE.Forword)
+        if (onClick == ButtonType.Forword)
         {
             // Only the forward button animates, and only while on the last page, hinting that the
             // next press closes the tutorial.
@@ -76,10 +76,10 @@ public class OnGuidButton : MonoBehaviour
         if (!press)
         {
             // Defaults to the current page so an unhandled button type re-applies the same page.
-            int toid = currentId;
+            int targetId = currentId;
             switch (onClick)
             {
-                case BTNTYPE.MoveTo:
+                case ButtonType.MoveTo:
                     {
                         // Jumping from the last page ends the tutorial instead of going to id + 1.
                         if (id == maxId-1)
@@ -87,24 +87,24 @@ public class OnGuidButton : MonoBehaviour
                             OnEnd();
                             return;
                         }
-                        toid = id + 1;
+                        targetId = id + 1;
                     }
                     break;
-                case BTNTYPE.Back:
+                case ButtonType.Back:
                     {
-                        toid = currentId - 1;
+                        targetId = currentId - 1;
                         // Already on the first page; nothing moves.
-                        if (toid == -1)
+                        if (targetId == -1)
                         {
                             return;
                         }
                     
                     }
                     break;
-                case BTNTYPE.Forword:
+                case ButtonType.Forword:
                     {
-                        toid = currentId + 1;
-                        if (toid == maxId)
+                        targetId = currentId + 1;
+                        if (targetId == maxId)
                         {
                             OnEnd();
                             return;
@@ -112,7 +112,7 @@ public class OnGuidButton : MonoBehaviour
                     }
                     break;
             }
-            currentId = toid;
+            currentId = targetId;
             text.text = textList[currentId];
             // Each page is 1050 units wide (1500 * 0.7), so page 2 slides the content to x =
             // -2100.
@@ -178,10 +178,5 @@ public class NewGuidWnd : BaseWindow
                 yield break;
             }
         }
-    }
-
-    void Update()
-    {
-
     }
 }

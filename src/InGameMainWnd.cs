@@ -216,25 +216,25 @@ public class InGameMainWnd : BaseWindow
         });
     }
 
-    private void SwitchLock(EChannelMode mode, bool limit)
+    private void SwitchLock(EChannelMode mode, bool locked)
     {
         switch (mode)
         {
             case EChannelMode.Junior:
-                UITexture textrueJunior = UnityTools.GetComponent<UITexture>(mChannelModeJunior, "Texture");
+                UITexture textureJunior = UnityTools.GetComponent<UITexture>(mChannelModeJunior, "Texture");
                 // A locked tier's texture gets a red channel of 0; unlocked gets full white.
-                textrueJunior.color = new Color(limit ? 0 : 1, 1, 1, 1);
-                UnityTools.SetActive(mChannelModeJunior.Find("Lock"), limit);
+                textureJunior.color = new Color(locked ? 0 : 1, 1, 1, 1);
+                UnityTools.SetActive(mChannelModeJunior.Find("Lock"), locked);
                 break;
             case EChannelMode.Intermediate:
                 UITexture textureIntermediate = UnityTools.GetComponent<UITexture>(mChannelModeIntermediate, "Texture");
-                textureIntermediate.color = new Color(limit ? 0 : 1, 1, 1, 1);
-                UnityTools.SetActive(mChannelModeIntermediate.Find("Lock"), limit);
+                textureIntermediate.color = new Color(locked ? 0 : 1, 1, 1, 1);
+                UnityTools.SetActive(mChannelModeIntermediate.Find("Lock"), locked);
                 break;
             case EChannelMode.Advanced:
                 UITexture textureAdvanced = UnityTools.GetComponent<UITexture>(mChannelModeAdvanced, "Texture");
-                textureAdvanced.color = new Color(limit ? 0 : 1, 1, 1, 1);
-                UnityTools.SetActive(mChannelModeAdvanced.Find("Lock"), limit);
+                textureAdvanced.color = new Color(locked ? 0 : 1, 1, 1, 1);
+                UnityTools.SetActive(mChannelModeAdvanced.Find("Lock"), locked);
                 break;
         }
     }

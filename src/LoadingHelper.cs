@@ -26,8 +26,8 @@ public class LoadingHelper : MonoBehaviour
 
     public void Load(int id)
     {
-        LevelSetup attrib = Singleton<LevelSetupManager>.Instance.GetItem(id);
-        if (attrib == null)
+        LevelSetup levelSetup = Singleton<LevelSetupManager>.Instance.GetItem(id);
+        if (levelSetup == null)
         {
             Debug.LogErrorFormat("LoadingHelper: 找不到表格数据SceneAttrib[{0}]", id);
             return;
@@ -39,11 +39,11 @@ public class LoadingHelper : MonoBehaviour
             StopCoroutine("LoadLevelAsync");
             if (IsLoading)
                 TNet.TNManager.mInstance.mLoadingLevel.Remove(TNet.TNManager.lastChannelID);
-            StartCoroutine("LoadLevelAsync", attrib);
+            StartCoroutine("LoadLevelAsync", levelSetup);
         }
     }
 
-    IEnumerator LoadLevelAsync(LevelSetup attrib)
+    IEnumerator LoadLevelAsync(LevelSetup levelSetup)
     {
         if (SceneHelper.CurrentScene != null)
         {
@@ -67,7 +67,7 @@ public class LoadingHelper : MonoBehaviour
 
         // Set before the managers are cleared and the scene is built, because code later in this
         // method reads CurrentScene.
-        SceneHelper.CurrentScene = attrib;
+        SceneHelper.CurrentScene = levelSetup;
         // 清除
         Singleton<ActionManager>.Instance.Clear();
         Singleton<UnitManager>.Instance.Clear();
@@ -78,25 +78,25 @@ public class LoadingHelper : MonoBehaviour
         Window<LoadingWnd>.Open();
 
         // 加载场景
-        mAsync = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(attrib.Scene);
+        mAsync = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(levelSetup.Scene);
         yield return mAsync;
 
-        if (!string.IsNullOrEmpty(attrib.BackgroundMusic))
+        if (!string.IsNullOrEmpty(levelSetup.BackgroundMusic))
         {
-            var audioSound = GetComponent<AudioSource>();
-            if (audioSound != null)
+            var audioSource = GetComponent<AudioSource>();
+            if (audioSource != null)
             {
-                var clip = Resources.Load<AudioClip>(attrib.BackgroundMusic);
+                var clip = Resources.Load<AudioClip>(levelSetup.BackgroundMusic);
                 if (clip != null)
                 {
-                    audioSound.clip = clip;
-                    audioSound.volume = 0f;
-                    audioSound.Play();
+                    audioSource.clip = clip;
+                    audioSource.volume = 0f;
+                    audioSource.Play();
                     // Fades the music in from silence to full volume over 2 seconds.
                     DOVirtual.Float(0, 1, 2,
                         (float value) =>
                         {
-                            audioSound.volume = value;
+                            audioSource.volume = value;
                         });
                 }
             }
@@ -186,7 +186,7 @@ public class LoadingHelper : MonoBehaviour
     private void BuildOfflinePractice()
     {
         new GameObject("OfflineTurbulenceLevel").AddComponent<OfflineTurbulenceLevel>();
-        // What the fight scene holds besides: the after-image manager, and a pickup on each side of the arena
+        // The practice arena also needs the after-image manager and a pickup on each side.
         new GameObject("AfterImageEffectsManager").AddComponent<AfterImageEffectsManager>();
         SpawnHelper.Spawn(SpawnHelper.RandomItems, SpawnHelper.RandomItemMax, new Vector3(6f, 0f, 0f));
         SpawnHelper.Spawn(SpawnHelper.RandomBuffs, SpawnHelper.RandomBuffMax, new Vector3(-6f, 0f, 0f));

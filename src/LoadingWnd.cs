@@ -14,7 +14,7 @@ public class LoadingWnd : BaseWindow
 	/// </summary>
 	public void DebugTips(string tip,bool debug)
 	{
-		if(debug == true)
+		if(debug)
 		{
 			mLabelTip.text = tip;
 		}

@@ -10,7 +10,7 @@ public class LoginSDKWnd : BaseWindow
     {
         U8SDKInterface.Instance.OnLoginSuc = (U8LoginResult loginData) =>
         {
-            if (loginData.isSuc == true)
+            if (loginData.isSuc)
             {
                 GlobalScript.ShowLoadingStart();
                 NetworkModule.Instance.Login(loginData.userID, loginData.token, "U8|" + SDKConstants.Channel,

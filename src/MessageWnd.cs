@@ -3,9 +3,9 @@ using UnityEngine;
 public class MessageWnd : BaseWindow 
 {
 	public delegate void OnClickConfirmHandler();
-	public delegate void OnClickCancleHandler();
+	public delegate void OnClickCancelHandler();
 	public OnClickConfirmHandler ConfirmHandler;
-	public OnClickCancleHandler CancleHandler;
+	public OnClickCancelHandler CancelHandler;
 	
 	private UILabel mLabelTitle;
 	private UILabel mLabelContent;
@@ -115,8 +115,8 @@ public class MessageWnd : BaseWindow
 
 	public void OnClickButtonCancle()
 	{
-		if (CancleHandler != null)
-			CancleHandler();
+		if (CancelHandler != null)
+			CancelHandler();
 
 		Window<MessageWnd>.Close();
 	}

@@ -22,7 +22,7 @@ public class OnlineTeamRoomWnd : BaseWindow
     private UIButton mButtonChangeTeam;
 
     private bool mAllReady;
-    private int mBuleCount;
+    private int mBlueCount;
     private int mRedCount;
 
     private void Awake()
@@ -170,7 +170,7 @@ public class OnlineTeamRoomWnd : BaseWindow
         // Only the other players are checked here; the local player never counts toward mAllReady,
         // which fits the host, who has no Ready button.
         mAllReady = true;
-        mBuleCount = 0;
+        mBlueCount = 0;
         mRedCount = 0;
         foreach (var player in TNManager.players)
         {
@@ -182,7 +182,7 @@ public class OnlineTeamRoomWnd : BaseWindow
             switch((EChannelTeam)player.Get<int>("ChannelTeam"))
             {
                 case EChannelTeam.Blue:
-                    ++mBuleCount;
+                    ++mBlueCount;
                     break;
                 case EChannelTeam.Red:
                     ++mRedCount;
@@ -198,7 +198,7 @@ public class OnlineTeamRoomWnd : BaseWindow
         switch((EChannelTeam)TNManager.player.Get<int>("ChannelTeam"))
         {
             case EChannelTeam.None:
-                if(mBuleCount > mRedCount)
+                if(mBlueCount > mRedCount)
                 {
                     TNManager.SetPlayerData("ChannelTeam", (int)EChannelTeam.Red);
                 }
@@ -208,7 +208,7 @@ public class OnlineTeamRoomWnd : BaseWindow
                 }
                 break;
             case EChannelTeam.Blue:
-                ++mBuleCount;
+                ++mBlueCount;
                 break;
             case EChannelTeam.Red:
                 ++mRedCount;
@@ -226,13 +226,13 @@ public class OnlineTeamRoomWnd : BaseWindow
     /// </summary>
     private void AddPlayer(TNet.Player player)
     {
-        var playerData = player.Get<byte[]>("PlayerData");
-        if (playerData == null)
+        var bytes = player.Get<byte[]>("PlayerData");
+        if (bytes == null)
         {
             return;
         }
         
-        var temp = GlobalScript.Deserialize<PlayerData>(playerData);
+        var playerData = GlobalScript.Deserialize<PlayerData>(bytes);
         Transform cell = null;
 
         switch((EChannelTeam)player.Get<int>("ChannelTeam"))
@@ -263,7 +263,7 @@ public class OnlineTeamRoomWnd : BaseWindow
         var buttonKick = cell.Find("ButtonKick");
         var modelViewControl = UnityTools.GetComponent<ModelViewControl>(cell, "ModelViewControl");
 
-        labelName.text = temp.Name;
+        labelName.text = playerData.Name;
         // The host shows the host mark in place of a ready mark.
         if(TNManager.GetHost(TNManager.lastChannelID).id == player.id)
         {
@@ -305,7 +305,7 @@ public class OnlineTeamRoomWnd : BaseWindow
             UnityTools.SetActive(buttonKick, false);
         }
 
-        modelViewControl.BindPlayerData(temp);
+        modelViewControl.BindPlayerData(playerData);
     }
 
     private void OnClickButtonStart(GameObject sender)
@@ -320,7 +320,7 @@ public class OnlineTeamRoomWnd : BaseWindow
             }
 
             // The team counts include the host's own team, set at the end of InitPlayer.
-            if(mBuleCount != mRedCount)
+            if(mBlueCount != mRedCount)
             {
                 Window<MessageWnd>.Open().SetMessage("队伍人数不匹配", EMessageStyle.OK);
                 return;

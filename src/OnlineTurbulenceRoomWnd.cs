@@ -123,13 +123,13 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
 
     private void AddPlayer(TNet.Player player)
     {
-        var playerData = player.Get<byte[]>("PlayerData");
-        if (playerData == null)
+        var bytes = player.Get<byte[]>("PlayerData");
+        if (bytes == null)
         {
             return;
         }
 
-        var temp = GlobalScript.Deserialize<PlayerData>(playerData);
+        var playerData = GlobalScript.Deserialize<PlayerData>(bytes);
         Transform cell = UnityTools.AddChild(mItemControl, mGrid);
         UnityTools.SetActive(cell, true);
 
@@ -137,10 +137,10 @@ public class OnlineTurbulenceRoomWnd : BaseWindow
         var spriteHost = UnityTools.GetComponent<UISprite>(cell, "SpriteHost");
         var modelViewControl = UnityTools.GetComponent<ModelViewControl>(cell, "ModelViewControl");
 
-        labelName.text = temp.Name;
+        labelName.text = playerData.Name;
         // Only the channel host's cell shows the host mark.
         UnityTools.SetActive(spriteHost, TNManager.GetHost(TNManager.lastChannelID).id == player.id);
-        modelViewControl.BindPlayerData(temp);
+        modelViewControl.BindPlayerData(playerData);
     }
 
     private void OnClickButtonStart(GameObject sender)

@@ -40,7 +40,7 @@ public static class PlayerHandler
     {
         Debug.Log("信息: " + cmd.notice + " 延迟: " + cmd.delay + " 滚动次数: " + cmd.number);
 
-        AnnounceWnd.AddAnnounceWnd.AddContext(100000, cmd.number, cmd.notice);
+        AnnounceWnd.Instance.AddContext(100000, cmd.number, cmd.notice);
     }
         #endregion
 }

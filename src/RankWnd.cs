@@ -40,13 +40,13 @@ public class RankWnd : BaseWindow
 
     public void Init()
     {
-        StartCoroutine(FunctionCoroutine());
+        StartCoroutine(RebuildList());
     }
 
     /// <summary>
     /// Sets the header, clears old rows, then requests page 0 of the chosen ranking.
     /// </summary>
-    private IEnumerator FunctionCoroutine()
+    private IEnumerator RebuildList()
     {
         switch(mRankType)
         {
@@ -69,7 +69,7 @@ public class RankWnd : BaseWindow
 
         // Lets the destroyed rows go away before the new ones are added.
         yield return new WaitForEndOfFrame();
-        this.Request<RankItemDataList>(new RequestRankDataListCmd(mRankType, 0), (err, response) =>
+        Request<RankItemDataList>(new RequestRankDataListCmd(mRankType, 0), (err, response) =>
         {
             // The loading indicator is closed in both the error and the success path.
             GlobalScript.ShowLoadingEnd();
@@ -87,7 +87,7 @@ public class RankWnd : BaseWindow
             {
                 for (var i = 0; i < response.page_data.List.Count; i++)
                 {
-                    var temp = response.page_data.List[i];
+                    var entry = response.page_data.List[i];
                     Transform item = UnityTools.AddChild(mItemControl, mGrid);
                     UnityTools.SetActive(item, true);
 
@@ -115,13 +115,13 @@ public class RankWnd : BaseWindow
                         UnityTools.SetActive(spriteRankIII, false);
                     }
 
-                    labelName.text = string.Format("(ID:{0}){1}", temp.key, temp.name);
-                    labelFraction.text = temp.value.ToString();
+                    labelName.text = string.Format("(ID:{0}){1}", entry.key, entry.name);
+                    labelFraction.text = entry.value.ToString();
                     // Rows are matched by account id, not by name.
-                    if (temp.key == Singleton<PlayerDataManager>.Instance.Data.Accid)
+                    if (entry.key == Singleton<PlayerDataManager>.Instance.Data.Accid)
                     {
                         localRank = i + 1;
-                        localFraction = temp.value;
+                        localFraction = entry.value;
                     }
                 }
             }

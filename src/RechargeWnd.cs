@@ -42,14 +42,14 @@ public class RechargeWnd : BaseWindow {
 	}
 	
 	public void Init() {
-		StartCoroutine(FunctionWaitFor());
+		StartCoroutine(RebuildList());
 	}
 
 	/// <summary>
 	/// Clears the old rows, waits a frame, adds the new rows, waits again, then repositions. The
 	/// first wait lets the old rows be destroyed, so they are not counted in the layout.
 	/// </summary>
-	private IEnumerator FunctionWaitFor() {
+	private IEnumerator RebuildList() {
 		foreach (Transform t in mGrid.GetChildList()) {
 			UnityTools.Destroy(t);
 		}

@@ -10,14 +10,14 @@ public class SDKHelper
     /// </summary>
     public static void Init()
     {
-        SDK.Config.ConfigProperty config = new SDK.Config.ConfigProperty();
+        ConfigProperty config = new ConfigProperty();
         string pathOfPersist = config.getPath(ConfigEnum.PERSISTENT_DATA_PATH, "config.properties");
         string pathOfStream = config.getPath(ConfigEnum.STREAM_ASSETS_PATH, "config.properties");
         Debug.Log("Config:" + pathOfStream);
         config.load(pathOfStream);
 
         string channel = config.getField("Channel");
-        string sdked = config.getField("AddSDK");
+        string addSDK = config.getField("AddSDK");
         string version = config.getField("Version");
         // A persistent config file only switches on the test version: its TestVersion, or "1.0.1"
         // when that is empty. Fields are still read from the streamed file.
@@ -31,14 +31,14 @@ public class SDKHelper
         string key = config.getField("U8SecretKey");
 
         SDKConstants.Channel = string.IsNullOrEmpty(channel) ? "Main" : channel;
-        // Throws if AddSDK is missing and getField returns null.
-        SDKConstants.AddSDK = sdked.Equals("true");
+        // A missing AddSDK reads as false.
+        SDKConstants.AddSDK = addSDK.Equals("true");
         SDKConstants.Version = version;
         SDKConstants.U8Url = url;
         SDKConstants.U8Secret = key;
         SDKConstants.Loaded = true;
 
-        Debug.Log(string.Format("Channel:{0}, Version:{1}, AddSDK:{2}", SDKConstants.Channel, SDKConstants.Version, sdked));
+        Debug.Log(string.Format("Channel:{0}, Version:{1}, AddSDK:{2}", SDKConstants.Channel, SDKConstants.Version, addSDK));
 
         U8SDKCallback.InitCallback();
         GameAnalyticsHelper.OnStart();
@@ -58,8 +58,7 @@ public class SDKHelper
                 return 1;
 
             string[] vs = SDKConstants.Version.Split('.');
-            string v = vs[vs.Length - 1];
-            return int.Parse(v);
+            return int.Parse(vs[vs.Length - 1]);
         }
     }
 }

@@ -12,7 +12,7 @@ public class SkinWnd : BaseWindow {
     private Transform mItemControl;
     public override bool ResourcesWnd { get { return true; } }
     private EShopType mShopType = EShopType.Gem; 
-    private Coroutine mYieldRoutine;
+    private Coroutine mRebuildRoutine;
     //UnityMethods
     private void Awake() {
         mScrollView = transform.Find("AnchorCenter/Scroll View");
@@ -34,16 +34,16 @@ public class SkinWnd : BaseWindow {
     /// A rebuild still pending stops, so only the last one fills the list.
     /// </summary>
     public void Init() {
-        if (mYieldRoutine != null) {
-            StopCoroutine(mYieldRoutine);
+        if (mRebuildRoutine != null) {
+            StopCoroutine(mRebuildRoutine);
         }
-        mYieldRoutine = StartCoroutine(Yield());
+        mRebuildRoutine = StartCoroutine(RebuildList());
     }
 
     /// <summary>
     /// Same two-frame order as the other lists: clear, wait, fill, wait, reposition.
     /// </summary>
-    private IEnumerator Yield() {
+    private IEnumerator RebuildList() {
         foreach (Transform t in mGrid.GetChildList()) {
             UnityTools.Destroy(t);
         }

@@ -56,7 +56,7 @@ public class TaskWnd : BaseWindow
         	    mTaskListData = response;
 
                 //设置钻石周常奖励
-                StartCoroutine(FunctionCoroutine());
+                StartCoroutine(RebuildList());
 
                 return;
             }        
@@ -67,7 +67,7 @@ public class TaskWnd : BaseWindow
     /// Rebuilds the whole list from mTaskListData; every change (claim, reset, bonus) calls this
     /// rather than patching rows.
     /// </summary>
-    IEnumerator FunctionCoroutine()
+    IEnumerator RebuildList()
     {
         //移除当前任务列表
         foreach (Transform child in mGrid.GetChildList())        
@@ -88,13 +88,13 @@ public class TaskWnd : BaseWindow
         mSliderDiamondAward.value = (float)mTaskListData.FinTaskNum / (float)Singleton<MixBaseManager>.Instance.GetAllItem()[0].ActiveTask.FinCount;
         // Exactly one of the three bonus buttons is active: claimable, already claimed, or not yet
         // reached.
-        if ((false == mTaskListData.IsPickupReward) && (mTaskListData.FinTaskNum >= Singleton<MixBaseManager>.Instance.GetAllItem()[0].ActiveTask.FinCount))
+        if ((!mTaskListData.IsPickupReward) && (mTaskListData.FinTaskNum >= Singleton<MixBaseManager>.Instance.GetAllItem()[0].ActiveTask.FinCount))
         {
             UnityTools.SetActive(mButtonDiamondAward, true);
             UnityTools.SetActive(mButtonIsDiamondAward, false);
             UnityTools.SetActive(mButtonNoDiamondAward, false);
         }
-        else if (true == mTaskListData.IsPickupReward)
+        else if (mTaskListData.IsPickupReward)
         {
             UnityTools.SetActive(mButtonDiamondAward, false);
             UnityTools.SetActive(mButtonIsDiamondAward, true);
@@ -286,7 +286,7 @@ public class TaskWnd : BaseWindow
                     }
                     mTaskListData.FinTaskNum++;
 
-                    StartCoroutine(FunctionCoroutine());
+                    StartCoroutine(RebuildList());
 
                     return;
                 }
@@ -358,7 +358,7 @@ public class TaskWnd : BaseWindow
                                 int index = mTaskListData.dailys.FindIndex(x => x.id == id);
                                 mTaskListData.dailys[index] = response;
 
-                                StartCoroutine(FunctionCoroutine());
+                                StartCoroutine(RebuildList());
                             }
 
                             return;
@@ -387,7 +387,7 @@ public class TaskWnd : BaseWindow
 
                 // Marked locally so the redraw shows the claimed button without a fresh request.
                 mTaskListData.IsPickupReward = true;
-                StartCoroutine(FunctionCoroutine());
+                StartCoroutine(RebuildList());
                 Window<RewardWnd>.Open();
                 Window<RewardWnd>.Instance.BindGem(Singleton<MixBaseManager>.Instance.GetAllItem()[0].ActiveTask.Gem);
 

@@ -43,7 +43,7 @@ public class Window<T> where T : BaseWindow
 	public static T OpenWindow()
 	{
 		if (mInstance)
-			(mInstance as BaseWindow).OnWindowClose();
+			mInstance.OnWindowClose();
 
 		string name = typeof(T).ToString();
 
@@ -53,7 +53,7 @@ public class Window<T> where T : BaseWindow
 		mInstance = window.GetComponent<T>();
 		if (mInstance == null)
 			mInstance = UnityTools.AddComponent<T>(window);
-		(mInstance as BaseWindow).OnWindowOpen();
+		mInstance.OnWindowOpen();
 
 		return mInstance;
 	}
@@ -67,7 +67,7 @@ public class Window<T> where T : BaseWindow
 		if (mInstance == null)
 			return;
 
-		(mInstance as BaseWindow).OnWindowClose();
+		mInstance.OnWindowClose();
 
 		mInstance = null;
 

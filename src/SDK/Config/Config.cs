@@ -7,8 +7,6 @@ namespace SDK.Config
 {
 	public abstract class ConfigBase<T> 
 	{
-		protected ConfigBase(){ }
-		
 		public Dictionary<string, T> _config = new Dictionary<string, T>();
 		public abstract void load(string path);
 
@@ -17,8 +15,6 @@ namespace SDK.Config
 
 	public class ConfigProperty : ConfigBase<string>
 	{
-		public ConfigProperty(){}
-
 		public override void load(string path)
 		{
 			string resultText;
@@ -46,24 +42,24 @@ namespace SDK.Config
 			{
 				// One pair a line, split at its first '='. CR and LF both end a line, and blank
 				// lines are skipped, so CRLF files read the same.
-				string[] reader=  resultText.Split("\n\r".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				string[] lines=  resultText.Split("\n\r".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 				
-				for (int i = 0; i < reader.Length; i++)
+				for (int i = 0; i < lines.Length; i++)
 				{
 					// A line without '=' has no value and is dropped.
-					int split = reader[i].IndexOf('=');
+					int split = lines[i].IndexOf('=');
 					if (split < 0)
 						continue;
 
-					string key = reader[i].Substring(0, split);
+					string key = lines[i].Substring(0, split);
 					// An empty key ends loading, keeping the pairs read so far.
 					if (String.IsNullOrEmpty(key)) return;
-					string type = key.Substring(0, 1);
+					string first = key.Substring(0, 1);
 					// A key starting with '#' skips its whole line.
-					if ( type.Equals("#"))
+					if ( first.Equals("#"))
 						continue;
 
-					string value = reader[i].Substring(split + 1);
+					string value = lines[i].Substring(split + 1);
 					// A duplicate key throws here; the catch below then stops loading the
 					// remaining pairs.
 					_config.Add(key, value);
@@ -81,9 +77,9 @@ namespace SDK.Config
 			return _config == null || !_config.ContainsKey(key) ? string.Empty : _config[key];
 		}
 
-		public string getPath(ConfigEnum @enum, string file)
+		public string getPath(ConfigEnum folder, string file)
 		{
-			switch (@enum)
+			switch (folder)
 			{
 				case ConfigEnum.DATA_PATH:
 					return Path.Combine(Application.dataPath, file);
@@ -112,8 +108,6 @@ namespace SDK.Config
 	/// </summary>
 	public class TxtConfig : ConfigBase<string>
 	{
-	    public TxtConfig(){ }
-
 	    public override void load(string path)
 	    {
 	        throw new NotImplementedException();
