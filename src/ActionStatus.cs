@@ -61,7 +61,7 @@ public class ActionStatus
     public bool IsGod
     {
         get { return mIsGod; }
-        set { this.mIsGod = value; }
+        set { mIsGod = value; }
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class ActionStatus
     /// </summary>
     public bool ChangeActionGroup(int idx)
     {
-        Data.ActionGroup actionGroup = this.mUnitActionInfo != null ? this.mUnitActionInfo.GetActionGroup(idx) : null;
+        Data.ActionGroup actionGroup = mUnitActionInfo != null ? mUnitActionInfo.GetActionGroup(idx) : null;
         if (actionGroup == null)
         {
             Debug.LogErrorFormat("ActionStatus: 找不到动作组数据 单位ID[{0}] 动作组ID[{1}]", mOwner.UnitID, idx);
@@ -127,21 +127,21 @@ public class ActionStatus
                 {
                     // Clamped to 0..1; once a non-looping state passes its end, no later frame
                     // fires again.
-                    float nLNormalizedTime = Mathf.Clamp01(mLastStates[layer].normalizedTime);
-                    float nTNormalizedTime = Mathf.Clamp01(state.normalizedTime);
+                    float clampedLast = Mathf.Clamp01(mLastStates[layer].normalizedTime);
+                    float clampedCurrent = Mathf.Clamp01(state.normalizedTime);
 
                     if (integralLast == 0 && integralCurrent == 0)
                     {
-                        if (nLNormalizedTime != nTNormalizedTime)
+                        if (clampedLast != clampedCurrent)
                         {
-                            CollectEvents(state.shortNameHash, nLNormalizedTime, nTNormalizedTime);
+                            CollectEvents(state.shortNameHash, clampedLast, clampedCurrent);
                         }
                     }
                     else if (integralLast == 0 && integralCurrent > 0)
                     {
                         // Crossed the end this frame: only the remainder up to the end is
                         // collected.
-                        CollectEvents(mLastStates[layer].shortNameHash, nLNormalizedTime, 1.00001f);
+                        CollectEvents(mLastStates[layer].shortNameHash, clampedLast, 1.00001f);
                     }
                 }
             }
@@ -177,8 +177,8 @@ public class ActionStatus
         for (int i = 0; i < actionInfo.Events.Count; ++i)
         {
             Data.Event actionEvent = actionInfo.Events[i];
-            float triggerNomalTime = actionEvent.TriggerTime * 0.01f;
-            if (triggerNomalTime >= normalizedTimeStart && triggerNomalTime < normalizedTimeEnd)
+            float triggerNormalizedTime = actionEvent.TriggerTime * 0.01f;
+            if (triggerNormalizedTime >= normalizedTimeStart && triggerNormalizedTime < normalizedTimeEnd)
             {
                 TriggerEvent(actionEvent);
             }
@@ -187,8 +187,8 @@ public class ActionStatus
         for (int i = 0; i < actionInfo.AttackDefs.Count; ++i)
         {
             Data.AttackDef attackDef = actionInfo.AttackDefs[i];
-            float triggerNomalTime = attackDef.TriggerTime * 0.01f;
-            if (triggerNomalTime >= normalizedTimeStart && triggerNomalTime < normalizedTimeEnd)
+            float triggerNormalizedTime = attackDef.TriggerTime * 0.01f;
+            if (triggerNormalizedTime >= normalizedTimeStart && triggerNormalizedTime < normalizedTimeEnd)
             {
                 CreateHitDefine(attackDef, 0);
             }
@@ -201,8 +201,8 @@ public class ActionStatus
                 SkillItem skillInfo = mOwner.SkillPackage.Items[(int)ESkillType.LianShe];
                 for (int level = 0; level < skillInfo.Level; ++level)
                 {
-                    triggerNomalTime += 0.3f;
-                    if (triggerNomalTime >= normalizedTimeStart && triggerNomalTime < normalizedTimeEnd)
+                    triggerNormalizedTime += 0.3f;
+                    if (triggerNormalizedTime >= normalizedTimeStart && triggerNormalizedTime < normalizedTimeEnd)
                     {
                         CreateHitDefine(attackDef, Singleton<MixBaseManager>.Instance.GetAllItem()[0].BurstCoefficient[level]);
                     }
@@ -272,7 +272,7 @@ public class ActionStatus
         }
 
         Vector3 pos = Vector3.zero;
-        Quaternion qua = Quaternion.identity;
+        Quaternion rotation = Quaternion.identity;
         Transform parent = null;
         // PARENT modes only place the effect; SUB modes also parent it so it follows. A missing
         // bone or other mode leaves it at the world origin, unparented.
@@ -280,19 +280,19 @@ public class ActionStatus
         {
             case Data.EEffectBindMode.PARENT:
                 pos = mOwner.Transform.position;
-                qua = mOwner.Transform.rotation;
+                rotation = mOwner.Transform.rotation;
                 break;
             case Data.EEffectBindMode.SUB:
                 parent = mOwner.Transform;
                 pos = mOwner.Transform.position;
-                qua = mOwner.Transform.rotation;
+                rotation = mOwner.Transform.rotation;
                 break;
             case Data.EEffectBindMode.BONE_PARENT:
                 Transform boneParent = mOwner.Transform.Find(data.BonePath);
                 if (boneParent != null)
                 {
                     pos = boneParent.position;
-                    qua = boneParent.rotation;
+                    rotation = boneParent.rotation;
                 }
                 break;
             case Data.EEffectBindMode.BONE_SUB:
@@ -301,7 +301,7 @@ public class ActionStatus
                 {
                     parent = boneSub;
                     pos = boneSub.position;
-                    qua = boneSub.rotation;
+                    rotation = boneSub.rotation;
                 }
                 break;
         }
@@ -310,10 +310,10 @@ public class ActionStatus
         if (offset != Vector3.zero)
         {
             // The offset is rotated into the bind orientation.
-            pos += (qua * offset);
+            pos += (rotation * offset);
         }
 
-        Transform t = PoolPrefabHelper.SpawnPrefab(data.EffectName, pos, qua, parent);
+        Transform t = PoolPrefabHelper.SpawnPrefab(data.EffectName, pos, rotation, parent);
         if (t == null)
         {
             return;

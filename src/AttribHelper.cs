@@ -17,13 +17,13 @@ public static class AttribHelper
         "HPMax",	            //生命上限
         "Critical",	            //暴击率
         "CriticalDamage",	    //暴击伤害加成比
-        "RevertExp",	        //吸血比
+        "RevertExp",	        //经验加成
         "RevertHP",	            //回血比
         "RangeBonus",	        //范围加成
         "FireRate",	            //攻击频率
         "MoveSpeed",	        //移动速度
         "RotationSpeed",	    //转向速度
-        "Vampire",	            //经过比
+        "Vampire",	            //吸血比
         "Scale",	            //体型大小
         "InjuryRebound",	    //受伤反弹伤害比*****
         "MagnetScale",	        //领取道具范围
@@ -62,7 +62,7 @@ public static class AttribHelper
     }
 
     /// <summary>
-    /// 设置 obj 里的 name 属性值 (通过发射赋值)
+    /// 设置 obj 里的 name 属性值 (通过反射赋值)
     /// </summary>
     public static void SetAttribValue<T>(object obj, string name, T value)
     {
@@ -123,7 +123,7 @@ public static class AttribHelper
     /// <summary>
     /// Copies every listed field, NextExp included, into source in place.
     /// </summary>
-    public static PlayerAttrib AttribEqual(PlayerAttrib source, PlayerAttrib value)
+    public static PlayerAttrib AttribCopy(PlayerAttrib source, PlayerAttrib value)
     {
         source.NextExp =  value.NextExp;
         source.Damage =  value.Damage;

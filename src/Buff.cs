@@ -16,7 +16,7 @@ public class Buff
     private float mLeftTime;
     private float mDeltaTime;
 
-    private int mMultipy;
+    private int mMultiply;
     private int mAdded;
 
     private Transform mStartEffect;
@@ -69,12 +69,12 @@ public class Buff
         // them anyway.
         if (buffBase.AttribEffect != null)
         {
-            mMultipy = mBuffBase.Multipy;
+            mMultiply = mBuffBase.Multipy;
             mAdded = mBuffBase.Add;
         }
         else
         {
-            mMultipy = 0;
+            mMultiply = 0;
             mAdded = 0;
         }
     }
@@ -148,7 +148,7 @@ public class Buff
             else
             {
                 // Ending negates both values so the manager removes exactly what was added.
-                int multiplyValue = !end ? mMultipy : -mMultipy;
+                int multiplyValue = !end ? mMultiply : -mMultiply;
                 int addValue = !end ? mAdded : -mAdded;
                 mBuffManager.Apply(mAttrib, multiplyValue, addValue);
             }
@@ -163,10 +163,9 @@ public class Buff
         }
         // SUB parents the effect to the owner so it follows. PARENT spawns it loose at the owner's
         // pose.
-        Transform effect = type == Data.EEffectBindMode.SUB ?
+        return type == Data.EEffectBindMode.SUB ?
             PoolPrefabHelper.SpawnPrefab(effectName, mBuffManager.Owner.Transform.position, mBuffManager.Owner.Transform.rotation, mBuffManager.Owner.Transform) :
             PoolPrefabHelper.SpawnPrefab(effectName, mBuffManager.Owner.Transform.position, mBuffManager.Owner.Transform.rotation);
-        return effect;
     }
 
     public void OnDestroy()

@@ -12,7 +12,7 @@ public class BuffManager
     /// <summary>
     /// 千分比加成 per EPA
     /// </summary>
-    private int[] mMultipy = new int[(int)EPA.MAX];
+    private int[] mMultiply = new int[(int)EPA.MAX];
     /// <summary>
     /// 数值加成 per EPA
     /// </summary>
@@ -75,7 +75,7 @@ public class BuffManager
     /// <summary>
     /// 清除所有Buff (on death)
     /// </summary>
-    public void OnDestory()
+    public void OnDestroy()
     {
         Buff[] buffs = mBuffList.ToArray();
         mBuffList.Clear();
@@ -93,7 +93,7 @@ public class BuffManager
         if (idx < 0 || idx >= EPA.MAX)
             return value;
 
-        return value + value * mMultipy[(int)idx] / 1000 + mAdd[(int)idx];
+        return value + value * mMultiply[(int)idx] / 1000 + mAdd[(int)idx];
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ public class BuffManager
         if (idx < 0 || idx >= EPA.MAX)
             return;
 
-        mMultipy[(int)idx] += multiply;
+        mMultiply[(int)idx] += multiply;
         mAdd[(int)idx] += add;
 
         // Scale is only recomputed on demand.

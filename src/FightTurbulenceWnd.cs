@@ -75,7 +75,7 @@ public class FightTurbulenceWnd : BaseWindow
         request.up_skills = Singleton<UnitManager>.Instance.LocalPlayer.UpSkillCount;
         request.use_skills = Singleton<UnitManager>.Instance.LocalPlayer.UseSkinSkillCount;
         request.kill_heros = Singleton<UnitManager>.Instance.LocalPlayer.KillerHeroCount;
-        request.kills = Singleton<UnitManager>.Instance.LocalPlayer.KillerHightHeroCount;
+        request.kills = Singleton<UnitManager>.Instance.LocalPlayer.KilledHeroLevels;
         request.is_master = 0;
         Request<RewardResult>(request, (error, response) =>
         {

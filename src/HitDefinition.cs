@@ -21,11 +21,11 @@ public class HitDefinition : MonoBehaviour
     private int mHitCount;
     private float mLifeTime;
     private bool mHitCollider;
-    private int mHitSucessCount;
+    private int mHitSuccessCount;
     private int mLastHitCount;
     private int mBurstCoefficient;                                          //伤害爆发率
     private bool mOutofDate = true;                                         //是否已过期
-    private Dictionary<Unit, int> mHitedPassedMap = new Dictionary<Unit, int>();    //被击中目标累计值
+    private Dictionary<Unit, int> mPassCounts = new Dictionary<Unit, int>();    //被击中目标累计值
     private List<Unit> mEnemys = new List<Unit>();
     private List<Unit> mFriends = new List<Unit>();
     private Transform mSelfEffect;
@@ -55,7 +55,7 @@ public class HitDefinition : MonoBehaviour
         {
             // This counter goes up once here and down once on expiry in FixedUpdate, so it tracks
             // the owner's live volumes.
-            mOwner.HitDefinition++;
+            mOwner.HitDefinitionCount++;
         }
         mBurstCoefficient = burstCoefficient;
         if (mBurstCoefficient > 0)
@@ -98,7 +98,7 @@ public class HitDefinition : MonoBehaviour
         mLifeTime = 0;
         mHitCollider = false;
         mOutofDate = true;
-        mHitSucessCount = 0;
+        mHitSuccessCount = 0;
         mLastHitCount = 0;
 
         if (mData.Path.Count > 0)
@@ -133,7 +133,7 @@ public class HitDefinition : MonoBehaviour
         // neither ticks nor ages the volume during the delay.
         DOVirtual.DelayedCall(mData.Delay * 0.001f, () =>
         {
-            UpdateAttackFram();
+            UpdateAttackFrame();
             if (!string.IsNullOrEmpty(mData.SelfEffect))
             {
                 mSelfEffect = PoolPrefabHelper.SpawnPrefab(mData.SelfEffect, Vector3.zero, Quaternion.identity, mTransform);
@@ -233,7 +233,7 @@ public class HitDefinition : MonoBehaviour
         {
             mOutofDate = true;
         }
-        else if(mData.MaxHitCount > 0 && mData.MaxCountOuteDate && mHitSucessCount >= mData.MaxHitCount)
+        else if(mData.MaxHitCount > 0 && mData.MaxCountOuteDate && mHitSuccessCount >= mData.MaxHitCount)
         {
             mOutofDate = true;
         }
@@ -255,7 +255,7 @@ public class HitDefinition : MonoBehaviour
             // complete = false stops the path tween where it is, so trigger definitions spawn at
             // the current position.
             DOTween.Kill(mTransform, false);
-            mHitedPassedMap.Clear();
+            mPassCounts.Clear();
             if(mSelfEffect != null)
             {
                 // IMMEDIATE detaches the effect so it stays in place after this object is
@@ -288,7 +288,7 @@ public class HitDefinition : MonoBehaviour
             HitDefinitionPoolManager.Instance.Despawn(this);
             if (mOwner != null)
             {
-                mOwner.HitDefinition--;
+                mOwner.HitDefinitionCount--;
             }
         }
         else
@@ -319,16 +319,16 @@ public class HitDefinition : MonoBehaviour
                     distance = mData.Path[mData.Path.Count - 1].X <= 0 ? -mData.Path[mData.Path.Count - 1].X : mData.Path[mData.Path.Count - 1].X;
                 }
                 mTransform.Translate(Vector3.forward * (distance / (mDuration * 100)) * Time.deltaTime);
-                Collider[] enemys =  Physics.OverlapSphere(mTransform.position, 5.0f, LayerMaskHelper.UnitLayerMask);
-                for(int i = 0; i < enemys.Length; ++i)
+                Collider[] colliders =  Physics.OverlapSphere(mTransform.position, 5.0f, LayerMaskHelper.UnitLayerMask);
+                for(int i = 0; i < colliders.Length; ++i)
                 {
-                    if(enemys[i].transform != mOwner.Transform)
+                    if(colliders[i].transform != mOwner.Transform)
                     {
-                        float angle = Vector3.Angle((enemys[i].transform.position - mTransform.position).normalized, mTransform.forward.normalized);//计算前方向和到目标的角度
+                        float angle = Vector3.Angle((colliders[i].transform.position - mTransform.position).normalized, mTransform.forward.normalized);//计算前方向和到目标的角度
                         if (angle < 40)
                         {
-                            float dx = enemys[i].transform.position.x - mTransform.position.x;
-                            float dz = enemys[i].transform.position.z - mTransform.position.z;
+                            float dx = colliders[i].transform.position.x - mTransform.position.x;
+                            float dz = colliders[i].transform.position.z - mTransform.position.z;
                             //求得z轴与目标的夹角, Atan2求的是与x轴的弧度，
                             float aAngleZ = Mathf.Atan2(dx, dz);
                             //角度旋转
@@ -341,7 +341,7 @@ public class HitDefinition : MonoBehaviour
             bool checkInHitArea = false;
             // -1 means unlimited. 0 blocks every check, because the success count can never be
             // below it.
-            if (mData.MaxHitCount == -1 || mHitSucessCount < mData.MaxHitCount)
+            if (mData.MaxHitCount == -1 || mHitSuccessCount < mData.MaxHitCount)
             {
                 // Tick k is due at k*mDuration/mHitCount. Every tick due before the end of this
                 // step is consumed, but CheckHit runs at most once per step. Example: 0.5 s and 5
@@ -366,7 +366,7 @@ public class HitDefinition : MonoBehaviour
         }
     }
 
-    void UpdateAttackFram()
+    void UpdateAttackFrame()
     {
         // Cuboid sizes are in hundredths: width 200 gives 2 units, or 3 with the 1.5 multiplier.
         // Other frame types leave the scale untouched.
@@ -376,12 +376,11 @@ public class HitDefinition : MonoBehaviour
             expandMultiple = 1.5f;
         }
 
-        EHitDefnitionFrame type = mData.FramType;
-        switch (type)
+        switch (mData.FramType)
         {
             case EHitDefnitionFrame.Cuboid:
-                FrameCuboid attackTypeFramCuboid = (FrameCuboid)mData.AttackType;
-                mTransform.localScale = new Vector3(attackTypeFramCuboid.Width * 0.01f, attackTypeFramCuboid.Height * 0.01f, attackTypeFramCuboid.Length * 0.01f) * expandMultiple;
+                FrameCuboid cuboid = (FrameCuboid)mData.AttackType;
+                mTransform.localScale = new Vector3(cuboid.Width * 0.01f, cuboid.Height * 0.01f, cuboid.Length * 0.01f) * expandMultiple;
                 break;
         }
     }
@@ -500,10 +499,10 @@ public class HitDefinition : MonoBehaviour
         {
             return false;
         }
-        int envergure = 0;
+        int passCount = 0;
         // A PassNum above 0 caps how many times this volume can hit one target. At 0 there is no
         // cap and no map entries are kept.
-        if(mData.PassNum > 0 && mHitedPassedMap.TryGetValue(target, out envergure) && envergure >= mData.PassNum)
+        if(mData.PassNum > 0 && mPassCounts.TryGetValue(target, out passCount) && passCount >= mData.PassNum)
         {
             return false;
         }
@@ -512,25 +511,24 @@ public class HitDefinition : MonoBehaviour
 
     private bool ProcessHit(Unit target)
     {
-        int envergure;
+        int passCount;
         if (mData.PassNum > 0)
         {
-            envergure = 0;
-            mHitedPassedMap.TryGetValue(target, out envergure);
-            envergure += 1;                   
-            mHitedPassedMap[target] = envergure;
+            passCount = 0;
+            mPassCounts.TryGetValue(target, out passCount);
+            passCount += 1;                   
+            mPassCounts[target] = passCount;
         }
         // This counts once per target, so one tick that hits three units adds 3 toward
         // MaxHitCount.
-        mHitSucessCount++;
+        mHitSuccessCount++;
 
-        ECombatResult combatResult = ECombatResult.NORMAL;
-        int damage = 0;
-        combatResult = MathUtility.CalculateCombat(mOwner, target, mData.Modulus, out damage);
+        int damage;
+        ECombatResult combatResult = MathUtility.CalculateCombat(mOwner, target, mData.Modulus, out damage);
         target.Hurt(mOwner, damage, combatResult);
         mOwner.AddDamageStatistics(damage);
         ProcessBuff(target);
-        Hit(mOwner, target);
+        PlayHitEffect(target);
         return true;
     }
 
@@ -543,10 +541,8 @@ public class HitDefinition : MonoBehaviour
         target.AddBuff(mData.BuffID);
     }
 
-    private void Hit(Unit self, Unit target)
+    private void PlayHitEffect(Unit target)
     {
-        ActionStatus actionStatus = target.ActionStatus;
-
         if (!string.IsNullOrEmpty(mData.HitedEffect))
         {
             // The effect spawns at the point on this volume's bounds nearest the target, facing

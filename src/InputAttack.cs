@@ -13,7 +13,7 @@ public class InputAttack : MonoBehaviour
     /// <summary>
     /// Largest distance, in local units, that the knob may move from the stick centre.
     /// </summary>
-    private float mDirection = 70;
+    private float mRadius = 70;
     private Vector2 mOriginPos;
     private bool attack;
     // Use this for initialization
@@ -59,21 +59,21 @@ public class InputAttack : MonoBehaviour
         // The hit point is taken from the last NGUI event position; the drag delta argument is not
         // used.
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = mTouch.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = mTouch.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = mTouch.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = mTouch.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
-        mTouch.position = planeInterectPoint;
-        // Keeps the knob inside a circle of radius mDirection, so the stick's deflection stays
+        mTouch.position = planeIntersectPoint;
+        // Keeps the knob inside a circle of radius mRadius, so the stick's deflection stays
         // within about 0 to 1.
-        mTouch.localPosition = Vector3.ClampMagnitude(mTouch.localPosition, mDirection);
+        mTouch.localPosition = Vector3.ClampMagnitude(mTouch.localPosition, mRadius);
         // InverseLerp(70, 2, 1) is (1 - 70) / (2 - 70), about 1.015, so a knob at the rim (70)
         // gives a magnitude of about 1.015.
-        mDelta = mTouch.localPosition / mDirection * Mathf.InverseLerp(mDirection, 2, 1);
+        mDelta = mTouch.localPosition / mRadius * Mathf.InverseLerp(mRadius, 2, 1);
     }
 
     public void Update()
@@ -91,17 +91,17 @@ public class InputAttack : MonoBehaviour
     {
         NGUITools.SetActive(mBackground.gameObject, true);
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = mTouch.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = mTouch.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = mTouch.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = mTouch.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
         // Moves the whole stick under the finger; the OnDrag call then sets the knob at that same
         // point, so the deflection starts near zero.
-        mTransform.position = planeInterectPoint;
+        mTransform.position = planeIntersectPoint;
         OnDrag(Vector2.zero);
     }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class InputAttack2 : MonoBehaviour
 {
     private Vector2 mDelta;
-    private float mDirection = 70;
+    private float mRadius = 70;
     private Vector2 mOriginPos;
     private bool attack;
     // Use this for initialization
@@ -38,29 +38,29 @@ public class InputAttack2 : MonoBehaviour
     public void OnDrag(Vector2 delta)
     {
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = transform.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = transform.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = transform.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = transform.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
-        mDelta = transform.localPosition / mDirection * Mathf.InverseLerp(mDirection, 2, 1);
+        mDelta = transform.localPosition / mRadius * Mathf.InverseLerp(mRadius, 2, 1);
         // The value from the previous line is overwritten, so mDelta ends up as the hit point's x
         // and y.
-        mDelta = planeInterectPoint;
+        mDelta = planeIntersectPoint;
     }
 
     private void OnLookTarget()
     {
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = transform.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = transform.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = transform.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = transform.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
         OnDrag(Vector2.zero);

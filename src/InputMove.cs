@@ -12,7 +12,7 @@ public class InputMove : MonoBehaviour
     private Transform mTouch;
     private Transform mArrow;
     private Vector2 mDelta;
-    private float mDirection = 70;
+    private float mRadius = 70;
     private Vector2 mOriginPos;
     private BoxCollider _collider;
     private Vector2 oldCollider;
@@ -59,20 +59,20 @@ public class InputMove : MonoBehaviour
         }
 
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = mTouch.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = mTouch.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = mTouch.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = mTouch.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
-        mTouch.position = planeInterectPoint;
-        // Keeps the knob inside a circle of radius mDirection (70).
-        mTouch.localPosition = Vector3.ClampMagnitude(mTouch.localPosition, mDirection);
+        mTouch.position = planeIntersectPoint;
+        // Keeps the knob inside a circle of radius mRadius (70).
+        mTouch.localPosition = Vector3.ClampMagnitude(mTouch.localPosition, mRadius);
         // About 0 to 1.015 in magnitude. InverseLerp(70, 2, 1) is about 1.015, so full deflection
         // slightly exceeds 1.
-        mDelta = mTouch.localPosition / mDirection * Mathf.InverseLerp(mDirection, 2, 1);
+        mDelta = mTouch.localPosition / mRadius * Mathf.InverseLerp(mRadius, 2, 1);
 
         // Below 0.2 the arrow is hidden so the direction it shows does not flicker near the
         // centre.
@@ -95,25 +95,23 @@ public class InputMove : MonoBehaviour
     /// </summary>
     public void Update()
     {
-        float dx = mDelta.x;
-        float dy = mDelta.y;
-        InputHelper.DeltaMove = new Vector2(dx, dy);
+        InputHelper.DeltaMove = mDelta;
     }
 
     private void OnLookTarget()
     {
         NGUITools.SetActive(mBackground.gameObject, true);
         Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastEventPosition);
-        Vector3 planeInterectPoint = ray.GetPoint(0.0f);
-        if (planeInterectPoint.x != 0 || planeInterectPoint.y != 0)
+        Vector3 planeIntersectPoint = ray.GetPoint(0.0f);
+        if (planeIntersectPoint.x != 0 || planeIntersectPoint.y != 0)
         {
-            planeInterectPoint = mTouch.InverseTransformDirection(planeInterectPoint);
-            planeInterectPoint = mTouch.TransformDirection(planeInterectPoint);
-            planeInterectPoint.z = 0f;
+            planeIntersectPoint = mTouch.InverseTransformDirection(planeIntersectPoint);
+            planeIntersectPoint = mTouch.TransformDirection(planeIntersectPoint);
+            planeIntersectPoint.z = 0f;
         }
 
         // Centres the stick under the finger; the OnDrag call then sets the knob at that point.
-        mTransform.position = planeInterectPoint;
+        mTransform.position = planeIntersectPoint;
         OnDrag(Vector2.zero);
     }
 

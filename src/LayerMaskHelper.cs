@@ -49,8 +49,8 @@ public class LayerMaskHelper
     /// <summary>
     /// 比较检测Layer是否相交.
     /// </summary>
-    public static bool CompareLayer(int layer1,int layer2)
+    public static bool CompareLayer(int layer,int layerMask)
     {
-        return (((1 << layer1) & layer2) != 0);
+        return (((1 << layer) & layerMask) != 0);
     }
 }

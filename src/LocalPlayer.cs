@@ -36,7 +36,7 @@ public class LocalPlayer : Player
     /// <summary>
     /// 每次击杀的对方等级
     /// </summary>
-    private List<int> mKillerHightHeroCount = new List<int>();
+    private List<int> mKilledHeroLevels = new List<int>();
     /// <summary>
     /// 有主动技能的装备 (皮肤)
     /// </summary>
@@ -90,9 +90,9 @@ public class LocalPlayer : Player
         get { return mKillerHeroCount; }
     }
 
-    public List<int> KillerHightHeroCount
+    public List<int> KilledHeroLevels
     {
-        get { return mKillerHightHeroCount; }
+        get { return mKilledHeroLevels; }
     }
 
     /// <summary>
@@ -347,7 +347,7 @@ public class LocalPlayer : Player
         base.AddKillerUnit(unitID, level, name);
 
         Count(mKillerHeroCount, unitID);
-        mKillerHightHeroCount.Add(level);
+        mKilledHeroLevels.Add(level);
 
         byte[] killerTip = GlobalScript.Serialize<KillerData>(new KillerData(mPlayerData.Name, name));
         mUnitInfo.RPCKillerTip(killerTip);

@@ -22,7 +22,7 @@ public class Player : Unit
     /// <summary>
     /// 分数
     /// </summary>
-    protected int mFracation;
+    protected int mFraction;
     /// <summary>
     /// 击杀次数
     /// </summary>
@@ -39,7 +39,7 @@ public class Player : Unit
     /// <summary>
     /// 技能附加属性-百分比加成
     /// </summary>
-    protected PlayerAttrib mSkillAttribMultipy = new PlayerAttrib();
+    protected PlayerAttrib mSkillAttribMultiply = new PlayerAttrib();
     /// <summary>
     /// 技能附加属性-数值加成
     /// </summary>
@@ -59,8 +59,8 @@ public class Player : Unit
     /// </summary>
     public int Fraction
     {
-        get { return mFracation; }
-        set { mFracation = value; }
+        get { return mFraction; }
+        set { mFraction = value; }
     }
 
     /// <summary>
@@ -179,7 +179,7 @@ public class Player : Unit
         PlayerAttrib tempPlayerAttrib = Singleton<PlayerAttribManager>.Instance.GetItem(UnitID, Level);
         if (tempPlayerAttrib != null)
         {
-            mMainAttrib = AttribHelper.AttribEqual(mMainAttrib, tempPlayerAttrib);
+            mMainAttrib = AttribHelper.AttribCopy(mMainAttrib, tempPlayerAttrib);
         }
 
         //遍历装备属性
@@ -294,7 +294,7 @@ public class Player : Unit
     {
         // Both skill totals are rebuilt from zero on every call, so removed skills stop counting.
         // Without the clear, bonuses would stack on each refresh.
-        AttribHelper.AttribClear(mSkillAttribMultipy);
+        AttribHelper.AttribClear(mSkillAttribMultiply);
         AttribHelper.AttribClear(mSkillAttribAdd);
 
         foreach (SkillItem item in mSkillPackage.Items.Values)
@@ -308,103 +308,103 @@ public class Player : Unit
             {
                 // Each skill field is a pair: index 0 feeds the per-mille multiplier and index 1
                 // the flat addition. An array shorter than two elements would throw here.
-                mSkillAttribMultipy.Damage = mSkillAttribMultipy.Damage + item.SkillBase.Damage[0];
+                mSkillAttribMultiply.Damage = mSkillAttribMultiply.Damage + item.SkillBase.Damage[0];
                 mSkillAttribAdd.Damage = mSkillAttribAdd.Damage + item.SkillBase.Damage[1];
             }
 
             if (item.SkillBase.DamageReduction != null)
             {
-                mSkillAttribMultipy.DamageReduction = mSkillAttribMultipy.DamageReduction + item.SkillBase.DamageReduction[0];
+                mSkillAttribMultiply.DamageReduction = mSkillAttribMultiply.DamageReduction + item.SkillBase.DamageReduction[0];
                 mSkillAttribAdd.DamageReduction = mSkillAttribAdd.DamageReduction + item.SkillBase.DamageReduction[1];
             }
 
             if (item.SkillBase.DamageRelief != null)
             {
-                mSkillAttribMultipy.DamageRelief = mSkillAttribMultipy.DamageRelief + item.SkillBase.DamageRelief[0];
+                mSkillAttribMultiply.DamageRelief = mSkillAttribMultiply.DamageRelief + item.SkillBase.DamageRelief[0];
                 mSkillAttribAdd.DamageRelief = mSkillAttribAdd.DamageRelief + item.SkillBase.DamageRelief[1];
             }
 
             if (item.SkillBase.HPMax != null)
             {
-                mSkillAttribMultipy.HPMax = mSkillAttribMultipy.HPMax + item.SkillBase.HPMax[0];
+                mSkillAttribMultiply.HPMax = mSkillAttribMultiply.HPMax + item.SkillBase.HPMax[0];
                 mSkillAttribAdd.HPMax = mSkillAttribAdd.HPMax + item.SkillBase.HPMax[1];
             }
 
             if (item.SkillBase.Critical != null)
             {
-                mSkillAttribMultipy.Critical = mSkillAttribMultipy.Critical + item.SkillBase.Critical[0];
+                mSkillAttribMultiply.Critical = mSkillAttribMultiply.Critical + item.SkillBase.Critical[0];
                 mSkillAttribAdd.Critical = mSkillAttribAdd.Critical + item.SkillBase.Critical[1];
             }
 
             if (item.SkillBase.CriticalDamage != null)
             {
-                mSkillAttribMultipy.CriticalDamage = mSkillAttribMultipy.CriticalDamage + item.SkillBase.CriticalDamage[0];
+                mSkillAttribMultiply.CriticalDamage = mSkillAttribMultiply.CriticalDamage + item.SkillBase.CriticalDamage[0];
                 mSkillAttribAdd.CriticalDamage = mSkillAttribAdd.CriticalDamage + item.SkillBase.CriticalDamage[1];
             }
 
             if (item.SkillBase.RevertExp != null)
             {
-                mSkillAttribMultipy.RevertExp = mSkillAttribMultipy.RevertExp + item.SkillBase.RevertExp[0];
+                mSkillAttribMultiply.RevertExp = mSkillAttribMultiply.RevertExp + item.SkillBase.RevertExp[0];
                 mSkillAttribAdd.RevertExp = mSkillAttribAdd.RevertExp + item.SkillBase.RevertExp[1];
             }
 
             if (item.SkillBase.RevertHP != null)
             {
-                mSkillAttribMultipy.RevertHP = mSkillAttribMultipy.RevertHP + item.SkillBase.RevertHP[0];
+                mSkillAttribMultiply.RevertHP = mSkillAttribMultiply.RevertHP + item.SkillBase.RevertHP[0];
                 mSkillAttribAdd.RevertHP = mSkillAttribAdd.RevertHP + item.SkillBase.RevertHP[1];
             }
 
             if (item.SkillBase.RangeBonus != null)
             {
-                mSkillAttribMultipy.RangeBonus = mSkillAttribMultipy.RangeBonus + item.SkillBase.RangeBonus[0];
+                mSkillAttribMultiply.RangeBonus = mSkillAttribMultiply.RangeBonus + item.SkillBase.RangeBonus[0];
                 mSkillAttribAdd.RangeBonus = mSkillAttribAdd.RangeBonus + item.SkillBase.RangeBonus[1];
             }
 
             if (item.SkillBase.FireRate != null)
             {
-                mSkillAttribMultipy.FireRate = mSkillAttribMultipy.FireRate + item.SkillBase.FireRate[0];
+                mSkillAttribMultiply.FireRate = mSkillAttribMultiply.FireRate + item.SkillBase.FireRate[0];
                 mSkillAttribAdd.FireRate = mSkillAttribAdd.FireRate + item.SkillBase.FireRate[1];
             }
 
             if (item.SkillBase.MoveSpeed != null)
             {
-                mSkillAttribMultipy.MoveSpeed = mSkillAttribMultipy.MoveSpeed + item.SkillBase.MoveSpeed[0];
+                mSkillAttribMultiply.MoveSpeed = mSkillAttribMultiply.MoveSpeed + item.SkillBase.MoveSpeed[0];
                 mSkillAttribAdd.MoveSpeed = mSkillAttribAdd.MoveSpeed + item.SkillBase.MoveSpeed[1];
             }
 
             if (item.SkillBase.RotationSpeed != null)
             {
-                mSkillAttribMultipy.RotationSpeed = mSkillAttribMultipy.RotationSpeed + item.SkillBase.RotationSpeed[0];
+                mSkillAttribMultiply.RotationSpeed = mSkillAttribMultiply.RotationSpeed + item.SkillBase.RotationSpeed[0];
                 mSkillAttribAdd.RotationSpeed = mSkillAttribAdd.RotationSpeed + item.SkillBase.RotationSpeed[1];
             }
 
             if (item.SkillBase.Vampire != null)
             {
-                mSkillAttribMultipy.Vampire = mSkillAttribMultipy.Vampire + item.SkillBase.Vampire[0];
+                mSkillAttribMultiply.Vampire = mSkillAttribMultiply.Vampire + item.SkillBase.Vampire[0];
                 mSkillAttribAdd.Vampire = mSkillAttribAdd.Vampire + item.SkillBase.Vampire[1];
             }
 
             if (item.SkillBase.Scale != null)
             {
-                mSkillAttribMultipy.Scale = mSkillAttribMultipy.Scale + item.SkillBase.Scale[0];
+                mSkillAttribMultiply.Scale = mSkillAttribMultiply.Scale + item.SkillBase.Scale[0];
                 mSkillAttribAdd.Scale = mSkillAttribAdd.Scale + item.SkillBase.Scale[1];
             }
 
             if (item.SkillBase.InjuryRebound != null)
             {
-                mSkillAttribMultipy.InjuryRebound = mSkillAttribMultipy.InjuryRebound + item.SkillBase.InjuryRebound[0];
+                mSkillAttribMultiply.InjuryRebound = mSkillAttribMultiply.InjuryRebound + item.SkillBase.InjuryRebound[0];
                 mSkillAttribAdd.InjuryRebound = mSkillAttribAdd.InjuryRebound + item.SkillBase.InjuryRebound[1];
             }
 
             if (item.SkillBase.AttackSpeed != null)
             {
-                mSkillAttribMultipy.AttackSpeed = mSkillAttribMultipy.AttackSpeed + item.SkillBase.AttackSpeed[0];
+                mSkillAttribMultiply.AttackSpeed = mSkillAttribMultiply.AttackSpeed + item.SkillBase.AttackSpeed[0];
                 mSkillAttribAdd.AttackSpeed = mSkillAttribAdd.AttackSpeed + item.SkillBase.AttackSpeed[1];
             }
 
             if (item.SkillBase.MagnetScale != null)
             {
-                mSkillAttribMultipy.MagnetScale = mSkillAttribMultipy.MagnetScale + item.SkillBase.MagnetScale[0];
+                mSkillAttribMultiply.MagnetScale = mSkillAttribMultiply.MagnetScale + item.SkillBase.MagnetScale[0];
                 mSkillAttribAdd.MagnetScale = mSkillAttribAdd.MagnetScale + item.SkillBase.MagnetScale[1];
             }
         }
@@ -424,68 +424,68 @@ public class Player : Unit
                 // Skill percentage bonuses are in per-mille, then flat skill bonuses are added.
                 // Example: HPMax 500 with multiplier 200 and flat 30 gives 500 + 500*200/1000 + 30
                 // = 630. Integer division truncates toward zero, so 500*3/1000 adds 1, not 1.5.
-                tempValue = mMainAttrib.HPMax + mMainAttrib.HPMax * mSkillAttribMultipy.HPMax / 1000 +
+                tempValue = mMainAttrib.HPMax + mMainAttrib.HPMax * mSkillAttribMultiply.HPMax / 1000 +
                             mSkillAttribAdd.HPMax;
                 break;
             case EPA.DAMAGE:
-                tempValue = mMainAttrib.Damage + mMainAttrib.Damage * mSkillAttribMultipy.Damage / 1000 +
+                tempValue = mMainAttrib.Damage + mMainAttrib.Damage * mSkillAttribMultiply.Damage / 1000 +
                             mSkillAttribAdd.Damage;
                 break;
             case EPA.DAMAGE_REDUCTION:
-                tempValue = mMainAttrib.DamageReduction + mMainAttrib.DamageReduction * mSkillAttribMultipy.DamageReduction / 1000 +
+                tempValue = mMainAttrib.DamageReduction + mMainAttrib.DamageReduction * mSkillAttribMultiply.DamageReduction / 1000 +
                             mSkillAttribAdd.DamageReduction;
                 break;
             case EPA.DAMAGE_RELIEF:
-                tempValue = mMainAttrib.DamageRelief + mMainAttrib.DamageRelief * mSkillAttribMultipy.DamageRelief / 1000 +
+                tempValue = mMainAttrib.DamageRelief + mMainAttrib.DamageRelief * mSkillAttribMultiply.DamageRelief / 1000 +
                             mSkillAttribAdd.DamageRelief;
                 break;
             case EPA.CRITICAL:
-                tempValue = mMainAttrib.Critical + mMainAttrib.Critical * mSkillAttribMultipy.Critical / 1000 +
+                tempValue = mMainAttrib.Critical + mMainAttrib.Critical * mSkillAttribMultiply.Critical / 1000 +
                             mSkillAttribAdd.Critical;
                 break;
             case EPA.CRITICAL_DAMAGE:
-                tempValue = mMainAttrib.CriticalDamage + mMainAttrib.CriticalDamage * mSkillAttribMultipy.CriticalDamage / 1000 +
+                tempValue = mMainAttrib.CriticalDamage + mMainAttrib.CriticalDamage * mSkillAttribMultiply.CriticalDamage / 1000 +
                             mSkillAttribAdd.CriticalDamage;
                 break;
             case EPA.REVERT_EXP:
-                tempValue = mMainAttrib.RevertExp + mMainAttrib.RevertExp * mSkillAttribMultipy.RevertExp / 1000 +
+                tempValue = mMainAttrib.RevertExp + mMainAttrib.RevertExp * mSkillAttribMultiply.RevertExp / 1000 +
                             mSkillAttribAdd.RevertExp;
                 break;
             case EPA.REVERT_HP:
-                tempValue = mMainAttrib.RevertHP + mMainAttrib.RevertHP * mSkillAttribMultipy.RevertHP / 1000 +
+                tempValue = mMainAttrib.RevertHP + mMainAttrib.RevertHP * mSkillAttribMultiply.RevertHP / 1000 +
                             mSkillAttribAdd.RevertHP;
                 break;
             case EPA.RANGE_BONUS:
-                tempValue = mMainAttrib.RangeBonus + mMainAttrib.RangeBonus * mSkillAttribMultipy.RangeBonus / 1000 +
+                tempValue = mMainAttrib.RangeBonus + mMainAttrib.RangeBonus * mSkillAttribMultiply.RangeBonus / 1000 +
                             mSkillAttribAdd.RangeBonus;
                 break;
             case EPA.FIRE_RATE:
-                tempValue = mMainAttrib.FireRate + mMainAttrib.FireRate * mSkillAttribMultipy.FireRate / 1000 +
+                tempValue = mMainAttrib.FireRate + mMainAttrib.FireRate * mSkillAttribMultiply.FireRate / 1000 +
                             mSkillAttribAdd.FireRate;
                 break;
             case EPA.MOVE_SPEED:
-                tempValue = mMainAttrib.MoveSpeed + mMainAttrib.MoveSpeed * mSkillAttribMultipy.MoveSpeed / 1000 +
+                tempValue = mMainAttrib.MoveSpeed + mMainAttrib.MoveSpeed * mSkillAttribMultiply.MoveSpeed / 1000 +
                             mSkillAttribAdd.MoveSpeed;
                 break;
             case EPA.ROTATION_SPEED:
-                tempValue = mMainAttrib.RotationSpeed + mMainAttrib.RotationSpeed * mSkillAttribMultipy.RotationSpeed / 1000 + mSkillAttribAdd.RotationSpeed;
+                tempValue = mMainAttrib.RotationSpeed + mMainAttrib.RotationSpeed * mSkillAttribMultiply.RotationSpeed / 1000 + mSkillAttribAdd.RotationSpeed;
                 break;
             case EPA.VAMPIRE:
-                tempValue = mMainAttrib.Vampire + mMainAttrib.Vampire * mSkillAttribMultipy.Vampire / 1000 +
+                tempValue = mMainAttrib.Vampire + mMainAttrib.Vampire * mSkillAttribMultiply.Vampire / 1000 +
                             mSkillAttribAdd.Vampire;
                 break;
             case EPA.SCALE:
-                tempValue = mMainAttrib.Scale + mMainAttrib.Scale * mSkillAttribMultipy.Scale / 1000 +
+                tempValue = mMainAttrib.Scale + mMainAttrib.Scale * mSkillAttribMultiply.Scale / 1000 +
                             mSkillAttribAdd.Scale;
                 break;
             case EPA.INJURY_REBOUND:
-                tempValue = mMainAttrib.InjuryRebound + mMainAttrib.InjuryRebound * mSkillAttribMultipy.InjuryRebound / 1000 + mSkillAttribAdd.InjuryRebound;
+                tempValue = mMainAttrib.InjuryRebound + mMainAttrib.InjuryRebound * mSkillAttribMultiply.InjuryRebound / 1000 + mSkillAttribAdd.InjuryRebound;
                 break;
             case EPA.ATTACK_SPEED:
-                tempValue = mMainAttrib.AttackSpeed + mMainAttrib.AttackSpeed * mSkillAttribMultipy.AttackSpeed / 1000 + mSkillAttribAdd.AttackSpeed;
+                tempValue = mMainAttrib.AttackSpeed + mMainAttrib.AttackSpeed * mSkillAttribMultiply.AttackSpeed / 1000 + mSkillAttribAdd.AttackSpeed;
                 break;
             case EPA.MAGNET_SCALE:
-                tempValue = mMainAttrib.MagnetScale + mMainAttrib.MagnetScale * mSkillAttribMultipy.MagnetScale / 1000 + mSkillAttribAdd.MagnetScale;
+                tempValue = mMainAttrib.MagnetScale + mMainAttrib.MagnetScale * mSkillAttribMultiply.MagnetScale / 1000 + mSkillAttribAdd.MagnetScale;
                 break;
         }
 
@@ -724,8 +724,7 @@ public class Player : Unit
                 {
                     // The kill is credited only in offline levels and only to a locally owned
                     // attacker.
-                    Player killPlayer = this as Player;
-                    mAttackerUnit.AddKillerUnit(UnitID, Level, killPlayer.PlayerData.Name);
+                    mAttackerUnit.AddKillerUnit(UnitID, Level, PlayerData.Name);
                 }
               
             }
@@ -842,7 +841,7 @@ public class Player : Unit
         }
 
         //已经装备的槽位
-        List<int> equipedSlots = new List<int>();
+        List<int> equippedSlots = new List<int>();
 
         //装备槽
         EquipSlot[] equipSlots = mGameObject.GetComponentsInChildren<EquipSlot>(true);
@@ -850,7 +849,7 @@ public class Player : Unit
         //优先装备所有武器, 武器不可替换
         if (mCurrentWeapon != null)
         {
-            // The weapon is equipped first and its slot is not recorded in equipedSlots. A later
+            // The weapon is equipped first and its slot is not recorded in equippedSlots. A later
             // item with the same subtype replaces the weapon model in that slot.
             EquipSingle(mCurrentWeapon, equipSlots);
         }
@@ -875,7 +874,7 @@ public class Player : Unit
                     continue;
                 }
 
-                equipedSlots.Add(itemBase.SubType);
+                equippedSlots.Add(itemBase.SubType);
 
                 EquipSingle(itemBase, equipSlots);
             }
@@ -891,18 +890,18 @@ public class Player : Unit
                     }
 
                     //非资源类物品（安装到自己模型里的那类）
-                    if (item.MainType != 1)
+                    if (item.MainType != (int)ItemMainType.IMT_Equip)
                     {
                         continue;
                     }
 
                     //防止同一部件重复装备
-                    if(equipedSlots.Contains(item.SubType))
+                    if(equippedSlots.Contains(item.SubType))
                     {
                         continue;
                     }
 
-                    equipedSlots.Add(item.SubType);
+                    equippedSlots.Add(item.SubType);
 
                     EquipSingle(item, equipSlots);
                 }
@@ -918,13 +917,13 @@ public class Player : Unit
                     }
 
                     //非资源类物品（安装到自己模型里的那类）
-                    if (itemBase.MainType != 1)
+                    if (itemBase.MainType != (int)ItemMainType.IMT_Equip)
                     {
                         return true;
                     }
 
                     //防止同一部件重复装备
-                    if(equipedSlots.Contains(itemBase.SubType))
+                    if(equippedSlots.Contains(itemBase.SubType))
                     {
                         return true;
                     }
@@ -970,17 +969,17 @@ public class Player : Unit
             }
 
             //向父节点添加
-            var parentTrans = UnityTools.AddChild(itemBase.Model, equipSlot);
-            if (parentTrans == null)
+            var model = UnityTools.AddChild(itemBase.Model, equipSlot);
+            if (model == null)
             {
                 continue;
             }
 
             // The new model takes its parent's layer so that it renders and collides the same way
             // as the character.
-            NGUITools.SetLayer(parentTrans.gameObject, parentTrans.parent.gameObject.layer);
+            NGUITools.SetLayer(model.gameObject, model.parent.gameObject.layer);
 
-            equipSlot.EquipObject = parentTrans;
+            equipSlot.EquipObject = model;
             ret = true;
         }
 
@@ -994,7 +993,7 @@ public class Player : Unit
         //再向根节点添加
         var rootTrans = UnityTools.AddChild(itemBase.Model, mGameObject);
         // This call does not check rootTrans for null, unlike the slot path.
-        NGUITools.SetLayer(rootTrans.gameObject, rootTrans.transform.parent.gameObject.layer);          
+        NGUITools.SetLayer(rootTrans.gameObject, rootTrans.parent.gameObject.layer);          
 
         return true;
     }

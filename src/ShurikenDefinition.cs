@@ -10,7 +10,7 @@ public class ShurikenDefinition : MonoBehaviour
     private Unit mOwner;
     private int mPassNum = 0;
     private bool mOutofDate = true;
-    private Dictionary<Unit, int> mHitedPassedMap = new Dictionary<Unit, int>();
+    private Dictionary<Unit, int> mPassCounts = new Dictionary<Unit, int>();
     /// <summary>
     /// passNum of zero or less means no per-target hit limit.
     /// </summary>
@@ -43,12 +43,12 @@ public class ShurikenDefinition : MonoBehaviour
         if (OnlineTeamLevel.Instance != null && self.UnitCamp == target.UnitCamp)
             return false;
 
-        int hitedCount = 0;
+        int passCount = 0;
         // A target absent from the map has not been hit yet and always passes; e.g. with passNum 2
         // the third contact is refused.
-        if (mPassNum > 0 && mHitedPassedMap.TryGetValue(target, out hitedCount))
+        if (mPassNum > 0 && mPassCounts.TryGetValue(target, out passCount))
         {
-            if (hitedCount >= mPassNum)
+            if (passCount >= mPassNum)
                 return false;
         }
         return true;
@@ -60,17 +60,15 @@ public class ShurikenDefinition : MonoBehaviour
     /// </summary>
     bool ProcessHit(Unit target)
     {
-        int hitedCount = 0;
-        mHitedPassedMap.TryGetValue(target, out hitedCount);
-        ++hitedCount;
-        mHitedPassedMap[target] = hitedCount;
+        int passCount = 0;
+        mPassCounts.TryGetValue(target, out passCount);
+        ++passCount;
+        mPassCounts[target] = passCount;
 
-        var combatresult = ECombatResult.NORMAL;
-        int damage = 0;
-        // The initial NORMAL and zero are overwritten by the call's result and out value.
-        combatresult = MathUtility.CalculateCombat(mOwner, target, 1000, out damage);
+        int damage;
+        ECombatResult combatResult = MathUtility.CalculateCombat(mOwner, target, 1000, out damage);
 
-        target.Hurt(mOwner, damage, combatresult);
+        target.Hurt(mOwner, damage, combatResult);
         mOwner.AddDamageStatistics(damage);
 
         return true;

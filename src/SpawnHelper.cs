@@ -17,16 +17,16 @@ public static class SpawnHelper
         mInit = true;
         for (int i = 0; i < RandomBuffBaseManager.Instance.GetAllItem().Length; i++)
         {
-            var attrib = RandomBuffBaseManager.Instance.GetAllItem()[i];
-            if (attrib.Type == 1)
+            var entry = RandomBuffBaseManager.Instance.GetAllItem()[i];
+            if (entry.Type == 1)
             {
-                RandomItemMax += attrib.Random;
-                RandomItems.Add(attrib);
+                RandomItemMax += entry.Random;
+                RandomItems.Add(entry);
             }
-            else if (attrib.Type == 2)
+            else if (entry.Type == 2)
             {
-                RandomBuffMax += attrib.Random;
-                RandomBuffs.Add(attrib);
+                RandomBuffMax += entry.Random;
+                RandomBuffs.Add(entry);
             }
         }
     }
@@ -38,11 +38,11 @@ public static class SpawnHelper
     public static GameObject Spawn(System.Collections.Generic.List<RandomBuffBase> list, int max, Vector3 position)
     {
         int random = Random.Range(0, max);
-        foreach (RandomBuffBase attrib in list)
+        foreach (RandomBuffBase entry in list)
         {
-            random -= attrib.Random;
+            random -= entry.Random;
             if (random < 0)
-                return (GameObject)Object.Instantiate(Resources.Load<GameObject>(attrib.Preafab), position, Quaternion.identity);
+                return (GameObject)Object.Instantiate(Resources.Load<GameObject>(entry.Preafab), position, Quaternion.identity);
         }
         return null;
     }

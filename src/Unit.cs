@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class Unit
 {
     protected ItemBase mCurrentWeapon;
-    public int HitDefinition;
+    public int HitDefinitionCount;
     private Transform mRenZheBiao;
     protected UnitInfo mUnitInfo;
     protected UnitBase mUnitBase;
@@ -199,9 +199,9 @@ public abstract class Unit
         }
         else if (id == (int)ESkillType.FastMove)
         {
-            SkinnedMeshRenderer componentInChildren = mTransform.GetComponentInChildren<SkinnedMeshRenderer>();
-            if (componentInChildren != null)
-                componentInChildren.materials = new Material[2] {
+            SkinnedMeshRenderer skinnedMesh = mTransform.GetComponentInChildren<SkinnedMeshRenderer>();
+            if (skinnedMesh != null)
+                skinnedMesh.materials = new Material[2] {
                                     AfterImageEffectsManager.Instance.AfterMaterial, AfterImageEffectsManager.Instance.AfterMaterial };
         }
 
@@ -280,9 +280,9 @@ public abstract class Unit
 
         if (id == (int)ESkillType.FastMove && !mSkillPackage.Items.ContainsKey(id))
         {
-            SkinnedMeshRenderer componentInChildren = mTransform.GetComponentInChildren<SkinnedMeshRenderer>();
-            if (componentInChildren != null)
-                componentInChildren.materials = new Material[2] {
+            SkinnedMeshRenderer skinnedMesh = mTransform.GetComponentInChildren<SkinnedMeshRenderer>();
+            if (skinnedMesh != null)
+                skinnedMesh.materials = new Material[2] {
                                     AfterImageEffectsManager.Instance.YiRenMaterial, AfterImageEffectsManager.Instance.YiRenMaterial};
         }
 
@@ -431,7 +431,7 @@ public abstract class Unit
 
     public bool IsMine
     {
-        get { return mTNObject == null ? true : OfflineTurbulenceLevel.Instance != null ? true : mTNObject.isMine; }
+        get { return mTNObject == null || OfflineTurbulenceLevel.Instance != null || mTNObject.isMine; }
     }
 
     public bool IsGrounded
@@ -551,7 +551,7 @@ public abstract class Unit
         mAnimator.Play("Dead", (int)EActionLayer.Dead, 0f);
 
         if (mBuffManager != null)
-            mBuffManager.OnDestory();
+            mBuffManager.OnDestroy();
 
         if (UnitNameBox != null)
             UnitNameBox.SetActive(false);

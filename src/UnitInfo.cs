@@ -21,10 +21,6 @@ public class UnitInfo : MonoBehaviour
     public Unit Unit;
     private Transform mUnitNameBox;
 
-    public UnitInfo()
-    {
-
-    }
 
     private void Awake()
     {
@@ -119,7 +115,7 @@ public class UnitInfo : MonoBehaviour
     {
         if (Unit != null)
         {
-            Player player = this.Unit as Player;
+            Player player = Unit as Player;
             if (player != null)
                 player.PlayerData = GlobalScript.Deserialize<PlayerData>(GlobalScript.ToHexBytes(buffer));
         }
@@ -137,7 +133,7 @@ public class UnitInfo : MonoBehaviour
     {
         if (Unit != null)
         {
-            Player player = this.Unit as Player;
+            Player player = Unit as Player;
             if (player != null)
                 player.Fraction = value;
         }
@@ -148,7 +144,7 @@ public class UnitInfo : MonoBehaviour
     {
         if (Unit != null)
         {
-            Player player = this.Unit as Player;
+            Player player = Unit as Player;
             if (player != null)
                 player.KillerCount = value;
         }

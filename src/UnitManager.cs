@@ -7,10 +7,6 @@ public class UnitManager : Singleton<UnitManager>
     private List<Unit> mFriendInfos = new List<Unit>();
     private List<Unit> mEnemyInfos = new List<Unit>();
 
-    public UnitManager()
-    {
-
-    }
 
     public LocalPlayer LocalPlayer
     {
@@ -38,7 +34,7 @@ public class UnitManager : Singleton<UnitManager>
         return unit.UnitCamp == EUnitCamp.FRIEND ? mFriendInfos : mEnemyInfos;
     }
 
-    public List<Unit> GetEnemys(Unit unit)
+    public List<Unit> GetEnemies(Unit unit)
     {
         return unit.UnitCamp == EUnitCamp.FRIEND ? mEnemyInfos : mFriendInfos;
     }

@@ -85,7 +85,7 @@ public class CombatTests
     [Fact]
     public void AttribHelperMergesEquipmentOntoTheLevelRowAndClearsAllButNextExp()
     {
-        PlayerAttrib attrib = AttribHelper.AttribEqual(new PlayerAttrib(), Singleton<PlayerAttribManager>.Instance.GetItem(1000, 1));
+        PlayerAttrib attrib = AttribHelper.AttribCopy(new PlayerAttrib(), Singleton<PlayerAttribManager>.Instance.GetItem(1000, 1));
         AttribHelper.AttribMerger(attrib, AttribHelper.CalcPlayerAttrib(Singleton<EquipAttribManager>.Instance.GetItem(2001)));
         Assert.Equal(5500, attrib.MoveSpeed);
         Assert.Equal(1000, attrib.HPMax);

@@ -21,9 +21,6 @@ namespace Data
             int mY;
             int mZ;
 
-            public PathNode()
-            {
-            }
 
             public int X
             {
