@@ -21,7 +21,6 @@ public class UnitInfo : MonoBehaviour
     public Unit Unit;
     private Transform mUnitNameBox;
 
-
     private void Awake()
     {
         mUnitNameBox = transform.Find("UnitNameBox");

@@ -7,7 +7,6 @@ public class UnitManager : Singleton<UnitManager>
     private List<Unit> mFriendInfos = new List<Unit>();
     private List<Unit> mEnemyInfos = new List<Unit>();
 
-
     public LocalPlayer LocalPlayer
     {
         get { return mLocalPlayer; }

@@ -21,7 +21,6 @@ namespace Data
             int mY;
             int mZ;
 
-
             public int X
             {
                 get { return mX; }
