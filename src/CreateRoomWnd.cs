@@ -49,7 +49,7 @@ public class CreateRoomWnd : BaseWindow
         {
             // The room type comes back from the server and decides which room window opens; other
             // channel types leave this window open.
-            NetworkManager.Instance.JointRoom(id, (int channelType) =>
+            NetworkManager.Instance.JoinRoom(id, (int channelType) =>
             {
                 switch ((EChannelType)channelType)
                 {

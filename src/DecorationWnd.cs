@@ -74,7 +74,7 @@ public class DecorationWnd : BaseWindow
 
         // Looks up the equipped skin; with no skin or no item data the "no skin" panel is shown
         // instead.
-        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub((int)ItemSubType.IST_Skin);
+        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWithSub((int)ItemSubType.IST_Skin);
 
         if (item != null && item.ItemBase != null)
         {

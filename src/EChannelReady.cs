@@ -1,5 +1,5 @@
 /// <summary>
-/// 准备状态, kept in the TNet player data "Ready"; NetworkManager.Clear writes 0.
+/// 准备状态, kept in the TNet player data "Ready".
 /// </summary>
 public enum EChannelReady
 {

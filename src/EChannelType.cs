@@ -1,6 +1,5 @@
 /// <summary>
-/// 频道类型, kept in the TNet channel data "ChannelType"; 0 is invalid. JointRandomTeamChannel
-/// writes OnlineTeamRoom as the number 6.
+/// 频道类型, kept in the TNet channel data "ChannelType"; 0 is invalid.
 /// </summary>
 public enum EChannelType
 {

@@ -20,13 +20,13 @@ public class EquipInfo : MonoBehaviour
             for (int i = 0; i < Bones.Length; ++i)
             {
                 string name = Bones[i];
-                foreach (var selfTransform in transforms)
+                foreach (var candidate in transforms)
                 {
                     // The first transform with a matching name wins. An unmatched name leaves that
                     // slot null.
-                    if (selfTransform.name == name)
+                    if (candidate.name == name)
                     {
-                        bones[i] = selfTransform;
+                        bones[i] = candidate;
                         break;
                     }
                 }

@@ -111,13 +111,13 @@ public class FightTimeLimit : BaseWindow
         {
             TNManager.onLeaveChannel = (channelID) =>
             {
-                NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTimeLimit);
+                NetworkManager.Instance.JoinRandomChannel(EChannelType.OnlineTimeLimit);
             };
             TNManager.LeaveAllChannels();
         }
         else
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTimeLimit);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OnlineTimeLimit);
         }
     }
 

@@ -109,11 +109,11 @@ public class FightTurbulenceWnd : BaseWindow
     {
         if (SceneHelper.CurrentScene.Type == (int)ESceneType.OnlineTurbulence)
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTurbulence);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OnlineTurbulence);
         }
         else if (SceneHelper.CurrentScene.Type == (int)ESceneType.OfflinePractice)
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OfflinePractice);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OfflinePractice);
         }
     }
 

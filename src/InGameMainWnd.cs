@@ -351,7 +351,7 @@ public class InGameMainWnd : BaseWindow
         Window<InGameMainWnd>.Hide();
         DecorationWnd.Handler = delegate()
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OfflinePractice);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OfflinePractice);
         };
         Window<DecorationWnd>.Open(OnWindowReset);
     }
@@ -367,7 +367,7 @@ public class InGameMainWnd : BaseWindow
         Window<InGameMainWnd>.Hide();
         DecorationWnd.Handler = delegate()
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTimeLimit);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OnlineTimeLimit);
         };
         Window<DecorationWnd>.Open(OnWindowReset);
     }
@@ -383,7 +383,7 @@ public class InGameMainWnd : BaseWindow
         Window<InGameMainWnd>.Hide();
         DecorationWnd.Handler = delegate()
         {
-            NetworkManager.Instance.JointRandomChannel(EChannelType.OnlineTurbulence);
+            NetworkManager.Instance.JoinRandomChannel(EChannelType.OnlineTurbulence);
         };
         Window<DecorationWnd>.Open(OnWindowReset);
     }
@@ -408,7 +408,7 @@ public class InGameMainWnd : BaseWindow
         }
 
         // Opens the team room window only after a random team channel has been joined.
-        NetworkManager.Instance.JointRandomTeamChannel(delegate()
+        NetworkManager.Instance.JoinRandomTeamChannel(delegate()
         {
             Window<OnlineTeamRoomWnd>.Open();
         });

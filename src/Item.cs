@@ -84,11 +84,6 @@ public class Item : ICommand
 [ProtoContract]
 public class ItemAttrib : ICommand
 {
-    public ItemAttrib()
-    {
-        
-    }
-
     /// <summary>
     /// 已装备 0 未装备 1 装备中
     /// </summary>

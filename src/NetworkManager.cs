@@ -18,13 +18,13 @@ public class NetworkManager : TNEventReceiver
 
 	/// <summary>
 	/// 频道模式
-	/// <para>0：无效，1：组队，2：赛车，3：无模式</para>
+	/// <para>0：无效，1：初级，2：中级，3：高级</para>
 	/// </summary>
 	public int ChannelMode
 	{
-		// The getter always returns 3 and never reads the stored "ChannelMode" value, so the
+		// The getter always returns Advanced and never reads the stored "ChannelMode" value, so the
 		// setter has no effect on later reads within this class.
-		get { return 3; }
+		get { return (int)EChannelMode.Advanced; }
 		set { PlayerPrefs.SetInt("ChannelMode", value); }
 	}
 
@@ -99,7 +99,7 @@ public class NetworkManager : TNEventReceiver
 	/// 连接服务器
 	/// </summary>
 	/// <param name="callBack">连接成功后响应回调</param>
-	public void Connent(Action callBack)
+	public void Connect(Action callBack)
 	{
 		// When already connected the callback runs synchronously, so callers must not depend on it
 		// being deferred.
@@ -108,7 +108,7 @@ public class NetworkManager : TNEventReceiver
 			GlobalScript.ShowLoadingStart();
 
 			#region Messaging
-			// Assigning replaces any earlier handler; only the most recent Connent caller is
+			// Assigning replaces any earlier handler; only the most recent Connect caller is
 			// notified of the outcome.
 			TNManager.onConnect = delegate (bool success, string message)
 			{
@@ -178,7 +178,7 @@ public class NetworkManager : TNEventReceiver
 	/// <param name="callBack">成功创建后响应回调</param>
 	public void CreateRoom(EChannelType channelType, Action callBack)
 	{
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			GlobalScript.ShowLoadingStart();
 
@@ -232,7 +232,7 @@ public class NetworkManager : TNEventReceiver
 	/// <param name="channelType">频道类型</param>
 	public void StartGame(EChannelType channelType)
 	{
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			// The level is picked and configured before LoadLevel so the player limit and channel
 			// type are already set when clients receive the level.
@@ -251,9 +251,9 @@ public class NetworkManager : TNEventReceiver
 	/// </summary>
 	/// <param name="id">频道编号</param>
 	/// <param name="callBack">成功加入后响应回调(频道类型)</param>
-	public void JointRoom(int id, Action<int> callBack)
+	public void JoinRoom(int id, Action<int> callBack)
 	{
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			GlobalScript.ShowLoadingStart();
 
@@ -320,20 +320,20 @@ public class NetworkManager : TNEventReceiver
 	/// 加入或创建随机频道
 	/// </summary>
 	/// <param name="eChannelType">频道类型</param>
-	public void JointRandomChannel(EChannelType eChannelType)
+	public void JoinRandomChannel(EChannelType eChannelType)
 	{
 		LevelSetup levelSetup = GetRandomLevel((EChannelMode)ChannelMode, eChannelType);
 		if (levelSetup == null)
 			return;
 
-		// Type 6 levels are loaded locally without touching the server.
-		if (levelSetup.Type == 6)
+		// Offline practice levels are loaded locally without touching the server.
+		if (levelSetup.Type == (int)ESceneType.OfflinePractice)
 		{
 			LoadingHelper.LoadScene(levelSetup.ID);
 			return;
 		}
 
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			GlobalScript.ShowLoadingStart();
 
@@ -392,11 +392,11 @@ public class NetworkManager : TNEventReceiver
 								continue;
 
 							string start = info.data.GetChild<string>("ChannelTime");
-							long startInt = 0;
-							if (long.TryParse(start, out startInt))
+							long startTicks = 0;
+							if (long.TryParse(start, out startTicks))
 							{
 								// 剩余时长
-								float time = lvs.LimitTime - (float)((TimeHelper.ServerDateTime - startInt) / TimeSpan.TicksPerSecond);
+								float time = lvs.LimitTime - (float)((TimeHelper.ServerDateTime - startTicks) / TimeSpan.TicksPerSecond);
 								if (time < 15)
 									continue;
 							}
@@ -421,9 +421,9 @@ public class NetworkManager : TNEventReceiver
 	/// 加入或创建随机组队频道
 	/// </summary>
 	/// <param name="callBack"></param>
-	public void JointRandomTeamChannel(Action callBack)
+	public void JoinRandomTeamChannel(Action callBack)
 	{
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			GlobalScript.ShowLoadingStart();
 
@@ -471,8 +471,8 @@ public class NetworkManager : TNEventReceiver
 					if (channelMode <= 0 || channelMode != ChannelMode)
 						continue;
 
-					// Type 6 is fixed here so matching never depends on a caller-supplied type.
-					if (channelType <= 0 || channelType != 6)
+					// OnlineTeamRoom is fixed here so matching never depends on a caller-supplied type.
+					if (channelType <= 0 || channelType != (int)EChannelType.OnlineTeamRoom)
 						continue;
 
 					// 加入指定ID频道
@@ -482,7 +482,7 @@ public class NetworkManager : TNEventReceiver
 				}
 
 				// 创建频道
-				TNManager.CreateChannel(string.Empty, false, 10, string.Empty, ChannelMode, 6, true);
+				TNManager.CreateChannel(string.Empty, false, 10, string.Empty, ChannelMode, (int)EChannelType.OnlineTeamRoom, true);
 			});
 			#endregion
 		});
@@ -497,7 +497,7 @@ public class NetworkManager : TNEventReceiver
 		if (UserID != Singleton<PlayerDataManager>.Instance.Data.Accid)
 			return;
 
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			GlobalScript.ShowLoadingStart();
 
@@ -526,11 +526,11 @@ public class NetworkManager : TNEventReceiver
 								return;
 
 							string start = info.data.GetChild<string>("ChannelTime");
-							long startInt = 0;
-							if (long.TryParse(start, out startInt))
+							long startTicks = 0;
+							if (long.TryParse(start, out startTicks))
 							{
 								// 剩余时长
-								float time = lvs.LimitTime - (float)((TimeHelper.ServerDateTime - startInt) / TimeSpan.TicksPerSecond);
+								float time = lvs.LimitTime - (float)((TimeHelper.ServerDateTime - startTicks) / TimeSpan.TicksPerSecond);
 								// Reconnecting is offered only when at least 15 seconds of the
 								// match remain, the same cutoff used by timed matching.
 								if (time < 15)
@@ -558,7 +558,7 @@ public class NetworkManager : TNEventReceiver
 	/// </summary>
 	public void Relogin()
 	{
-		Connent(delegate ()
+		Connect(delegate ()
 		{
 			#region Messaging
 			TNManager.onJoinChannel = delegate (int channelID, bool success, string message)
@@ -634,8 +634,8 @@ public class NetworkManager : TNEventReceiver
 	public void Clear()
 	{
 		// Resets per-room player flags so a new room does not inherit ready state or team.
-		TNManager.SetPlayerData("Ready", 0);
-		TNManager.SetPlayerData("ChannelTeam", 0);
+		TNManager.SetPlayerData("Ready", (int)EChannelReady.UnReady);
+		TNManager.SetPlayerData("ChannelTeam", (int)EChannelTeam.None);
 	}
 	#endregion
 }

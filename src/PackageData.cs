@@ -72,7 +72,7 @@ public class Package : ICommand
     /// </summary>
     /// <param name="baseID"></param>
     /// <returns></returns>
-    public Item FindItemWaitBase(int baseID)
+    public Item FindItemWithBase(int baseID)
     {
         // Dictionary order is unspecified, so with several stacks of one base type any of them may
         // be returned.
@@ -92,13 +92,13 @@ public class Package : ICommand
     /// <returns></returns>
     public List<Item> FindItemsWithBase(int baseID)
     {
-        List<Item> t = new List<Item>();
+        List<Item> items = new List<Item>();
         foreach (var i in Items.Values)
         {
             if (i.BaseID == baseID)
-                t.Add(i);
+                items.Add(i);
         }
-        return t;
+        return items;
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ public class Package : ICommand
     /// </summary>
     /// <param name="baseID"></param>
     /// <returns></returns>
-    public int FindItemCountWaitBase(int baseID)
+    public int FindItemCountWithBase(int baseID)
     {
         int count = 0;
         foreach (var i in Items.Values)
@@ -122,14 +122,13 @@ public class Package : ICommand
     /// </summary>
     /// <param name="sub"></param>
     /// <returns></returns>
-    public Item FindEquipItemWaitSub(int sub)
+    public Item FindEquipItemWithSub(int sub)
     {
         foreach (var i in Items.Values)
         {
-            // ItemBase is checked first because items without one cannot be classified; MainType 1
-            // marks equipment.
+            // ItemBase is checked first because items without one cannot be classified.
             if (i.ItemBase != null
-                && i.ItemBase.MainType == 1 //装备类型的根据子类型来判断
+                && i.ItemBase.MainType == (int)ItemMainType.IMT_Equip //装备类型的根据子类型来判断
                 && i.Attrib.PlayerEquiped   //穿戴
                 && i.ItemBase.SubType == sub)
                 return i;
@@ -148,7 +147,7 @@ public class Package : ICommand
         List<Item> items = new List<Item>();
         foreach (var i in Items.Values)
         {
-            if (i.ItemBase != null && i.ItemBase.MainType == 1 //装备类型的根据子类型来判断
+            if (i.ItemBase != null && i.ItemBase.MainType == (int)ItemMainType.IMT_Equip //装备类型的根据子类型来判断
                 && i.Attrib.PlayerEquiped)   //穿戴
             {
                 items.Add(i);

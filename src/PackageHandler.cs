@@ -9,9 +9,9 @@ public static class PackageHandler
 
     public static void RegisterHandler()
     {
-        var MAIN_SCRIPT = MainScript.Instance;
+        var mainScript = MainScript.Instance;
         if (__onSyncBackpackItems == null) __onSyncBackpackItems = SyncBackpackItemsHandler;
-        MAIN_SCRIPT.Register<SyncBackpackItemsCmd>(__onSyncBackpackItems);
+        mainScript.Register<SyncBackpackItemsCmd>(__onSyncBackpackItems);
     }
 
     #region 消息处理

@@ -7,12 +7,6 @@ using ProtoBuf;
 [ProtoContract]
 public class PlayerData : ICommand
 {
-    public PlayerData()
-    {
-        Attrib = new UserAttrib();
-        Packages = new Packages();
-    }
-
     public void Init()
     {
         Packages.Init();

@@ -10,16 +10,16 @@ public static class PlayerHandler
 
     public static void RegisterHandler()
     {
-        var MAIN_SCRIPT = MainScript.Instance;
+        var mainScript = MainScript.Instance;
 
         // The delegate is created once and reused, so every registration passes the same instance.
         if (__onSyncPlayerAttrib == null)
             __onSyncPlayerAttrib = SyncPlayerAttrib;
-        MAIN_SCRIPT.Register<SyncPlayerAttribCmd>(__onSyncPlayerAttrib);
+        mainScript.Register<SyncPlayerAttribCmd>(__onSyncPlayerAttrib);
         
         if (__onReceiveNoticeFromServer == null)
             __onReceiveNoticeFromServer = ReceiveNoticeFromServer;         
-       MAIN_SCRIPT.Register<ReceiveNoticeFromServerCmd>(__onReceiveNoticeFromServer);
+       mainScript.Register<ReceiveNoticeFromServerCmd>(__onReceiveNoticeFromServer);
     }
 
     #region 消息处理

@@ -13,20 +13,20 @@ public static class SceneHandler
 
     public static void RegisterHandler()
     {
-        var MAIN_SCRIPT = MainScript.Instance;
+        var mainScript = MainScript.Instance;
 
         // The delegate is created once and reused, so every registration passes the same instance.
         if (__onAddPlayersToScene == null)
             __onAddPlayersToScene = AddPlayersToSceneHandler;
-        MAIN_SCRIPT.Register<AddPlayersToSceneCmd>(__onAddPlayersToScene);
+        mainScript.Register<AddPlayersToSceneCmd>(__onAddPlayersToScene);
 
         if (__onRemovePlayerFromScene == null)
             __onRemovePlayerFromScene = RemovePlayerFromSceneHandler;
-        MAIN_SCRIPT.Register<RemovePlayerFromSceneCmd>(__onRemovePlayerFromScene);
+        mainScript.Register<RemovePlayerFromSceneCmd>(__onRemovePlayerFromScene);
 
         if (__onNotifyChangeScene == null)
             __onNotifyChangeScene = NotifyChangeSceneHandler;
-        MAIN_SCRIPT.Register<NotifyChangeSceneCmd>(__onNotifyChangeScene);
+        mainScript.Register<NotifyChangeSceneCmd>(__onNotifyChangeScene);
     }
 
     #region 消息处理

@@ -84,7 +84,7 @@ public class SkinWnd : BaseWindow {
             } else {
                 UnityTools.SetActive(spriteIcon, false);
             }
-            Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(itemBase.ID);
+            Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(itemBase.ID);
             // SpecialItem entries always take the buy or build branch, even when owned, so they
             // never get equip buttons. Expend is checked before Price, so an entry with both shows
             // only the build button.
@@ -98,7 +98,7 @@ public class SkinWnd : BaseWindow {
                     // prefab exactly.
                     UILabel labelComposite = UnityTools.GetComponent<UILabel>(buttonComposite,"LabelComposite ");
                     // Shows owned fragments over the fragments needed, for example "(3/10)".
-                    labelComposite.text = string.Format("合成({0}/{1})", Singleton<PlayerDataManager>.Instance.BackPack.FindItemCountWaitBase(shopGoods.Expend.ItemId), shopGoods.Expend.ItemNum);
+                    labelComposite.text = string.Format("合成({0}/{1})", Singleton<PlayerDataManager>.Instance.BackPack.FindItemCountWithBase(shopGoods.Expend.ItemId), shopGoods.Expend.ItemNum);
                 } else if (shopGoods.Price != null) {
                     UnityTools.SetActive(buttonUnEquip, false);
                     UnityTools.SetActive(buttonEquip, false);
@@ -159,7 +159,7 @@ public class SkinWnd : BaseWindow {
         if (shopGoods == null) {
             return;
         }
-        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(shopGoods.ItemId);
+        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(shopGoods.ItemId);
         if (item == null) {
             return;
         }
@@ -172,7 +172,7 @@ public class SkinWnd : BaseWindow {
                 Window<ErrorWnd>.Open().SetMessage(err);
                 return;
             }
-            Item worn = Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub(item.ItemBase.SubType);
+            Item worn = Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWithSub(item.ItemBase.SubType);
             if (worn != null && worn.Key != item.Key) {
                 worn.Attrib.Equiped = 0;
             }
@@ -186,7 +186,7 @@ public class SkinWnd : BaseWindow {
         if (shopGoods == null) {
             return;
         }
-        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(shopGoods.ItemId);
+        Item item = Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(shopGoods.ItemId);
         if (item == null) {
             return;
         }
@@ -234,7 +234,7 @@ public class SkinWnd : BaseWindow {
         }
         // Fragment count is checked locally first, so no request goes out when fragments are
         // short. The server still decides the result.
-        if (Singleton<PlayerDataManager>.Instance.BackPack.FindItemCountWaitBase(shopGoods.Expend.ItemId) < shopGoods.Expend.ItemNum) {
+        if (Singleton<PlayerDataManager>.Instance.BackPack.FindItemCountWithBase(shopGoods.Expend.ItemId) < shopGoods.Expend.ItemNum) {
             Window<MessageWnd>.Open ().SetMessage ("碎片数量不足", EMessageStyle.OK);
             return;
         }

@@ -46,11 +46,11 @@ public static class TimeHelper
         {
             DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             // Ticks at 1970-01-01; adding seconds × 10^7 gives a DateTime tick count.
-            long delt = dt1970.ToUniversalTime().Ticks;
+            long epochTicks = dt1970.ToUniversalTime().Ticks;
 
             // 28800 seconds is 8 hours, so the server time is moved to UTC+8 before it is turned
             // into ticks.
-            return (ServerTime + 28800) * 10000000 + delt;
+            return (ServerTime + 28800) * TimeSpan.TicksPerSecond + epochTicks;
         }
     }
 
@@ -207,8 +207,6 @@ public static class TimeHelper
     public static string GetDateTimeWord(long time,string format = "{0:yyyy-MM-dd HH:mm:ss}")
     {
         // time is in Unix seconds and is shown in the device's local time zone.
-        DateTime dTime = UnixTimeStamp(time);
-        string formatTime = string.Format(format, dTime);
-        return formatTime;
+        return string.Format(format, UnixTimeStamp(time));
     }
 }

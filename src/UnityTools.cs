@@ -13,14 +13,14 @@ public static class UnityTools
 	{
 		// This overload has no parent; the local transform is reset on a root object, so it lands
 		// at the world origin.
-		Transform result = Resources.Load<Transform>(name);
-		if (result == null)
+		Transform prefab = Resources.Load<Transform>(name);
+		if (prefab == null)
 		{
 			Debug.LogErrorFormat("WindowTools: 找不到预设体[{0}]", name);
 			return null;
 		}
 
-		Transform transform = GameObject.Instantiate(result);
+		Transform transform = GameObject.Instantiate(prefab);
 		transform.localPosition = Vector3.zero;
 		transform.localRotation = Quaternion.identity;
 		transform.localScale = Vector3.one;
@@ -43,8 +43,8 @@ public static class UnityTools
 	/// <param name="name">路径</param>
 	public static Transform AddChild(string name, Component parent)
 	{
-		Transform result = Resources.Load<Transform>(name);
-		if (result == null)
+		Transform prefab = Resources.Load<Transform>(name);
+		if (prefab == null)
 		{
 			Debug.LogErrorFormat("WindowTools: 找不到预设体[{0}]", name);
 			return null;
@@ -52,7 +52,7 @@ public static class UnityTools
 
 		// The transform is reset again after instantiation so the child sits at the parent's
 		// origin whatever the prefab's own values were.
-		Transform transform = GameObject.Instantiate(result, Vector3.zero, Quaternion.identity, parent.transform);
+		Transform transform = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity, parent.transform);
 		transform.localPosition = Vector3.zero;
 		transform.localRotation = Quaternion.identity;
 		transform.localScale = Vector3.one;

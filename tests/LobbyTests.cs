@@ -171,7 +171,7 @@ public class LobbyTests : IDisposable
 
         GameBoot.Click("SkinWnd", "OnClickButtonEquip", "AnchorCenter/Scroll View/Grid/ItemControl(Clone)#2/Skin/ButtonEquip");
         Assert.Contains("LabelSkinName=疾风 LabelUnEquip=卸下", Shown<SkinWnd>());
-        Assert.Equal(2001, Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub(2).BaseID);
+        Assert.Equal(2001, Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWithSub((int)ItemSubType.IST_Skin).BaseID);
         GameBoot.Click("SkinWnd", "OnClickButtonUnEquip", "AnchorCenter/Scroll View/Grid/ItemControl(Clone)#2/Skin/ButtonUnEquip");
         // the reply and the backpack push come in one frame, and each rebuilds the list: one set of rows stays
         System.Threading.Thread.Sleep(200);

@@ -83,7 +83,7 @@ public class NetworkModuleTests : IDisposable
         mNet.Register(handler);
         mNet.Register(handler);
 
-        Assert.Null(Request<Response>(new RequestBuyShopItemCmd(1, 0, 1)).Key);
+        Assert.Null(Request<Response>(new RequestBuyShopItemCmd((int)EShopType.Gem, 0, 1)).Key);
         EngineLoop.Run(5);
 
         Assert.Equal(new[] { 500 }, golds);
@@ -94,18 +94,18 @@ public class NetworkModuleTests : IDisposable
     {
         SignUp("henry");
         Assert.Null(Request<Response>(new RequestBuyShopItemCmd((int)EShopType.Gem, 0, 1)).Key);
-        Assert.Null(Request<Response>(new RequestUpdateSkinItemEquipedCmd(Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(2001).Key, true)).Key);
+        Assert.Null(Request<Response>(new RequestUpdateSkinItemEquipedCmd(Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(2001).Key, true)).Key);
         Package before = Singleton<PlayerDataManager>.Instance.BackPack;
 
         // The next login's data carries the worn skin; OnPlayerData looks its row up, as DecorationWnd needs.
         Singleton<PlayerDataManager>.Instance.OnPlayerData(Login("henry", "secret").Value);
         Package backPack = Singleton<PlayerDataManager>.Instance.BackPack;
         Assert.NotSame(before, backPack);
-        Assert.Equal("疾风", backPack.FindEquipItemWaitSub(2).ItemBase.Name);
+        Assert.Equal("疾风", backPack.FindEquipItemWithSub((int)ItemSubType.IST_Skin).ItemBase.Name);
 
         // Pushes (PackageHandler, registered at login) go to the data of the latest login.
         Assert.Null(Request<Response>(new RequestBuyShopItemCmd((int)EShopType.Fragment, 0, 1)).Key);
-        Assert.Equal(5, backPack.FindItemCountWaitBase(3001));
-        Assert.Equal(0, before.FindItemCountWaitBase(3001));
+        Assert.Equal(5, backPack.FindItemCountWithBase(3001));
+        Assert.Equal(0, before.FindItemCountWithBase(3001));
     }
 }

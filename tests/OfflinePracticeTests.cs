@@ -159,11 +159,11 @@ public class OfflinePracticeTests : IDisposable
         GameStart.SignUp("opskinner");
         // buy the skin 2001 (skill: buff 4001 run, MOVE_SPEED +500‰ for 5 s; cool-down 15 s) and wear it
         bool done = false;
-        MainScript.Instance.Request(new RequestBuyShopItemCmd(1, 0, 1), (string err, Response r) => done = true);
-        EngineLoop.RunUntil(() => done && Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(2001) != null, 500);
+        MainScript.Instance.Request(new RequestBuyShopItemCmd((int)EShopType.Gem, 0, 1), (string err, Response r) => done = true);
+        EngineLoop.RunUntil(() => done && Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(2001) != null, 500);
         done = false;
-        MainScript.Instance.Request(new RequestUpdateSkinItemEquipedCmd(Singleton<PlayerDataManager>.Instance.BackPack.FindItemWaitBase(2001).Key, true), (string err, Response r) => done = true);
-        EngineLoop.RunUntil(() => done && Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWaitSub(2) != null, 500);
+        MainScript.Instance.Request(new RequestUpdateSkinItemEquipedCmd(Singleton<PlayerDataManager>.Instance.BackPack.FindItemWithBase(2001).Key, true), (string err, Response r) => done = true);
+        EngineLoop.RunUntil(() => done && Singleton<PlayerDataManager>.Instance.BackPack.FindEquipItemWithSub((int)ItemSubType.IST_Skin) != null, 500);
         GameBoot.Click("InGameMainWnd", "OnClickButtonOfflinePractice");
         GameStart.Wait<DecorationWnd>();
         GameBoot.Click("DecorationWnd", "OnClickButtonStart");

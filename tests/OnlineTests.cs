@@ -97,7 +97,7 @@ public class OnlineTests : IDisposable
         Assert.NotNull(OnlineTurbulenceLevel.Instance);
         Assert.True(TNManager.isHosting);
         Assert.Equal((int)EChannelType.OnlineTurbulence, TNManager.GetChannelData<int>("ChannelType"));
-        Assert.Equal(3, TNManager.GetChannelData<int>("ChannelMode"));
+        Assert.Equal((int)EChannelMode.Advanced, TNManager.GetChannelData<int>("ChannelMode"));
         Assert.True(hero.TNObject.isMine);
         Click("FightMainWnd", "OnClickButtonQuit");
         Click("MessageWnd", "OnClickButtonConfirm");
@@ -108,7 +108,7 @@ public class OnlineTests : IDisposable
         // time-limit: another game's open time-limit channel is joined
         GameClient other = new GameClient();
         other.Connect();
-        other.CreateChannel("5001", false, 5, 3, (int)EChannelType.OnlineTimeLimit);
+        other.CreateChannel("5001", false, 5, (int)EChannelMode.Advanced, (int)EChannelType.OnlineTimeLimit);
         other.SetChannelData("ChannelTime", TimeHelper.ServerDateTime.ToString());
         int otherChannel = other.channel.id;
         QuickMatch("OnClickButtonOnlineTimeLimit");

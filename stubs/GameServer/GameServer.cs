@@ -354,13 +354,13 @@ public class GameServer
             return NoGoods;
         int number = checked(Math.Max(goods.Itemnum, 1) * cmd.count);
         Package backPack = account.Data.Packages.BackPack;
-        if (itemBase.MainType == (int)ItemMainType.IMT_Equip && (cmd.count > 1 || backPack.FindItemWaitBase(itemBase.ID) != null))
+        if (itemBase.MainType == (int)ItemMainType.IMT_Equip && (cmd.count > 1 || backPack.FindItemWithBase(itemBase.ID) != null))
             return Owned;
 
         if (goods.Expend != null)
         {
             int need = checked(goods.Expend.ItemNum * cmd.count);
-            if (backPack.FindItemCountWaitBase(goods.Expend.ItemId) < need)
+            if (backPack.FindItemCountWithBase(goods.Expend.ItemId) < need)
                 return NoItems;
             RemoveItems(account, goods.Expend.ItemId, need);
         }
@@ -551,11 +551,11 @@ public class GameServer
 
         account.Data.TotalKill += cmd.kill;
         RankType rank = RankType.RT_None;
-        if (level.Type == 4 && cmd.is_master != 0)
+        if (level.Type == (int)ESceneType.OnlineTurbulence && cmd.is_master != 0)
             rank = RankType.RT_Luandou;
-        else if (level.Type == 6 && cmd.is_master != 0)
+        else if (level.Type == (int)ESceneType.OfflinePractice && cmd.is_master != 0)
             rank = RankType.RT_Lixian;
-        else if (level.Type == 5 && cmd.rank == 1)
+        else if (level.Type == (int)ESceneType.OnlineTimeLimit && cmd.rank == 1)
             rank = RankType.RT_Xianshi;
         if (rank != RankType.RT_None)
             account.Ranks[rank] = RankValue(account, rank) + 1;
@@ -658,7 +658,7 @@ public class GameServer
         if (itemBase == null)
             return;
         Packages packages = account.Data.Packages;
-        Item item = itemBase.MainType == (int)ItemMainType.IMT_Equip ? null : packages.BackPack.FindItemWaitBase(baseId);
+        Item item = itemBase.MainType == (int)ItemMainType.IMT_Equip ? null : packages.BackPack.FindItemWithBase(baseId);
         if (item == null)
         {
             item = new Item();
