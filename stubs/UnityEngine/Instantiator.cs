@@ -78,7 +78,7 @@ namespace UnityEngine
         /// <summary>Copies the fields Unity would serialize, from the class down to (not into) the engine's base classes.</summary>
         internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            bool stand = GameObject.IsEngineType(from.GetType());
+            bool isEngineType = GameObject.IsEngineType(from.GetType());
             for (Type t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
             {
                 if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour))
@@ -87,7 +87,7 @@ namespace UnityEngine
                 {
                     if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
                         continue;
-                    if (!f.IsPublic && !stand && !f.IsDefined(typeof(SerializeField), false))
+                    if (!f.IsPublic && !isEngineType && !f.IsDefined(typeof(SerializeField), false))
                         continue;
                     object value;
                     if (CopyValue(f.GetValue(from), f.FieldType, map, out value))

@@ -138,9 +138,8 @@ namespace UnityEngine
                 if (missed || axis < 0 || (hit && enter >= hitInfo.distance))
                     continue;
                 hit = true;
-                Vector3 normal = Vector3.zero;
                 float s = axis == 0 ? -System.Math.Sign(d.x) : axis == 1 ? -System.Math.Sign(d.y) : -System.Math.Sign(d.z);
-                normal = axis == 0 ? new Vector3(s, 0f, 0f) : axis == 1 ? new Vector3(0f, s, 0f) : new Vector3(0f, 0f, s);
+                Vector3 normal = axis == 0 ? new Vector3(s, 0f, 0f) : axis == 1 ? new Vector3(0f, s, 0f) : new Vector3(0f, 0f, s);
                 hitInfo = new RaycastHit { point = origin + d * enter, normal = normal, distance = enter };
             }
             return hit;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.PlayerPrefs): the player's settings, kept in the file
-// PlayerPrefs.txt under Application.persistentDataPath (one "key<TAB>type<TAB>value" a line).
+// PlayerPrefs.txt under Application.persistentDataPath (one "key<TAB>t:value" a line, t being i for an int and s for a string).
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

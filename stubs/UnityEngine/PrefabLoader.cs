@@ -59,8 +59,7 @@ namespace UnityEngine
                     if (c.TryGetProperty("fields", out f))
                     {
                         JsonElement values = f.Clone();
-                        GameObject r = root;
-                        fields.Add(() => SetMembers(comp, values, r));
+                        fields.Add(() => SetMembers(comp, values, root));
                     }
                 }
             }

@@ -47,6 +47,6 @@ public class UIToggle : UIWidgetContainer
     /// <summary>The click NGUI's UICamera sends: a radio button turns on, a checkbox flips.</summary>
     private void OnClick()
     {
-        value = group != 0 ? true : !mValue;
+        value = group != 0 || !mValue;
     }
 }
